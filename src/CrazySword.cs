@@ -1,0 +1,12 @@
+using UnityEngine;
+
+public class CrazySword : UnitEnemy {
+
+	protected override void Update () {
+		base.Update();
+	}
+
+	protected override void OnTriggerEnter(Collider other){
+		base.OnTriggerEnter(other);
+	}
+}

@@ -1,0 +1,8 @@
+using UnityEngine;
+
+public class CrossBow : TrapEnemy {
+
+	protected override void Update () {
+		base.Update();
+	}
+}

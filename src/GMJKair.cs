@@ -1,0 +1,17 @@
+using UnityEngine;
+
+/// <summary>
+/// Adds nothing to UnitEnemy; both overrides only call the base.
+/// </summary>
+public class GmjkAir : UnitEnemy {
+	
+	protected override void Update()
+	{
+		base.Update();
+	}
+
+	protected override void OnTriggerEnter(Collider other) 
+	{
+		base.OnTriggerEnter(other);
+	}
+}

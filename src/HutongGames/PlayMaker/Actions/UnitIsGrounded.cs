@@ -1,0 +1,65 @@
+using System;
+using UnityEngine;
+
+namespace HutongGames.PlayMaker.Actions
+{
+        [ActionCategory("AI Action - Unit")]
+        public class UnitIsGrounded : FsmStateAction
+        {
+
+            [RequiredField]
+            public FsmOwnerDefault gameObject;
+            private GameObject target;
+
+
+
+            public bool everyFrame;
+
+            [UIHint(UIHint.Variable)]
+            public FsmBool storeResult;
+            public override void Reset()
+		{
+            target = null;
+            storeResult = null;
+            everyFrame = false;
+
+        }
+
+		// Code that runs on entering the state.
+		public override void OnEnter()
+		{
+			DoAction();
+
+
+			if (!everyFrame)
+			{
+				Finish();
+			}
+		}
+
+		// Code that runs when exiting the state.
+		public override void OnExit()
+		{
+
+		}
+
+		// Code that runs every frame.
+		public override void OnUpdate()
+		{
+            DoAction();
+		}
+
+        void DoAction()
+        {
+            target = Fsm.GetOwnerDefaultTarget(gameObject);
+            if (target == null)
+                return;
+
+            // GetComponentInChildren also searches the target itself, and only active objects
+            // count, so the helper must be active.
+            storeResult.Value = target.GetComponentInChildren<EnemyMoveStateHelper>().isGround;
+        }
+
+
+    }
+}

@@ -1,0 +1,29 @@
+using UnityEngine;
+
+/// <summary>
+/// Raises hunHuanShaModifier by the raw item value, not divided by 100, on the current player
+/// object.
+/// </summary>
+public class IncreaseHunShaAttack : TrinketEffact {
+
+	public float	IncreaseAttackRatio;
+	PlatformerController	go;
+	
+	public override void OnEnable(){
+		if(isCreated){
+			IncreaseAttackRatio = ItemManager.Instance.itemData.EffectiveNumberOne(itemID);
+			// Caches the controller so OnDisable undoes the change on the same object it was
+			// applied to.
+			go = DataManager.Instance.player.playerObject.GetComponent<PlatformerController>();
+			go.hunHuanShaModifier += IncreaseAttackRatio;
+		}
+	}
+	
+	void Update () {
+		
+	}
+	
+	void OnDisable () {
+		go.hunHuanShaModifier -= IncreaseAttackRatio;
+	}
+}

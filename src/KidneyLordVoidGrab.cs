@@ -1,0 +1,8 @@
+using UnityEngine;
+
+/// <summary>
+/// No extra behavior; all logic comes from FloatObject.
+/// </summary>
+public class KidneyLordVoidGrab : FloatObject
+{
+}

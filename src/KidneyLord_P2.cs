@@ -1,0 +1,19 @@
+using UnityEngine;
+
+/// <summary>
+/// All behaviour comes from UnitEnemy; the overrides only call the base methods.
+/// </summary>
+public class KidneyLord_P2 : UnitEnemy {
+    protected override void Update()
+    {
+        base.Update();
+
+    }
+
+    protected override void OnTriggerEnter(Collider other)
+    {
+        base.OnTriggerEnter(other);
+    }
+
+    
+}

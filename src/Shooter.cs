@@ -1,0 +1,7 @@
+using UnityEngine;
+
+public interface Shooter
+{
+	void SetType(int type);
+	void Shoot();
+}

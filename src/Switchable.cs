@@ -1,0 +1,7 @@
+using UnityEngine;
+
+public interface Switchable
+{
+    bool getSwitchState();
+    void setSwitchState(bool state);
+}
