@@ -1,0 +1,90 @@
+// Stand-in for Unity's Resources: a ScriptableObject comes from <Resources>/<path>.xml read with XmlSerializer,
+// a TextAsset from the file; a prefab, sound, picture or video is a blank placeholder unless the host or a
+// test registered one for the path (Engine.NewPrefab / Engine.RegisterAsset).
+using System;
+using System.Collections.Generic;
+using System.IO;
+using System.Linq;
+using System.Xml;
+using System.Xml.Serialization;
+
+namespace UnityEngine
+{
+	public class TextAsset : Object
+	{
+		public string text { get; internal set; }
+		public byte[] bytes { get; internal set; }
+	}
+
+	public static class Resources
+	{
+		/// <summary>The folder the data files are read from (the build copies src/Resources beside the program).</summary>
+		public static string Root = Path.Combine(AppContext.BaseDirectory, "Resources");
+
+		static readonly Dictionary<string, Object> placeholders = new Dictionary<string, Object>();
+
+		public static Object Load(string path) { return Load(path, null); }
+		public static T Load<T>(string path) where T : Object { return Load(path, typeof(T)) as T; }
+
+		public static Object Load(string path, Type type)
+		{
+			Object asset = Engine.FindAsset(path);
+			if (asset != null && (type == null || type.IsInstanceOfType(asset))) return asset;
+
+			string xml = Path.Combine(Root, path + ".xml");
+			if (File.Exists(xml) && (type == null || typeof(ScriptableObject).IsAssignableFrom(type)))
+			{
+				Type t = type ?? RootType(xml);
+				if (t != null && typeof(ScriptableObject).IsAssignableFrom(t))
+				{
+					using (FileStream s = File.OpenRead(xml))
+					{
+						Object o = (Object)new XmlSerializer(t).Deserialize(s);
+						o.name = Path.GetFileName(path);
+						return o;
+					}
+				}
+			}
+			string file = FindFile(path);
+			if (file != null && (type == null || type == typeof(TextAsset) || type == typeof(Object)))
+				return new TextAsset { name = Path.GetFileName(path), text = File.ReadAllText(file), bytes = File.ReadAllBytes(file) };
+			if (type != null && typeof(ScriptableObject).IsAssignableFrom(type)) return null;
+			return Placeholder(path, type ?? typeof(GameObject));
+		}
+
+		static Type RootType(string xml)
+		{
+			using (XmlReader r = XmlReader.Create(xml))
+			{
+				r.MoveToContent();
+				return Engine.FindType(r.LocalName);
+			}
+		}
+
+		static string FindFile(string path)
+		{
+			string dir = Path.GetDirectoryName(Path.Combine(Root, path));
+			if (!Directory.Exists(dir)) return null;
+			string name = Path.GetFileName(path);
+			return Directory.GetFiles(dir).FirstOrDefault(f => Path.GetFileNameWithoutExtension(f) == name);
+		}
+
+		static Object Placeholder(string path, Type type)
+		{
+			string key = type.FullName + ":" + path;
+			Object o;
+			if (placeholders.TryGetValue(key, out o) && !Object.IsNull(o)) return o;
+			string name = Path.GetFileName(path);
+			if (type == typeof(GameObject) || type == typeof(Object)) o = Engine.NewAssetObject(name);
+			else if (typeof(Component).IsAssignableFrom(type)) o = Engine.NewAssetObject(name).AddComponent(type);
+			else if (!type.IsAbstract) { o = (Object)Activator.CreateInstance(type, true); o.name = name; }
+			if (o != null) placeholders[key] = o;
+			return o;
+		}
+
+		public static Object[] LoadAll(string path, Type type) { return new Object[0]; }
+		public static void UnloadAsset(Object asset) { }
+		public static AsyncOperation UnloadUnusedAssets() { return new AsyncOperation { isDone = true }; }
+		internal static void Reset() { placeholders.Clear(); }
+	}
+}
