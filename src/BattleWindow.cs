@@ -63,7 +63,7 @@ public class BattleWindow : MonoBehaviour {
 	void Start () {
 		// Platform levels use a PlatformerController, every other level type a
 		// ScrollingController; Update reads the switch cooldown from whichever one is stored here.
-		if(LevelManager.Instance.levelData.GetCurLevel().levelType == LevelType.platform)
+		if(LevelManager.Instance.levelData.GetCurLevel().levelType == LevelType.Normal)
 			controller = DataManager.Instance.player.playerObject.GetComponent<PlatformerController>();
 		else
 			controller = DataManager.Instance.player.playerObject.GetComponent<ScrollingController>();
@@ -85,7 +85,7 @@ public class BattleWindow : MonoBehaviour {
 			
 			// When both characters can act in the level, the shared panel is shown and the
 			// equipment slots are re-pointed at the current character's icons.
-			if(LevelManager.Instance.levelData.GetLevel(GameMain.Instance.nextSceneID).actPlayer == ActPlayerType.both)
+			if(LevelManager.Instance.levelData.GetLevel(GameMain.Instance.nextSceneID).actPlayer == ActPlayer.Both)
 			{
 				GlobalSystemData.SetActiveRecursively(playerState,true);
 				GlobalSystemData.SetActiveRecursively(playerState_single_hun,false);
@@ -226,7 +226,7 @@ public class BattleWindow : MonoBehaviour {
 		}
 		
 		// The switch cooldown applies only in single mode on levels where both characters can act.
-		if(LevelManager.Instance.levelData.GetLevel(GameMain.Instance.nextSceneID).actPlayer == ActPlayerType.both 
+		if(LevelManager.Instance.levelData.GetLevel(GameMain.Instance.nextSceneID).actPlayer == ActPlayer.Both 
 			&& GameMain.Instance.gameMode == GameMode.Single)
 		{
 			// A changeStartTime of 0 is taken to mean no switch has happened yet, so the switch

@@ -1,5 +1,4 @@
 using UnityEngine;
-using GameDataEditor;
 using EasyMotion2D;
 
 public class ButterflyAI : EnemyAI{

@@ -16,7 +16,7 @@ public class Chong : TrapEnemy {
 			}
 		}
 		// Ground and flying types are added to the front of the shared enemy draw layer.
-		if(type == Enemy.EnemyType.Earth || type == Enemy.EnemyType.Flying){
+		if(type == Enemy.EnemyType.Enemy || type == Enemy.EnemyType.Flying){
 			ActLayer = GameObject.Find("DynamicLayerEnemy");
 			gameObject.GetComponent<exLayer>().parent = ActLayer.GetComponent<exLayer>();
 			ActLayer.GetComponent<exLayer>().InsertAt(0, gameObject.GetComponent<exLayer>());

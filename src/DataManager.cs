@@ -84,10 +84,10 @@ public class DataManager : MonoBehaviour {
     public void ResetPlayer ()
     {
         // Health is refilled to each hero's maximum, which must include current equipment.
-        player.hunData.playerdata.cur_hp = player.GetMAXHP (CurPlayer.Player_Hun);
+        player.hunData.playerdata.cur_hp = player.GetMAXHP (CurPlayer.Hun);
         player.hunData.playerdata.cur_killingforce = 0;
         player.hunData.playerdata.status = PlayerStatus.Normal;
-        player.shangData.playerdata.cur_hp = player.GetMAXHP (CurPlayer.Player_Shang);
+        player.shangData.playerdata.cur_hp = player.GetMAXHP (CurPlayer.Shang);
         player.shangData.playerdata.cur_killingforce = 0;
         player.shangData.playerdata.status = PlayerStatus.Normal;
 

@@ -361,7 +361,7 @@ public class Enemy : MonoBehaviour
 
         // A charge dash from hun advances the player's state and ends here, before any combo,
         // damage or effect is applied.
-        if(attpropety.attackedType == AttackType.chargeDash && DataManager.Instance.player.curPlayer == CurPlayer.hun)
+        if(attpropety.attackedType == AttackType.chargeDash && DataManager.Instance.player.curPlayer == CurPlayer.Hun)
         {
             DataManager.Instance.player.playerObject.GetComponent<PlatformerController>().behaviorLogicHun.SendEvent("NextLevel");
             DataManager.Instance.player.playerObject.GetComponent<PlatformerController>().moveOffset = Vector3.zero;
@@ -476,7 +476,7 @@ public class Enemy : MonoBehaviour
             }
             else if(rank == EnemyRank.Leader )
             {
-                if(attpropety.father.GetComponent<PlatformerController>().curPlayer == CurPlayer.hun)
+                if(attpropety.father.GetComponent<PlatformerController>().curPlayer == CurPlayer.Hun)
                     damage = (int)((float)damage*attpropety.father.GetComponent<PlatformerController>().hunHuanShaModifier);
 
                 CalculateAttScores(damage, attpropety);
@@ -494,7 +494,7 @@ public class Enemy : MonoBehaviour
             }
             else if(rank == EnemyRank.Elite)
             {
-                if(attpropety.father.GetComponent<PlatformerController>().curPlayer == CurPlayer.hun)
+                if(attpropety.father.GetComponent<PlatformerController>().curPlayer == CurPlayer.Hun)
                     damage = (int)((float)damage*attpropety.father.GetComponent<PlatformerController>().hunHuanShaModifier);
 
                 CalculateAttScores(damage, attpropety);
@@ -511,7 +511,7 @@ public class Enemy : MonoBehaviour
             }
             else if(rank == EnemyRank.Boss)
             {
-                if(attpropety.father.GetComponent<PlatformerController>().curPlayer == CurPlayer.hun)
+                if(attpropety.father.GetComponent<PlatformerController>().curPlayer == CurPlayer.Hun)
                     damage = (int)((float)damage*attpropety.father.GetComponent<PlatformerController>().hunHuanShaModifier);
 
                 CalculateAttScores(damage, attpropety);
@@ -736,7 +736,7 @@ public class Enemy : MonoBehaviour
             float maxForce = 0;
             if(GameMain.Instance.gameMode == GameMode.Single)
             {
-                if(DataManager.Instance.player.curPlayer == CurPlayer.shang)
+                if(DataManager.Instance.player.curPlayer == CurPlayer.Shang)
                     maxForce = maxYForce_shang;
                 else
                     maxForce = maxYForce_hun;

@@ -161,7 +161,7 @@ public abstract class EnemyAI : MonoBehaviour {
 	void InitDifficultSetting()
 	{
 		GameDifficult diff = GameMain.Instance.gameDifficult;
-		if(diff == GameDifficult.Easy)
+		if(diff == GameDifficult.Level1)
 		{
 			restoreMode = false;
 			counterMode = false;
@@ -204,7 +204,7 @@ public abstract class EnemyAI : MonoBehaviour {
 	protected void CommonBossDifficultSetting()
 	{
 		GameDifficult diff = GameMain.Instance.gameDifficult;
-		if(diff == GameDifficult.Easy)
+		if(diff == GameDifficult.Level1)
 		{
 			restoreMode = true;
 			counterMode = false;
@@ -248,7 +248,7 @@ public abstract class EnemyAI : MonoBehaviour {
 	protected void CommonArcherDifficultSetting()
 	{
 		GameDifficult diff = GameMain.Instance.gameDifficult;
-		if(diff == GameDifficult.Easy)
+		if(diff == GameDifficult.Level1)
 		{
 			waitWeight = 1f;
 			attackWeitght = 1f;

@@ -183,19 +183,3 @@ public class GameMain : MonoBehaviour
 
 
 }
-
-public enum GameState
-{
-	GS_NONE			= 0,
-
-	GS_MENU_ENTRY,	//	the menu show at start, not press
-	GS_MENU,		//	menu, status panel
-	GS_GAME,		//	in game
-	GS_GAME_OVER
-}
-
-public enum GameLanguage
-{
-	GL_CHINESE		= 0,
-	GL_ENGLISH
-}

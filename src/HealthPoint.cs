@@ -46,7 +46,7 @@ public class HealthPoint : MonoBehaviour
     GameObject shangBody;
 
     Vector3 targetPos;
-    public ThisPlayer playerOwner = ThisPlayer.PLAYERSTATUS_HUN;
+    public ThisPlayer playerOwner = ThisPlayer.player1;
     void Awake()
     {
         logicFSM = GetComponent<PlayMakerFSM>();
@@ -57,7 +57,7 @@ public class HealthPoint : MonoBehaviour
     {
 		// playerOwner picks which player object to follow; GameMain's player is used when that
 		// object is null.
-		if(playerOwner == ThisPlayer.PLAYERSTATUS_HUN)
+		if(playerOwner == ThisPlayer.player1)
 		{
         	player = DataManager.Instance.player.playerObject;	
 		}
@@ -123,7 +123,7 @@ public class HealthPoint : MonoBehaviour
 
         // Chooses the target body each frame, so switching characters mid-flight redirects the
         // orb.
-        if (player.GetComponent<PlatformerController>().curPlayer == ThisPlayer.PLAYERSTATUS_HUN)
+        if (player.GetComponent<PlatformerController>().curPlayer == CurPlayer.Hun)
         {
             targetPos = new Vector3(hunBody.transform.position.x, hunBody.transform.position.y, transform.position.z);
         }

@@ -22,7 +22,7 @@ using UnityEngine;
         {
             // Normal mode credits hits to the player object; otherwise the owner's active
             // character is credited, and any other character leaves father unset.
-            if (GameMain.Instance.gameMode == GameMode.Normal)
+            if (GameMain.Instance.gameMode == GameMode.Single)
             {
                 tmp.father = DataManager.Instance.player.playerObject;
             }

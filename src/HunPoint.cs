@@ -106,7 +106,7 @@ public class HunPoint : MonoBehaviour
 				{
                 	DataManager.Instance.player.AddPoint(hunPointNum, controller.curPlayer);
 				}
-				if(controller.curPlayer == ThisPlayer.PLAYERSTATUS_HUN)
+				if(controller.curPlayer == CurPlayer.Hun)
 				{
 					Instantiate(absorbEffictHun, pos, player.transform.rotation);			
 				}
@@ -119,7 +119,7 @@ public class HunPoint : MonoBehaviour
         }
 
         // Chooses the target body each frame, as in HealthPoint.
-        if (controller.curPlayer == ThisPlayer.PLAYERSTATUS_HUN)
+        if (controller.curPlayer == CurPlayer.Hun)
         {
             targetPos = new Vector3(hunBody.transform.position.x, hunBody.transform.position.y, transform.position.z);
         }

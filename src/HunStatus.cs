@@ -73,7 +73,7 @@ public class HunStatus : MonoBehaviour
         {
             // Level IDs 90117-90126 and 90106-90113 get their own death windows; any other level
             // uses the plain DieWindow.
-            if (GameMain.Instance.gameMode == GameMode.Default)
+            if (GameMain.Instance.gameMode == GameMode.Single)
             {
                 //打开战斗结算界面
                 if (LevelManager.Instance.curLevelID >= 90117 && LevelManager.Instance.curLevelID <= 90126)
@@ -286,7 +286,7 @@ public class HunStatus : MonoBehaviour
         {
             damage = 1;
         }
-        if (GameMain.Instance.gameMode == GameMode.Default)
+        if (GameMain.Instance.gameMode == GameMode.Single)
         {
             DataManager.Instance.player.ChangeHp(-damage);
         }else if (GameMain.Instance.gameMode == GameMode.Double)
@@ -405,7 +405,7 @@ public class HunStatus : MonoBehaviour
         //setup dir for attack
         if (_attpropety.father != null)
         {
-            if (_attpropety.blowType == BlowType.Normal)
+            if (_attpropety.blowType == BlowType.normal)
             {
                 if (_attpropety.father.GetComponent<EnemyController>() != null)
                 {

@@ -427,7 +427,7 @@ public class Hun_attack : MonoBehaviour
     /// </summary>
     void UpdateDir()
     {
-        if (GameMain.Instance.gameMode == GameModeType.Single)
+        if (GameMain.Instance.gameMode == GameMode.Single)
         {
             if (Mathf.Abs(InputManager.Instance.Horizontal) < 0.5f)
                 return;
@@ -444,7 +444,7 @@ public class Hun_attack : MonoBehaviour
         }
 
         float horixontal;
-        if (GameMain.Instance.gameMode == GameModeType.Single)
+        if (GameMain.Instance.gameMode == GameMode.Single)
         {
             horixontal = InputManager.Instance.Horizontal;
         }

@@ -249,7 +249,7 @@ public class ItemList : MonoBehaviour {
 			itemChild.GetComponent<UIButtonMessage> ().functionName = "None";
 		} 
 		else {
-			if(ItemManager.Instance.itemData.item [itemID].equipState != ItemData.EquipState.UnEquipped){
+			if(ItemManager.Instance.itemData.item [itemID].equipState != Item.EquipmentState.None){
 			
 				itemChild.GetComponent<UIButtonColor> ().hover = pressedColor;
 				itemChild.GetComponent<UIButtonMessage> ().functionName = "None";
@@ -610,7 +610,7 @@ public class ItemList : MonoBehaviour {
 			
 			// Equipped items take the pressed color on hover and do nothing on click; unequipped
 			// ones hover red and send Confirm.
-			if(ItemManager.Instance.GetItemInfo(itemID).equipState != ItemData.EquipState.UnEquipped){
+			if(ItemManager.Instance.GetItemInfo(itemID).equipState != Item.EquipmentState.None){
 				
 				Color pressedColor = gameItem.GetComponent<UIButtonColor> ().pressed;
 				gameItem.GetComponent<UIButtonColor>().hover = pressedColor;

@@ -77,7 +77,7 @@ public class MallWindow : MonoBehaviour
 				if(fsm.ActiveStateName == "ItemShowOver" && curSelectObject != null)
 				{
 					UIMall mallButton = curSelectObject.GetComponent<UIMall>();
-					if(mallButton != null && mallButton.buttonType == UIMall.MallButtonType.InStore)
+					if(mallButton != null && mallButton.buttonType == UIMall.MallButtonType.InMall)
 					{
 						//更新物品資訊
 						UpdateItemInfo(mallButton);

@@ -136,7 +136,7 @@ public class Player {
             additionalAttack = shangData.playerEquipdata.additionalAttackRatio;
         }
         // Normal attacks always use the Lv1 multiplier and never look up a skill level.
-        if(property.skillID == SkillID.Normal)
+        if(property.skillID == 0)
             return (int)(property.minPower * property.Lv1 * (DataManager.Instance.player.attack + DataManager.Instance.player.attack * additionalAttack));
 
         // Demo builds also stop at Lv1, whatever level the skill has reached.
@@ -145,11 +145,11 @@ public class Player {
         
         // The skill's level picks Lv1, Lv2 or Lv3. Any other level logs an error and deals 0
         // damage.
-        if(SkillManager.Instance.GetSkillInfo(property.skillID).skillLevel == SkillLevel.skillLevel1)
+        if(SkillManager.Instance.GetSkillInfo(property.skillID).skillLevel == 1)
             return (int)(property.minPower * property.Lv1 * (DataManager.Instance.player.attack + DataManager.Instance.player.attack * additionalAttack));
-        else if(SkillManager.Instance.GetSkillInfo(property.skillID).skillLevel == SkillLevel.skillLevel2)
+        else if(SkillManager.Instance.GetSkillInfo(property.skillID).skillLevel == 2)
             return (int)(property.minPower * property.Lv2 * (DataManager.Instance.player.attack + DataManager.Instance.player.attack * additionalAttack));
-        else if(SkillManager.Instance.GetSkillInfo(property.skillID).skillLevel == SkillLevel.skillLevel3)
+        else if(SkillManager.Instance.GetSkillInfo(property.skillID).skillLevel == 3)
             return (int)(property.minPower * property.Lv3 * (DataManager.Instance.player.attack + DataManager.Instance.player.attack * additionalAttack));
         else
             Debug.LogError("skill:" + property.skillID + "level = 0!");
@@ -199,7 +199,7 @@ public class Player {
         {
             if (num < 0)
             {
-                playerObject.GetComponent<BattleInfo>().AddDamage(10, new Damage(num), true);
+                playerObject.GetComponent<BattleInfo>().AddDamage(10, new Damage(num, Damage.DamageType.Normal), true);
             }
             else if (num > 0)
             {
@@ -297,7 +297,7 @@ public class Player {
         {
             if (num < 0)
             {
-                playerObject.GetComponent<BattleInfo>().AddDamage(10, new Damage(num), true);
+                playerObject.GetComponent<BattleInfo>().AddDamage(10, new Damage(num, Damage.DamageType.Normal), true);
             }
             else if (num > 0)
             {

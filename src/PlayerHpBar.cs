@@ -95,7 +95,7 @@ public class PlayerHpBar : MonoBehaviour {
 		
 		// In SinglePlayer only the active fighter shows the power gauge; other modes always show
 		// it.
-		if (GameMain.Instance.gameMode == GameMode.SinglePlayer) {
+		if (GameMain.Instance.gameMode == GameMode.Single) {
 			if(DataManager.Instance.player.curPlayer != curPlayer) {
 				GlobalSystemData.SetActiveRecursively(killingSprite.gameObject, false);
 			}
@@ -119,10 +119,10 @@ public class PlayerHpBar : MonoBehaviour {
 
 		LifeBarBack.sliderValue = Mathf.Lerp(LifeBarBack.sliderValue, LifeBar.sliderValue, 0.1f);
 		
-		// Win counts are shown only in Fight mode, where there are the two sides Hunter and the
+		// Win counts are shown only in Fight mode, where there are the two sides Hun and the
 		// other one.
 		if (GameMain.Instance.gameMode == GameMode.Fight) {
-			if (curPlayer == CurPlayer.Hunter) {
+			if (curPlayer == CurPlayer.Hun) {
 				winNum.text = DataManager.Instance.player.hunWin.ToString();
 			}
 			else {
@@ -152,13 +152,13 @@ public class PlayerHpBar : MonoBehaviour {
 			}	
 		}
 		else {
-			if (GameMain.Instance.gameMode == GameMode.SinglePlayer || GameMain.Instance.gameMode == GameMode.Double) {
+			if (GameMain.Instance.gameMode == GameMode.Single || GameMain.Instance.gameMode == GameMode.Double) {
 				// Moves the rising effect up the gauge: ratio 0 gives y -0.45, ratio 0.5 gives 0,
 				// ratio 1 gives 0.45.
 				kfAise.transform.localPosition = new Vector3(0, -0.45f + 0.9f * ((float)cur_killingforce/(float)killingforce), -200);
 			}
 			else {
-				if (curPlayer == CurPlayer.Player1) {
+				if (curPlayer == CurPlayer.Hun) {
 					kfAise.transform.localPosition = new Vector3(0, -0.45f + 0.9f * ((float)cur_killingforce/(float)killingforce), -200);
 				}
 				else {
@@ -215,7 +215,7 @@ public class PlayerHpBar : MonoBehaviour {
 	/// and leave the last text.
 	/// </summary>
 	void UpdateKillingforceLabel(int _curKf) {
-		if (GameMain.Instance.gameMode == GameMode.SinglePlayer) {
+		if (GameMain.Instance.gameMode == GameMode.Single) {
 			if (DataManager.Instance.player.curPlayer == curPlayer) {
 				// In SinglePlayer only the active fighter gets a level label; the other gets
 				// UI_empty.

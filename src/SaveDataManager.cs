@@ -1,8 +1,6 @@
 using UnityEngine;
 using System.Xml.Serialization;
 using System;
-using ClientCommon;
-using User;
 
 [System.Serializable]
 public class SaveData
@@ -864,5 +862,165 @@ public class Save
     public virtual int TotalScore()
     {
         return 1;
+    }
+}
+
+/// <summary>
+/// Keeps MAX_SAVE save slots of SaveData, each in its own file under persistentDataPath/Save. Slot 0
+/// is the autosave. Every slot's SaveData is built and its file read at start, while the managers
+/// it initialises still hold their defaults; afterwards the slots only pull from and push into the
+/// managers.
+/// </summary>
+public class SaveDataManager : MonoBehaviour
+{
+    public const int MAX_SAVE = 5;
+
+    public class GameDataSave
+    {
+        public SaveData savedata;
+        public SaveLoadManager saveLoadManager;
+    }
+
+    public GameDataSave[] gameDataSaves;
+
+    /// <summary>
+    /// realtimeSinceStartup when slot 0's play time was last counted.
+    /// </summary>
+    public double lastTime;
+
+    private static string xmlDIR = "Save";
+    private static string xmlFile = "SaveData";
+
+    static SaveDataManager s_Instance = null;
+    public SaveDataManager()
+    {
+        s_Instance = this;
+    }
+
+    public static SaveDataManager Instance
+    {
+        get { return s_Instance; }
+    }
+
+    void Awake()
+    {
+        Init();
+    }
+
+    public void Init()
+    {
+        gameDataSaves = new GameDataSave[MAX_SAVE];
+        for (int i = 0; i < MAX_SAVE; i++)
+        {
+            gameDataSaves[i] = new GameDataSave();
+            gameDataSaves[i].saveLoadManager = new SaveLoadManager(xmlDIR, xmlFile + i, true);
+            if (gameDataSaves[i].saveLoadManager.isXMLExit())
+            {
+                Debug.Log("Save " + i + " Load from XML");
+                gameDataSaves[i].saveLoadManager.LoadXML();
+                gameDataSaves[i].savedata = (SaveData)gameDataSaves[i].saveLoadManager.DeserializeObject(typeof(SaveData));
+            }
+            else
+            {
+                gameDataSaves[i].savedata = new SaveData();
+            }
+            gameDataSaves[i].savedata.SetID(i);
+        }
+        lastTime = Time.realtimeSinceStartup;
+    }
+
+    /// <summary>
+    /// Starts a new game in the slot: the managers go back to their defaults and the slot stores
+    /// that state.
+    /// </summary>
+    public void New(int id)
+    {
+        gameDataSaves[id].savedata = new SaveData();
+        gameDataSaves[id].savedata.SetID(id);
+        lastTime = Time.realtimeSinceStartup;
+        Save(id);
+    }
+
+    /// <summary>
+    /// Stores the managers' current state in the slot and writes its file.
+    /// </summary>
+    public void Save(int id)
+    {
+        Debug.Log("Save Game " + id);
+        gameDataSaves[id].savedata.Save();
+        gameDataSaves[id].saveLoadManager.SerializeObject(gameDataSaves[id].savedata, typeof(SaveData));
+        gameDataSaves[id].saveLoadManager.CreateXML();
+    }
+
+    public void AutoSave()
+    {
+        Save(0);
+    }
+
+    /// <summary>
+    /// Puts the slot's stored state back into the managers; false for an empty slot.
+    /// </summary>
+    public bool Load(int id)
+    {
+        if (!HasSave(id))
+        {
+            return false;
+        }
+        Debug.Log("Load Game " + id);
+        gameDataSaves[id].savedata.Load();
+        return true;
+    }
+
+    public bool HasSave(int id)
+    {
+        return gameDataSaves[id].savedata.isSaved;
+    }
+
+    public bool HasAutoSave()
+    {
+        return HasSave(0);
+    }
+
+    public int GetLevelID(int id)
+    {
+        return gameDataSaves[id].savedata.levelID;
+    }
+
+    public long GetSaveTimeStamp(int id)
+    {
+        return gameDataSaves[id].savedata.timeStamp;
+    }
+
+    public GameDifficult GetSaveDifficulty(int id)
+    {
+        return gameDataSaves[id].savedata.difficulty;
+    }
+
+    public float GetPlayTime(int id)
+    {
+        return gameDataSaves[id].savedata.totalTime;
+    }
+
+    public int GetAcquiredScore(int id)
+    {
+        return gameDataSaves[id].savedata.GetAcquiredScore();
+    }
+
+    public int GetTotalScore(int id)
+    {
+        return gameDataSaves[id].savedata.GetTotalScore();
+    }
+
+    /// <summary>
+    /// Which tower floor the slot starts from: 0, 1 or 2.
+    /// </summary>
+    public int isStartTowerTop(int id)
+    {
+        return gameDataSaves[id].savedata.startTowerTop;
+    }
+
+    public void SetStartTowerTop(int startTowerTop, int id)
+    {
+        gameDataSaves[id].savedata.startTowerTop = startTowerTop;
     }
 }

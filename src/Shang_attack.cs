@@ -154,7 +154,7 @@ public class Shang_attack : MonoBehaviour {
 				{                
 					// The 200 checked here must match the 200 that SwordRelease deducts; with
 					// less, only the resource panel is shown.
-					if (DataManager.Instance.player.GetCurKillingforce(CurPlayer.FIRST) >= Mathf.Abs(200))
+					if (DataManager.Instance.player.GetCurKillingforce(CurPlayer.Shang) >= Mathf.Abs(200))
 					{
 						if(InputManager.Instance.GetHorizontal(controller.thisPlayer) ==0 && swordGroup.mode==ShangSwordGroup.ShangSwordMode.Normal)
 						{
@@ -453,12 +453,12 @@ public class Shang_attack : MonoBehaviour {
 	/// player's axis, while other modes read the axis of this controller's player.
 	/// </summary>
 	void UpdateDir(){
-		if (GameMain.Instance.gameMode == GameMode.Story) {
+		if (GameMain.Instance.gameMode == GameMode.Single) {
 			if(Mathf.Abs(InputManager.Instance.Horizontal) < 0.5) {
 				return;
 			}
 		}else{
-			if(controller.thisPlayer == CurPlayer.FIRST) {
+			if(controller.thisPlayer == ThisPlayer.player1) {
 				if(Mathf.Abs(InputManager.Instance.Horizontal) < 0.5) {
 					return;
 				}
@@ -470,10 +470,10 @@ public class Shang_attack : MonoBehaviour {
 		}
 
 		float horizontal;
-		if (GameMain.Instance.gameMode == GameMode.Story) {
+		if (GameMain.Instance.gameMode == GameMode.Single) {
 			horizontal = InputManager.Instance.Horizontal;
 		} else {
-			if(controller.thisPlayer == CurPlayer.FIRST) {
+			if(controller.thisPlayer == ThisPlayer.player1) {
 				horizontal = InputManager.Instance.Horizontal;
 			}else {
 				horizontal = InputManager.Instance.Horizontal2;
@@ -983,14 +983,14 @@ public class Shang_attack : MonoBehaviour {
 		}
 		// Mathf.Abs lets a negative sp_use still be compared as a cost; the deduction below uses
 		// the signed value as given.
-		if (DataManager.Instance.player.GetCurKillingforce(CurPlayer.FIRST) < Mathf.Abs(attackProperty.sp_use)) {
+		if (DataManager.Instance.player.GetCurKillingforce(CurPlayer.Shang) < Mathf.Abs(attackProperty.sp_use)) {
 			GameMain.Instance.UI.battleWindow.ShowKf ();
 			return false;
 		}
 		// Spending happens inside this check: every call that returns true has already taken
 		// sp_use from the first player's combat resource, so call it only at the point of
 		// committing to the move.
-		DataManager.Instance.player.ChangeKillingforce(-attackProperty.sp_use , CurPlayer.FIRST);
+		DataManager.Instance.player.ChangeKillingforce(-attackProperty.sp_use , CurPlayer.Shang);
 		return true;
 	}
 	
@@ -1153,7 +1153,7 @@ public class Shang_attack : MonoBehaviour {
 	/// cleared before the event is sent so the state machine reads the new value.
 	/// </summary>
 	public void SwordRelease() {
-		DataManager.Instance.player.ChangeKillingforce(-200 , CurPlayer.FIRST);
+		DataManager.Instance.player.ChangeKillingforce(-200 , CurPlayer.Shang);
 		logicFSM.FsmVariables.GetFsmBool("SwordRelease").Value = false;
 		logicFSM.SendEvent("SwordRelease");
 		swordGroup.SwordStorm();

@@ -16,7 +16,7 @@ public class ShowPointUI : MonoBehaviour {
 	
 		// Exactly one emitter runs at a time: hunpoint when Hun is the current player, shangpoint
 		// otherwise.
-		if(DataManager.Instance.player.curPlayer == GlobalPlayer.Hun){
+		if(DataManager.Instance.player.curPlayer == CurPlayer.Hun){
 			hunpoint.emit = true;
 			shangpoint.emit = false;
 		}

@@ -28,7 +28,7 @@ public int kfcost;
 		// Strictly greater, so with hitcount 2 it takes three hits.
 		if(count>hitcount)
 		{
-			DataManager.Instance.player.ChangeKillingforce(kfcost,CurPlayer.Xuetu,false);
+			DataManager.Instance.player.ChangeKillingforce(kfcost,CurPlayer.Hun,false);
 		}
 	}
 	void OnTriggerEnter(Collider other)

@@ -8,9 +8,9 @@ public class StandOrFall : FsmStateAction
 	{
 		// The state is picked from the player's ground flag at entry only.
 		if(DataManager.Instance.player.playerObject.GetComponent<PlatformerController>().moveHelper.isGround){
-			ChangeState("Stand");
+			Fsm.SetState("Stand");
 		}else{
-			ChangeState("Fall");
+			Fsm.SetState("Fall");
 		}
         Finish();
 	}

@@ -303,7 +303,7 @@ public class StoreWindow : MonoBehaviour
 
         for (int i = 1; i < ItemManager.Instance.itemData.item.Count; ++i)
         {
-            if (ItemManager.Instance.itemData.item[i].isEquipment && ItemManager.Instance.itemData.item[i].charactor == Item.EquipmentState.Either)
+            if (ItemManager.Instance.itemData.item[i].isEquipment && ItemManager.Instance.itemData.item[i].charactor == Item.EquipmentState.None)
             {
                 equipmentList.AddMerchandise(ItemManager.Instance.itemData.item[i].itemID);
             }
@@ -478,22 +478,22 @@ public class StoreWindow : MonoBehaviour
             fsm.SendEvent("ShowOptionMenu");
             optionMenu.ShowPurchase(purchaseItem);
         }
-        else if (purchaseItem.GetLevel() < 3 && purchaseItem.IsEquipment() && purchaseItem.GetEquipmentState() != Item.EquipmentState.Either)
+        else if (purchaseItem.GetLevel() < 3 && purchaseItem.IsEquipment() && purchaseItem.GetEquipmentState() != Item.EquipmentState.None)
         {
             fsm.SendEvent("ShowOptionMenu");
             optionMenu.ShowUpgradeUnequip(purchaseItem);
         }
-        else if (purchaseItem.GetLevel() < 3 && purchaseItem.IsEquipment() && purchaseItem.GetEquipmentState() == Item.EquipmentState.Either)
+        else if (purchaseItem.GetLevel() < 3 && purchaseItem.IsEquipment() && purchaseItem.GetEquipmentState() == Item.EquipmentState.None)
         {
             fsm.SendEvent("ShowOptionMenu");
             optionMenu.ShowUpgradeEquip(purchaseItem);
         }
-        else if (purchaseItem.GetLevel() == 3 && purchaseItem.IsEquipment() && purchaseItem.GetEquipmentState() == Item.EquipmentState.Either)
+        else if (purchaseItem.GetLevel() == 3 && purchaseItem.IsEquipment() && purchaseItem.GetEquipmentState() == Item.EquipmentState.None)
         {
             fsm.SendEvent("ShowOptionMenu");
             optionMenu.ShowEquip(purchaseItem);
         }
-        else if (purchaseItem.GetLevel() == 3 && purchaseItem.IsEquipment() && purchaseItem.GetEquipmentState() != Item.EquipmentState.Either)
+        else if (purchaseItem.GetLevel() == 3 && purchaseItem.IsEquipment() && purchaseItem.GetEquipmentState() != Item.EquipmentState.None)
         {
             fsm.SendEvent("ShowOptionMenu");
             optionMenu.ShowUnequip(purchaseItem);
@@ -519,7 +519,7 @@ public class StoreWindow : MonoBehaviour
         itemCost = ItemManager.Instance.GetItemInfo(28 + curLevel).count;
         // Money items are checked against the money field; anything else is checked against
         // points.
-        if (purchaseItem.GetCurrency() == Item.CurrencyType.Money)
+        if (purchaseItem.GetCurrency() == Item.Currency.coin)
         {
             playerMoney = DataManager.Instance.player.money;
         }
@@ -553,7 +553,7 @@ public class StoreWindow : MonoBehaviour
         }
         int curLevel = purchaseItem.GetLevel();
         itemCost = ItemManager.Instance.GetItemInfo(28 + curLevel).count;
-        if (purchaseItem.GetCurrency() == Item.CurrencyType.Money)
+        if (purchaseItem.GetCurrency() == Item.Currency.coin)
         {
             playerMoney = DataManager.Instance.player.money;
         }
@@ -666,7 +666,7 @@ public class StoreWindow : MonoBehaviour
                 if (itemID == 0)
                 {
                     itemButton[i].info.gameObject.GetComponent<UILocalize>().enabled = true;
-                    if (GameMain.Instance.gameLanguage == GameLanguage.Chinese_Traditional)
+                    if (GameMain.Instance.gameLanguage == GameLanguage.Chinese)
                     {
                         itemButton[i].info.gameObject.transform.localScale = Vector3.one * 36.0f;
                     }
@@ -691,7 +691,7 @@ public class StoreWindow : MonoBehaviour
                     Item itemInfo = ItemManager.Instance.GetItemInfo(itemID);
                     if (itemInfo.itemLevel == 1)
                     {
-                        if (GameMain.Instance.gameLanguage == GameLanguage.Chinese_Traditional)
+                        if (GameMain.Instance.gameLanguage == GameLanguage.Chinese)
                         {
                             itemButton[i].info.text = itemInfo.chineseFunction;
                         }
@@ -706,7 +706,7 @@ public class StoreWindow : MonoBehaviour
                     }
                     else if (itemInfo.itemLevel == 2)
                     {
-                        if (GameMain.Instance.gameLanguage == GameLanguage.Chinese_Traditional)
+                        if (GameMain.Instance.gameLanguage == GameLanguage.Chinese)
                         {
                             itemButton[i].info.text = itemInfo.chineseFun_nextLevelTwo;
                         }
@@ -721,7 +721,7 @@ public class StoreWindow : MonoBehaviour
                     }
                     else if (itemInfo.itemLevel == 3)
                     {
-                        if (GameMain.Instance.gameLanguage == GameLanguage.Chinese_Traditional)
+                        if (GameMain.Instance.gameLanguage == GameLanguage.Chinese)
                         {
                             itemButton[i].info.text = itemInfo.chinesefun_nextLevelThree;
                         }

@@ -21,7 +21,7 @@ public class Trinkets : MonoBehaviour {
 		// With an empty itemIDs list, nothing spawns.
 		if(itemIDs.Count > 0){
 			// In BOTH mode both heroes get their effects, whatever player is set to.
-			if(GameMain.Instance.gameMode == GameMode.BOTH){
+			if(GameMain.Instance.gameMode == GameMode.Single){
 				CreateHun();
 				CreateShang();
 			}

@@ -448,7 +448,7 @@ public class UIItem : MonoBehaviour
     /// </summary>
     public void PurchaseItem()
     {
-        if (GetCurrency() == Item.Currency.money)
+        if (GetCurrency() == Item.Currency.coin)
         {
             if (IsEquipment())
             {

@@ -73,7 +73,7 @@ public class WindowEscBattle : MonoBehaviour
 	
 	void Start()
 	{
-		if(DataManager.Instance.player.curPlayer == CurPlayer.Soul)
+		if(DataManager.Instance.player.curPlayer == CurPlayer.Hun)
 		{
 			if(icon != null)
 			{
@@ -124,7 +124,7 @@ public class WindowEscBattle : MonoBehaviour
 			{
 			
 
-			if(DataManager.Instance.player.curPlayer == CurPlayer.Soul)
+			if(DataManager.Instance.player.curPlayer == CurPlayer.Hun)
 			{
 				icon.spriteName = "head_hun";
 				CheckNameSoul();
@@ -139,7 +139,7 @@ public class WindowEscBattle : MonoBehaviour
 			}
 			else
 			{
-				if(DataManager.Instance.player.curPlayer == CurPlayer.Soul)
+				if(DataManager.Instance.player.curPlayer == CurPlayer.Hun)
 				{
 					icon.spriteName = "head_shang";
 					CheckNameShang();
@@ -202,7 +202,7 @@ public class WindowEscBattle : MonoBehaviour
 		}
 		
 		//key Q
-		if(LevelManager.Instance.levelData.GetLevel(GameMain.Instance.nextSceneID).actPlayer == ActPlayer.TwoPlayer)
+		if(LevelManager.Instance.levelData.GetLevel(GameMain.Instance.nextSceneID).actPlayer == ActPlayer.Both)
 		{
 			if(Input.GetKeyDown(KeyCode.Q) || Input.GetKeyDown(KeyCode.JoystickButton3))
 			{
@@ -238,7 +238,7 @@ public class WindowEscBattle : MonoBehaviour
 		
 		if(anotherPlayer == true)
 		{
-			if(DataManager.Instance.player.curPlayer == CurPlayer.Soul)
+			if(DataManager.Instance.player.curPlayer == CurPlayer.Hun)
 			{
 				icon.spriteName = "head_shang";
 				CheckNameShang();
@@ -251,7 +251,7 @@ public class WindowEscBattle : MonoBehaviour
 		}
 		else
 		{
-			if(DataManager.Instance.player.curPlayer == CurPlayer.Soul)
+			if(DataManager.Instance.player.curPlayer == CurPlayer.Hun)
 			{
 				icon.spriteName = "head_hun";
 				CheckNameSoul();
@@ -426,7 +426,7 @@ public class WindowEscBattle : MonoBehaviour
 		count = 0;
 		if(icon != null)
 		{
-			if(DataManager.Instance.player.curPlayer == CurPlayer.Soul)
+			if(DataManager.Instance.player.curPlayer == CurPlayer.Hun)
 			{
 				icon.spriteName = "head_hun";
 				CheckNameSoul();
@@ -694,7 +694,7 @@ public class WindowEscBattle : MonoBehaviour
 			
 			int count = 0;
 			
-			if(DataManager.Instance.player.curPlayer == CurPlayer.Soul)
+			if(DataManager.Instance.player.curPlayer == CurPlayer.Hun)
 			{
 				for(int i = 0; i<DataManager.Instance.player.hunData.GetEquiptmentNum(); i++)
 				{
@@ -737,7 +737,7 @@ public class WindowEscBattle : MonoBehaviour
 					equipmentList.GetComponent<ItemList>().AddPlayerItem(DataManager.Instance.player.hunData.playerdata.playerEquipment[i]);
 				}
 			}
-			else if(DataManager.Instance.player.curPlayer == CurPlayer.Soul)
+			else if(DataManager.Instance.player.curPlayer == CurPlayer.Hun)
 			{
 				for(int i = 0; i<DataManager.Instance.player.shangData.GetEquiptmentNum(); i++)
 				{

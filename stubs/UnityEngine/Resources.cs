@@ -5,6 +5,7 @@ using System;
 using System.Collections.Generic;
 using System.IO;
 using System.Linq;
+using System.Reflection;
 using System.Xml;
 using System.Xml.Serialization;
 
@@ -39,7 +40,7 @@ namespace UnityEngine
 				{
 					using (FileStream s = File.OpenRead(xml))
 					{
-						Object o = (Object)new XmlSerializer(t).Deserialize(s);
+						Object o = (Object)new XmlSerializer(t, Overrides(t)).Deserialize(s);
 						o.name = Path.GetFileName(path);
 						return o;
 					}
@@ -50,6 +51,33 @@ namespace UnityEngine
 				return new TextAsset { name = Path.GetFileName(path), text = File.ReadAllText(file), bytes = File.ReadAllBytes(file) };
 			if (type != null && typeof(ScriptableObject).IsAssignableFrom(type)) return null;
 			return Placeholder(path, type ?? typeof(GameObject));
+		}
+
+		// Unity's serializer leaves out what it cannot store (dictionaries, interfaces); so does this.
+		static XmlAttributeOverrides Overrides(Type root)
+		{
+			XmlAttributeOverrides o = new XmlAttributeOverrides();
+			HashSet<Type> seen = new HashSet<Type>();
+			Stack<Type> todo = new Stack<Type>();
+			todo.Push(root);
+			while (todo.Count > 0)
+			{
+				Type t = todo.Pop();
+				if (t == null || !seen.Add(t) || t.IsPrimitive || t == typeof(string) || t.IsEnum) continue;
+				foreach (FieldInfo f in t.GetFields(BindingFlags.Public | BindingFlags.Instance | BindingFlags.DeclaredOnly))
+				{
+					Type ft = f.FieldType;
+					if (ft.IsInterface || typeof(System.Collections.IDictionary).IsAssignableFrom(ft) || typeof(Delegate).IsAssignableFrom(ft))
+					{
+						XmlAttributes ignore = new XmlAttributes { XmlIgnore = true };
+						o.Add(t, f.Name, ignore);
+						continue;
+					}
+					todo.Push(ft.IsArray ? ft.GetElementType() : ft.IsGenericType ? ft.GetGenericArguments()[0] : ft);
+				}
+				todo.Push(t.BaseType);
+			}
+			return o;
 		}
 
 		static Type RootType(string xml)
