@@ -58,6 +58,7 @@ namespace UnityEngine
 			{
 				if (c is Transform || c.destroyed) continue;
 				Component n = (Component)Activator.CreateInstance(c.GetType(), true);
+				InitSerializedFields(n, 0);
 				n.gameObject_ = dst;
 				dst.components.Add(n);
 				map[c] = n;
@@ -141,6 +142,32 @@ namespace UnityEngine
 			}
 			ok = false;
 			return null;
+		}
+
+		/// <summary>
+		/// Unity's serializer never leaves a serialized field of a script null: strings are empty,
+		/// arrays and lists empty, [Serializable] classes made. A new component gets the same.
+		/// </summary>
+		internal static void InitSerializedFields(object o, int depth)
+		{
+			if (depth > 7) return;
+			for (Type t = o.GetType(); t != null && t.Assembly != stubs; t = t.BaseType)
+				foreach (FieldInfo f in t.GetFields(BindingFlags.Instance | BindingFlags.Public | BindingFlags.NonPublic | BindingFlags.DeclaredOnly))
+				{
+					if (!Copied(f, t) || f.GetValue(o) != null) continue;
+					Type ft = f.FieldType;
+					object v = null;
+					if (ft == typeof(string)) v = "";
+					else if (ft.IsArray && ft.GetArrayRank() == 1) v = Array.CreateInstance(ft.GetElementType(), 0);
+					else if (ft.IsGenericType && ft.GetGenericTypeDefinition() == typeof(List<>)) v = Activator.CreateInstance(ft);
+					else if (ft.IsClass && ft.IsSerializable && !typeof(Object).IsAssignableFrom(ft) && !typeof(Delegate).IsAssignableFrom(ft)
+						&& ft.GetConstructor(BindingFlags.Instance | BindingFlags.Public | BindingFlags.NonPublic, null, Type.EmptyTypes, null) != null)
+					{
+						v = Activator.CreateInstance(ft, true);
+						InitSerializedFields(v, depth + 1);
+					}
+					if (v != null) f.SetValue(o, v);
+				}
 		}
 
 		static bool IsStubOwned(Type t)

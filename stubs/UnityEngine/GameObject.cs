@@ -74,6 +74,7 @@ namespace UnityEngine
 					if (req != null && GetComponent(req) == null) AddComponent(req);
 			}
 			Component c = (Component)Activator.CreateInstance(type, true);
+			Cloner.InitSerializedFields(c, 0);
 			c.gameObject_ = this;
 			components.Add(c);
 			Engine.ComponentAdded(c);
