@@ -803,6 +803,11 @@ public class EnemyController : MonoBehaviour
         BlinkToTarget(target.transform.position, new Vector3(offset.x, offset.y, 0.0f), true, true);
     }
 
+    public virtual void BlinkToTarget(Vector3 tartget, Vector3 offset)
+    {
+        BlinkToTarget(tartget, offset, true, true);
+    }
+
     public virtual void BlinkToTarget(Vector3 tartget, Vector3 offset, bool ignoreGround, bool ignoreLevelAttribute)
     {
         // Stored as a relative offset and used at the next UpdateMove, not moved right away.

@@ -22,7 +22,7 @@ public class FloatEnemy : TrapEnemy
 				break;
 			}
 		}
-		if(type == EnemyType.Unit || type == EnemyType.Flying)
+		if(type == EnemyType.Enemy || type == EnemyType.Flying)
 		{
 			ActLayer = GameObject.Find("DynamicLayerEnemy");
 			gameObject.GetComponent<exLayer>().parent = ActLayer.GetComponent<exLayer>();

@@ -27,7 +27,7 @@ public class FlyingEnemy : Enemy {
 				break;
 			}
 		}
-		if(type == EnemyType.Unit || type == EnemyType.Flying)
+		if(type == EnemyType.Enemy || type == EnemyType.Flying)
 		{
 			ActLayer = GameObject.Find("DynamicLayerEnemy");
 			ActLayer.GetComponent<exLayer>().InsertAt(0,gameObject.GetComponent<exLayer>());

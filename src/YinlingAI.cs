@@ -402,6 +402,15 @@ public class YinlingAI : EnemyAI, Shooter
 
 		return ret;
 	}
+
+	/// <summary>
+	/// For YinlingDashManager's bomb shot stages: no turn, no skill cooldown and no mind event; the
+	/// manager turns the boss itself.
+	/// </summary>
+	public bool Action_Yinling(YinlingAction action)
+	{
+		return Action_Yinling (action, false, false, null, false, null, null, null);
+	}
 	#endregion
 
 	//Receive the shot

@@ -1,0 +1,135 @@
+using UnityEngine;
+
+/// <summary>
+/// Ground enemy driven by a "LogicFSM" and an EnemyAI: hits from player or trap attacks on its own
+/// collider, or forwarded by an EnemyBody, go through ResovleAttack to Enemy.Attacked.
+/// </summary>
+public class UnitEnemy : Enemy {
+
+	[System.NonSerialized]
+	public CharacterController controller;
+
+	[System.NonSerialized]
+	public EnemyController enemyController;
+
+	protected override void Awake()
+	{
+		base.Awake();
+
+		isInvincible = false;
+		foreach(PlayMakerFSM fsm in GetComponents<PlayMakerFSM>())
+		{
+			if(fsm.FsmName.Equals("LogicFSM"))
+			{
+				logicFSM = fsm;
+				break;
+			}
+		}
+		// Ground and flying types are put at the front of the shared enemy draw layer.
+		if(type == EnemyType.Enemy || type == EnemyType.Flying)
+		{
+			ActLayer = GameObject.Find("DynamicLayerEnemy");
+			ActLayer.GetComponent<exLayer>().InsertAt(0,gameObject.GetComponent<exLayer>());
+			ActLayer.GetComponent<exLayer>().Dirty();
+		}
+
+		Camera.mainCamera.GetComponent<exLayerMng>().AddDirtyLayer((exLayer)Camera.mainCamera.GetComponent<exLayerMng>());
+
+		enemyController = GetComponent<EnemyController>();
+		controller = GetComponent<CharacterController>();
+		enemyAI = GetComponent<EnemyAI>();
+
+		// Other colliders do not collide with this CharacterController.
+		GetComponent<CharacterController>().detectCollisions = false;
+	}
+
+	protected override void Start()
+	{
+		base.Start();
+		isCrit = false;
+		SetCollision(ignoreCollision);
+	}
+
+	protected override void Update()
+	{
+		// The HP bar shows only while AI is on, the enemy is not a boss and no boss bar is
+		// showing.
+		if(enableAI)
+		{
+			if(!battleInfo.showbosshp && rank != EnemyRank.Boss)
+			{
+				battleInfo.enableEnemyHpBar = true;
+			}
+			else
+			{
+				battleInfo.enableEnemyHpBar = false;
+			}
+		}
+		else
+		{
+			battleInfo.enableEnemyHpBar = false;
+		}
+
+		base.Update();
+	}
+
+	protected override void OnTriggerEnter(Collider other)
+	{
+		ResovleTriggerEnter(other);
+	}
+
+	/// <summary>
+	/// Also called by EnemyBody for contacts on a child collider, and by Hun_attack for the queued
+	/// delayed hits.
+	/// </summary>
+	public void ResovleTriggerEnter(Collider other)
+	{
+		if(other.tag == "buff" && curHp > 0)
+		{
+			ResovleBuff(other);
+		}
+
+		if(other.tag == "playerattack" || other.tag == "trapattack")
+		{
+			ResovleAttack(other);
+		}
+	}
+
+	protected override void ResovleAttack(Collider other)
+	{
+		AttackProperty parentProperty = other.GetComponent<AttackProperty>();
+		// Hits whose AttackProperty is not inited yet are ignored.
+		if(!parentProperty.inited) return;
+
+		// At or below -HPdeadline further hits are ignored.
+		if(curHp <= -HPdeadline)
+		{
+			return;
+		}
+
+		// Damage is taken only while the FSM's Atkedable flag is true and AI or test mode is on.
+		bool atkedable = logicFSM.FsmVariables.GetFsmBool("Atkedable").Value;
+		if(atkedable)
+		{
+			if(enableAI || testMode)
+			{
+				if(blockAttack)
+				{
+					GameMain.Instance.player.GetComponent<PlatformerController>().attackBlock = true;
+				}
+
+				// When Defence returns true the hit is blocked: only attackEffect runs and no
+				// damage is applied.
+				if(!enemyAI.Defence(parentProperty))
+				{
+					Attacked(other);
+					isCrit = false;
+				}
+				else
+				{
+					attackEffect(parentProperty, false, true, other);
+				}
+			}
+		}
+	}
+}
