@@ -53,10 +53,10 @@ public class UnitEnemy : Enemy {
 	protected override void Update()
 	{
 		// The HP bar shows only while AI is on, the enemy is not a boss and no boss bar is
-		// showing.
-		if(enableAI)
+		// showing. EvilCocoonObject skips Enemy.Awake and so has no battleInfo.
+		if(battleInfo != null)
 		{
-			if(!battleInfo.showbosshp && rank != EnemyRank.Boss)
+			if(enableAI && !battleInfo.showbosshp && rank != EnemyRank.Boss)
 			{
 				battleInfo.enableEnemyHpBar = true;
 			}
@@ -64,10 +64,6 @@ public class UnitEnemy : Enemy {
 			{
 				battleInfo.enableEnemyHpBar = false;
 			}
-		}
-		else
-		{
-			battleInfo.enableEnemyHpBar = false;
 		}
 
 		base.Update();
