@@ -25,6 +25,7 @@ public class ItemManager : MonoBehaviour
 	{
 		ItemData loadItemData = (ItemData)Resources.Load(dir, typeof(ItemData));
 		itemData = (ItemData)Instantiate(loadItemData);
+		Debug.Log("Item table loaded: " + itemData.item.Count + " items");
 		itemData.CheckIntegrity();
 	}
 

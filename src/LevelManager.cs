@@ -41,6 +41,7 @@ public class LevelManager : MonoBehaviour
 	{
 		LevelData loadLevelData = (LevelData)Resources.Load(dir, typeof(LevelData));
 		levelData = (LevelData)Instantiate(loadLevelData);
+		Debug.Log("Level table loaded: " + levelData.level.Count + " levels");
 	}
 
 	void OnLevelWasLoaded(int level)

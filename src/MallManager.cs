@@ -24,6 +24,7 @@ public class MallManager : MonoBehaviour
 	{
 		MallData loadMallData = (MallData)Resources.Load(dir, typeof(MallData));
 		mallData = (MallData)Instantiate(loadMallData);
+		Debug.Log("Mall table loaded: " + mallData.mallItem.Count + " mall items");
 	}
 
 	/// <summary>

@@ -25,6 +25,7 @@ public class SkillManager : MonoBehaviour
 	{
 		SkillData loadSkillData = (SkillData)Resources.Load(dir, typeof(SkillData));
 		skillData = (SkillData)Instantiate(loadSkillData);
+		Debug.Log("Skill table loaded: " + skillData.skill.Count + " skills");
 		skillData.CheckIntegrity();
 	}
 

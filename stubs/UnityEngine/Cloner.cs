@@ -35,7 +35,7 @@ namespace UnityEngine
 			root.name = go.name + "(Clone)";
 			Transform rt = root.transform;
 			rt.localPos = position ?? go.transform.position;
-			rt.localRot = rotation ?? go.transform.rotation;
+			rt.localRot = Quaternion.Normalized(rotation ?? go.transform.rotation);
 			rt.localScl = go.transform.lossyScale;
 			foreach (KeyValuePair<object, object> p in new List<KeyValuePair<object, object>>(map))
 				if (p.Key is Component && !(p.Key is Transform)) CopyFields(p.Key, p.Value, map, 0);

@@ -83,6 +83,8 @@ namespace UnityEngine
 			else { float s = Mathf.Sqrt(1 + m22 - m00 - m11) * 2; q = new Quaternion((m02 + m20) / s, (m12 + m21) / s, 0.25f * s, (m10 - m01) / s); }
 			return Normalize(q);
 		}
+		// Transforms keep unit rotations: Unity scales what is set on them, and a zero one is no turn.
+		internal static Quaternion Normalized(Quaternion q) { return Normalize(q); }
 		static Quaternion Normalize(Quaternion q)
 		{
 			float n = Mathf.Sqrt(Dot(q, q));
