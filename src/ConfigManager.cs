@@ -112,6 +112,7 @@ public class ConfigManager : MonoBehaviour {
 	}
 
 	public void ApplayConfig(){
+		GameHandler.Instance.chatVoice.volume = configData.voice;
 		// Debug builds skip applying resolution and quality, but the config is still saved.
 		if( !Debug.isDebugBuild ){
 			Screen.SetResolution( configData.resolutionWidth, configData.resolutionHeight, configData.isFullScreen );
