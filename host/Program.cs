@@ -32,6 +32,7 @@ public static class Host
 		main.gameVer = GameVersion;
 		main.gameLanguage = GameLanguage.English;
 		GameObject ui = Child(prefab, "UI");
+		ui.AddComponent<UIRoot>();
 		main.UI = ui.AddComponent<TelvoRioUI>();
 		GameObject notes = Child(ui, "NotificationWindow");
 		main.UI.notificationWindow = notes.AddComponent<NotificationWindow>();
