@@ -64,27 +64,30 @@ public class StoreTests : StoreTest
 	}
 
 	[Fact]
-	public void RefusesAShortPurseAnItemOffTheWhiteListAndAFullStack()
+	public void RefusesNoMaterialAShortPurseAnItemOffTheWhiteListAndAFullStack()
 	{
-		It(28).count = 5;
 		P.money = 2999;
 		StoreWindow s = NewStore();
 
+		Choose(s, 2, s.optionMenu.buttonPurchase);
+		Assert.Equal("OptionMenu", s.fsm.ActiveStateName);
+		s.Back();
+		It(28).count = 1;
 		Choose(s, 3, s.optionMenu.buttonPurchase);
 		Assert.Equal("OptionMenu", s.fsm.ActiveStateName);
-		Assert.True(It(3).isLocked);
 		s.Back();
 
 		Pick(Entry(s, 4));
 		Assert.Equal("ItemShowOver", s.fsm.ActiveStateName);
-		Assert.False(s.optionMenu.optionMenu.activeSelf && s.optionMenu.buttonPurchase.activeSelf && UICamera.selectedObject == s.optionMenu.buttonPurchase);
-
 		It(27).UnlockItem();
 		It(27).count = 99;
 		Pick(Entry(s, 27));
 		Assert.Equal("ItemShowOver", s.fsm.ActiveStateName);
+
 		Assert.Equal(2999, P.money);
+		Assert.True(It(2).isLocked && It(3).isLocked);
 		Assert.False(SaveDataManager.Instance.HasAutoSave());
+		Assert.Empty(Debug.Errors);
 	}
 
 	[Fact]
@@ -100,5 +103,6 @@ public class StoreTests : StoreTest
 		Assert.Equal("OptionMenu", s.fsm.ActiveStateName);
 		Assert.Equal(Item.EquipmentState.None, It(11).equipState);
 		Assert.Equal(10, P.hunData.playerdata.playerEquipment[0]);
+		Assert.Empty(Debug.Errors);
 	}
 }

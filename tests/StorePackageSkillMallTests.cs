@@ -111,5 +111,6 @@ public class StoreMallTests : StoreTest
 		w.ConfirmPurchase();
 		Assert.Equal(0, P.gold);
 		Assert.Equal(99, It(27).count);
+		Assert.Empty(Debug.Errors);
 	}
 }
