@@ -1,3 +1,4 @@
+using HutongGames.PlayMaker;
 using UnityEngine;
 using Xunit;
 
@@ -12,13 +13,18 @@ public class StorePackageTests : StoreTest
 		P.hunData.playerdata.playerEquipment[0] = 1;
 		PackageWindow w = NewPackage();
 		States(w.itemScreenFsm, "Choose", "Confirm", "Confirming");
+		FsmVariables v = w.itemScreenFsm.FsmVariables;
 		GameObject slot = w.playerItemList.item[0];
 		GameObject two = w.packageItemList.item.Find(go => go.GetComponent<UIItem>().itemID == 2);
-		UICamera.Click(two);
+		Pick(slot);
+		Assert.Equal("Change", w.equipmentInfo.text);
+		v.GetFsmInt("windowID").Value = 2;
+		Pick(two);
+		Assert.Equal("Equip", w.equipmentInfo.text);
 		Assert.Equal("Confirming", w.itemScreenFsm.ActiveStateName);
 
-		w.itemScreenFsm.FsmVariables.GetFsmGameObject("lastLeftSelectedObject").Value = slot;
-		w.itemScreenFsm.FsmVariables.GetFsmGameObject("lastRightSelectedObject").Value = two;
+		v.GetFsmGameObject("lastLeftSelectedObject").Value = slot;
+		v.GetFsmGameObject("lastRightSelectedObject").Value = two;
 		w.ConfirmChange();
 		Assert.Equal(2, P.hunData.playerdata.playerEquipment[0]);
 		Assert.Equal(2, slot.GetComponent<UIItem>().itemID);
