@@ -22,7 +22,7 @@ public static class GlobalSystemData
 	public const int ENEMY_HP_BACK_LENGTH = 60;
 
 	// What the demo allows: a few IDs of each table.
-	static readonly int[] whiteListItem = { 1, 2, 3, 10, 11, 27, 28 };
+	static readonly int[] whiteListItem = { 1, 2, 3, 10, 11, 12, 27, 28 };
 	static readonly int[] whiteListSkill = { 1, 2, 3, 4, 5, 21, 22, 23, 24, 25 };
 	static readonly int[] whiteListEnemy = { 0, 1, 2, 3 };
 	static readonly int[] whiteListBook = { 0, 1, 2 };

@@ -105,4 +105,23 @@ public class StoreTests : StoreTest
 		Assert.Equal(10, P.hunData.playerdata.playerEquipment[0]);
 		Assert.Empty(Debug.Errors);
 	}
+
+	[Fact]
+	public void AHunItemIsPaidInHunPointsAndRefusedWhenThePointsFallShort()
+	{
+		It(28).count = 1;
+		P.SetPoint(1199, CurPlayer.Hun);
+		StoreWindow s = NewStore();
+		Choose(s, 12, s.optionMenu.buttonPurchase);
+		Assert.Equal("OptionMenu", s.fsm.ActiveStateName);
+		s.Back();
+
+		P.SetPoint(1500, CurPlayer.Hun);
+		Choose(s, 12, s.optionMenu.buttonPurchase);
+		s.ConfirmPurchase();
+		Assert.Equal(300, P.GetPoint(CurPlayer.Hun));
+		Assert.Equal(15000, P.money);
+		Assert.False(It(12).isLocked);
+		Assert.Empty(Debug.Errors);
+	}
 }
