@@ -229,3 +229,126 @@ public class PauseMenuTests : WindowsTest
 		Assert.Equal(-1, Game.nextTipsIndex);
 	}
 }
+
+public class HubTests : WindowsTest
+{
+	GameObject towerButton, bossButton;
+
+	ExitWindow Hub(int levelID = 0)
+	{
+		Play(levelID, GameState.SnakeHouse);
+		ExitWindow hub = Scene.Window<ExitWindow>("ExitWindow");
+		Scene.Graph(hub.GetComponent<PlayMakerFSM>(), "ShowMenu>ExitMenuShowOver", "ShowOptionMenu", "NextStep>ShowDiffcult", "ShowDiffcult",
+			"ShowConfirm", "LoadLevel", "ShowBook", "ShowTutor", "ShowCreature");
+		Scene.Parts(hub.tower = new ModeButton(), towerButton = Scene.Button("tower", hub, "InfinitiBattle"));
+		Scene.Parts(hub.bossRush = new ModeButton(), bossButton = Scene.Button("bossRush", hub, "BossRush"));
+		hub.tower.collider = towerButton.GetComponent<BoxCollider>();
+		hub.bossRush.collider = bossButton.GetComponent<BoxCollider>();
+		hub.doubleOption.AddComponent<BoxCollider>();
+		Engine.Frame();
+		hub.GetComponent<PlayMakerFSM>().SendEvent("ShowMenu");
+		return hub;
+	}
+
+	WindowDifficult Difficulty()
+	{
+		WindowDifficult window = Scene.Window<WindowDifficult>("DifficultWindow");
+		Scene.Graph(window.GetComponent<PlayMakerFSM>(), "HideMenu");
+		Scene.Graph(window.menu.AddComponent<PlayMakerFSM>(), "NextStep", "Restart");
+		Engine.Frame();
+		return window;
+	}
+
+	[Fact]
+	public void TowerAndBossRushStayLockedUntilEveryLevelIsBeaten()
+	{
+		ExitWindow hub = Hub();
+		Assert.Equal("askx", hub.tower.pic.spriteName);
+		Assert.False(hub.bossRush.collider.enabled);
+		Assert.True(hub.tower.info.enabled);
+
+		UICamera.Click(towerButton);
+		Engine.Frame();
+		Assert.Equal(0, Game.nextSceneID);
+		Assert.Equal("ExitMenuShowOver", hub.GetComponent<PlayMakerFSM>().ActiveStateName);
+		Assert.Equal("UI_Snakehouse_modelocked", hub.info.key);
+
+		WindowDifficult difficulty = Difficulty();
+		difficulty.OnExtremeButtonSP();
+		Assert.NotEqual(GameDifficult.Level4, Game.specialGameDifficult);
+		Assert.Equal("Idle", difficulty.GetComponent<PlayMakerFSM>().ActiveStateName);
+		Assert.Equal(GlobalSystemData.GRAY_COLOR, difficulty.level4Label.color);
+	}
+
+	[Fact]
+	public void BossRushOpensOnceEveryLevelIsBeatenWithItsRecordAndSpecialDifficulty()
+	{
+		Achievements.GetAchievement(200019);
+		ExitWindow hub = Hub();
+		PlayMakerFSM fsm = hub.GetComponent<PlayMakerFSM>();
+		Assert.True(hub.bossRush.collider.enabled);
+		GameDataManager.Instance.gameData.bossRushBestTime[1 * 4 + 2] = 3725f;
+
+		UICamera.Click(bossButton);
+		Assert.Equal(90106, Game.nextSceneID);
+		Assert.Equal("ShowOptionMenu", fsm.ActiveStateName);
+		Assert.Same(hub.singleOption, UICamera.selectedObject);
+		hub.DoubleMode();
+		Engine.Frame();
+		Assert.Equal(GameMode.Double, Game.gameMode);
+		Assert.True(hub.bossLabel.enabled);
+		hub.OnLevel3ButtonHover();
+		Assert.Equal("01:02:05", hub.bossNumber.text);
+		hub.OnLevel4ButtonHover();
+		Assert.Equal("--:--:--", hub.bossNumber.text);
+
+		WindowDifficult difficulty = Difficulty();
+		difficulty.HoverNoviceButtonSP();
+		difficulty.OnHardButtonSP();
+		Assert.Equal("ChangeScene", Camera.ActiveStateName);
+		Application.LoadLevel(Game.nextSceneName);
+		Engine.Frame();
+		Assert.Equal(GameDifficult.Level3, Game.gameDifficult);
+		Assert.Equal(GameDifficult.Level1, Game.s_gameDifficult);
+	}
+
+	[Fact]
+	public void ContinueInTownPicksADifficultyAndStartsANewStory()
+	{
+		ExitWindow hub = Hub();
+		hub.Continue();
+		Assert.Equal(90103, Game.nextSceneID);
+		Assert.Equal("ShowDiffcult", hub.GetComponent<PlayMakerFSM>().ActiveStateName);
+
+		WindowDifficult difficulty = Difficulty();
+		difficulty.OnNormalButton();
+		Assert.Equal(GameDifficult.Level2, Game.gameDifficult);
+		Assert.True(SaveDataManager.Instance.HasAutoSave());
+		Assert.Equal(90100, Game.nextSceneID);
+		Assert.Equal("NextStep", difficulty.menu.GetComponent<PlayMakerFSM>().ActiveStateName);
+		Assert.Empty(Debug.Errors);
+	}
+
+	[Fact]
+	public void OtherModesSetTheNextSceneAndMode()
+	{
+		ExitWindow hub = Hub(90105);
+		PlayMakerFSM fsm = hub.GetComponent<PlayMakerFSM>();
+		hub.Continue();
+		Assert.Equal("ShowConfirm", fsm.ActiveStateName);
+		hub.Confirm();
+		Assert.Equal(0, Game.nextSceneID);
+		Assert.Equal("ChangeScene", Camera.ActiveStateName);
+
+		DataManager.Instance.player.curPlayer = CurPlayer.Shang;
+		hub.Dual();
+		Assert.Equal(90114, Game.nextSceneID);
+		Assert.Equal(GameMode.Fight, Game.gameMode);
+		Assert.Equal(CurPlayer.Hun, DataManager.Instance.player.curPlayer);
+		hub.Free();
+		Assert.Equal(90101, Game.nextSceneID);
+		hub.ShowCreature();
+		Assert.Equal("ShowCreature", fsm.ActiveStateName);
+		Assert.Empty(Debug.Errors);
+	}
+}
