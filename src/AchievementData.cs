@@ -50,12 +50,13 @@ public class AchievementData : ScriptableObject
     }
 
     /// <summary>
-    /// Only the first award notifies and pays: an achievement already held gets nothing.
+    /// Only the first award notifies and pays: an achievement already held gets nothing, nor does
+    /// one the demo disables (CheckIntegrity would take it back at the next save).
     /// </summary>
     public void GetAchievement(int id)
     {
         Achievement a = GetAchievementInfo(id);
-        if (a == null || a.enable)
+        if (a == null || a.enable || (GlobalSystemData.IsDemo() && !GlobalSystemData.IsWhiteListAchievement(id)))
         {
             return;
         }

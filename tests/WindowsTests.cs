@@ -352,3 +352,168 @@ public class HubTests : WindowsTest
 		Assert.Empty(Debug.Errors);
 	}
 }
+
+public class ResultsTests : WindowsTest
+{
+	static Player Hero { get { return DataManager.Instance.player; } }
+
+	/// <summary>What saving at the level's first check point needs: the player and the check point.</summary>
+	void CheckPoint()
+	{
+		Game.player = new GameObject("Player");
+		new GameObject("SpawnPoint0_Check").AddComponent<SpawnPoint>();
+	}
+
+	[Fact]
+	public void RankWindowWritesTheGradeAndPaysTheRewardsAsCoins()
+	{
+		Play(10300);
+		Game.gameDifficult = GameDifficult.Level2;
+		foreach (string anim in new[] { "UICoinAnim", "UIGoldAnim" })
+		{
+			GameObject coin = Engine.NewPrefab("GameItem/" + anim);
+			coin.AddComponent<UICoinAnim>();
+			coin.AddComponent<Animation>();
+		}
+		new GameObject("Sprite (money2)");
+		new GameObject("Sprite (gold)");
+		RankWindow rank = Scene.Window<RankWindow>("RankWindow");
+		Scene.Graph(rank.fsm, "HideMenu");
+		LevelManager.Instance.tempGrade.skillCombo = 10000;
+		LevelManager.Instance.tempGrade.damage = 3;
+		Engine.Frames(10);
+		Achievements.GetAchievement(1); // held: the coins below earn no achievement
+		int money = Hero.GetMoney(), gold = Hero.GetGold();
+
+		rank.UpdateData();
+		LevelGrade grade = LevelManager.Instance.levelData.GetLevel(10300).levelGrade[1];
+		Assert.Equal(LevelRank.B, grade.rank);
+		Assert.Equal("rankB", rank.rankPic.spriteName);
+		Assert.InRange(grade.scores, 30001, 50000);
+		Assert.Equal(grade.scores.ToString(), rank.score.text);
+		Assert.Equal(3, grade.damage);
+		Assert.Equal(LevelManager.Instance.tempGrade.bestTime, grade.bestTime);
+		Assert.True(rank.totalPointRecord.gameObject.activeSelf);
+
+		rank.StartShowReward();
+		Engine.Frames(100);
+		Assert.Equal("3000", rank.rewardMoney.text);
+		Assert.Equal("200", rank.rewardGold.text);
+		Input.Tap(KeyCode.J);
+		Engine.Frames(3);
+		Assert.Equal(money + 1000, Hero.GetMoney());
+		Assert.Equal(gold + 10, Hero.GetGold());
+		Input.Tap(KeyCode.J);
+		Engine.Frames(2);
+		Assert.Equal(money + 3000, Hero.GetMoney());
+		Assert.Equal(gold + 200, Hero.GetGold());
+		Input.Tap(KeyCode.J);
+		Engine.Frame();
+		Assert.Equal("HideMenu", rank.fsm.ActiveStateName);
+		Assert.Empty(Debug.Errors);
+	}
+
+	[Fact]
+	public void BossRushUnderFiveMinutesRanksSAndPaysGold()
+	{
+		Play(90106);
+		CheckPoint();
+		Game.gameMode = GameMode.Double;
+		Game.specialGameDifficult = GameDifficult.Level2;
+		Game.bossRushTime = 250f;
+		int gold = Hero.GetGold(), pills = ItemManager.Instance.GetItemInfo(27).count;
+		BossRushRewardWindow window = Scene.Window<BossRushRewardWindow>("BossRushRewardWindow");
+
+		window.ShowBossRushRewardWindow();
+		Assert.Equal("rankS", window.rankPic.spriteName);
+		Assert.Equal("00:04:10:00", window.totalTime.text);
+		Assert.Equal(250f, GameDataManager.Instance.gameData.bossRushBestTime[1 * 4 + 1]);
+		Assert.True(Achievements.GetAchievementInfo(400016).enable);
+		Assert.Equal(pills + 1, ItemManager.Instance.GetItemInfo(27).count);
+		Assert.Equal((int)((300 * 7 + 10 * 6 * 3) * 1.2f), Hero.GetGold() - gold);
+		Assert.True(SaveDataManager.Instance.HasAutoSave());
+
+		window.OnButtonExit();
+		Assert.Equal(GameMode.Single, Game.gameMode);
+		Assert.Equal(GameDifficult.Level2, Game.s_gameDifficult);
+		Assert.Equal("ChangeScene", Camera.ActiveStateName);
+		Assert.Empty(Debug.Errors);
+	}
+
+	[Fact]
+	public void TowerPaysForTheFloorsReachedAndKeepsTheBest()
+	{
+		Play(90117);
+		CheckPoint();
+		new GameObject("InitGameEvent").AddComponent<PlayMakerFSM>().FsmVariables.GetFsmInt("Level").Value = 23;
+		TowerRankWindow window = Scene.Window<TowerRankWindow>("TowerRankWindow");
+		Engine.Frame();
+		int gold = Hero.GetGold();
+
+		window.UpdateBestLevelNumber();
+		window.ShowWindow();
+		Assert.Equal(23, GameDataManager.Instance.gameData.towerBestLevel[(int)Game.gameDifficult]);
+		Assert.True(window.levelUp.activeSelf);
+		Assert.Equal("2044", window.moenyLabel.text);
+		Assert.Equal(gold + 2044, Hero.GetGold());
+		Assert.True(window.dieLabel.enabled);
+		Assert.Empty(Debug.Errors);
+	}
+
+	DieWindow Die(int pills)
+	{
+		Play(10300);
+		DieWindow die = Scene.Window<DieWindow>("DieWindow");
+		Scene.Graph(die.GetComponent<PlayMakerFSM>(), "ShowMenu", "HideMenu>Idle");
+		if (pills > 0) ItemManager.Instance.itemData.AcquireItem(27, pills);
+		die.ShowWindow();
+		Assert.Equal(pills.ToString(), die.itemLeft.text);
+		Assert.Equal(GameState.Pause, Game.gameState);
+		return die;
+	}
+
+	[Fact]
+	public void ReviveSpendsARevivePill()
+	{
+		DieWindow die = Die(2);
+		int revived = 0;
+		EventManager.Instance.RegisterEvent(EventDefine.UseNirvana, (id, sender, e) => revived++);
+
+		die.Nirvana();
+		Assert.Equal(1, revived);
+		Assert.Equal(1, ItemManager.Instance.GetItemInfo(27).count);
+		Assert.Equal(GameState.Play, Game.gameState);
+		Assert.Equal("Idle", die.GetComponent<PlayMakerFSM>().ActiveStateName);
+	}
+
+	[Fact]
+	public void NoReviveWithoutARevivePill()
+	{
+		DieWindow die = Die(0);
+		int revived = 0;
+		EventManager.Instance.RegisterEvent(EventDefine.UseNirvana, (id, sender, e) => revived++);
+
+		die.Nirvana();
+		Assert.Equal(0, revived);
+		Assert.Equal(0, ItemManager.Instance.GetItemInfo(27).count);
+		Assert.True(die.isWindowEnable);
+		Assert.Equal(GameState.Pause, Game.gameState);
+	}
+
+	[Fact]
+	public void LeavingADuelRestoresTheDifficultyItStartedWith()
+	{
+		Play(90114);
+		Game.gameMode = GameMode.Fight;
+		Game.gameDifficult = GameDifficult.Level3;
+		FightDieWindow window = Scene.Window<FightDieWindow>("FightDieWindow");
+		Engine.Frame();
+		Game.gameDifficult = GameDifficult.Level1;
+
+		window.OnButtonExit();
+		Assert.Equal(GameDifficult.Level3, Game.gameDifficult);
+		Assert.Equal(GameMode.Single, Game.gameMode);
+		Assert.Equal(0, Game.nextSceneID);
+		Assert.Equal("ChangeScene", Camera.ActiveStateName);
+	}
+}
