@@ -8,16 +8,17 @@ public class WindowMainMap : MonoBehaviour
 	public int selectedLevel = -1;
 
 	/// <summary>
-	/// Picks the level of a map button (the button's UIButtonMessage sends itself); a locked
-	/// level cannot be picked.
+	/// Picks the level of a map button, a LevelButton node or a MapLevelButton (the button's
+	/// UIButtonMessage sends itself); a locked level cannot be picked.
 	/// </summary>
 	public void SelectLevel(GameObject button)
 	{
-		MapLevelButton levelButton = button.GetComponent<MapLevelButton>();
-		Level level = LevelManager.Instance.levelData.GetLevel(levelButton.levelID);
+		LevelButton node = button.GetComponent<LevelButton>();
+		int levelID = node != null ? node.levelID : button.GetComponent<MapLevelButton>().levelID;
+		Level level = LevelManager.Instance.levelData.GetLevel(levelID);
 		if (level != null && level.enable)
 		{
-			selectedLevel = levelButton.levelID;
+			selectedLevel = levelID;
 		}
 	}
 

@@ -180,6 +180,7 @@ public class PauseMenuTests : WindowsTest
 		Engine.Frame();
 		Assert.True(esc.isWindowEnable);
 		Assert.Equal("MenuShowOver", esc.fsm.ActiveStateName);
+		Assert.Empty(Debug.Errors);
 	}
 
 	[Fact]
@@ -217,7 +218,7 @@ public class PauseMenuTests : WindowsTest
 	public void RestartReloadsTheCurrentLevelFromItsFirstSpawnPoint()
 	{
 		Play(10805);
-		SpawnPoints points = Scene.Window<SpawnPoints>("SpawnPoints");
+		SpawnPoints points = new GameObject("SpawnPoints").AddComponent<SpawnPoints>();
 		points.spawnpoints = new[] { Wire.Child(points.gameObject, "SpawnPoint0").AddComponent<SpawnPoint>().gameObject };
 		WindowEscBattle esc = Menu();
 		DataManager.Instance.player.spawnpointid = 0;
@@ -227,6 +228,7 @@ public class PauseMenuTests : WindowsTest
 		Assert.Equal("ChangeScene", Camera.ActiveStateName);
 		Assert.Equal(10805, Game.nextSceneID);
 		Assert.Equal(-1, Game.nextTipsIndex);
+		Assert.Empty(Debug.Errors);
 	}
 }
 
@@ -278,6 +280,7 @@ public class HubTests : WindowsTest
 		Assert.NotEqual(GameDifficult.Level4, Game.specialGameDifficult);
 		Assert.Equal("Idle", difficulty.GetComponent<PlayMakerFSM>().ActiveStateName);
 		Assert.Equal(GlobalSystemData.GRAY_COLOR, difficulty.level4Label.color);
+		Assert.Empty(Debug.Errors);
 	}
 
 	[Fact]
@@ -310,6 +313,7 @@ public class HubTests : WindowsTest
 		Engine.Frame();
 		Assert.Equal(GameDifficult.Level3, Game.gameDifficult);
 		Assert.Equal(GameDifficult.Level1, Game.s_gameDifficult);
+		Assert.Empty(Debug.Errors);
 	}
 
 	[Fact]
@@ -484,6 +488,7 @@ public class ResultsTests : WindowsTest
 		Assert.Equal(1, ItemManager.Instance.GetItemInfo(27).count);
 		Assert.Equal(GameState.Play, Game.gameState);
 		Assert.Equal("Idle", die.GetComponent<PlayMakerFSM>().ActiveStateName);
+		Assert.Empty(Debug.Errors);
 	}
 
 	[Fact]
@@ -498,6 +503,7 @@ public class ResultsTests : WindowsTest
 		Assert.Equal(0, ItemManager.Instance.GetItemInfo(27).count);
 		Assert.True(die.isWindowEnable);
 		Assert.Equal(GameState.Pause, Game.gameState);
+		Assert.Empty(Debug.Errors);
 	}
 
 	[Fact]
@@ -515,5 +521,154 @@ public class ResultsTests : WindowsTest
 		Assert.Equal(GameMode.Single, Game.gameMode);
 		Assert.Equal(0, Game.nextSceneID);
 		Assert.Equal("ChangeScene", Camera.ActiveStateName);
+		Assert.Empty(Debug.Errors);
+	}
+
+	/// <summary>A duel player: its scripts stay still (the object is inactive), its behaviour FSM runs apart.</summary>
+	static GameObject Fighter(string name)
+	{
+		GameObject body = new GameObject(name);
+		body.SetActive(false);
+		body.AddComponent<BoxCollider>().enabled = false;
+		PlatformerController controller = body.AddComponent<PlatformerController>();
+		controller.hunStatus = body.AddComponent<HunStatus>();
+		controller.shangStatus = body.AddComponent<ShangStatus>();
+		controller.behaviorLogic = Scene.Graph(new GameObject(name + "Logic").AddComponent<PlayMakerFSM>(), "Respawn");
+		return body;
+	}
+
+	[Fact]
+	public void ANewDuelRoundRespawnsBothPlayersWithFullHealth()
+	{
+		Play(90114);
+		Game.gameMode = GameMode.Fight;
+		PlayMakerFSM reset = Scene.Graph(new GameObject("ResetPlayer").AddComponent<PlayMakerFSM>(), "Reset");
+		GameObject one = Hero.playerObject = Fighter("Player1"), two = Hero.player2Object = Fighter("Player2");
+		FightDieWindow window = Scene.Window<FightDieWindow>("FightDieWindow");
+		Scene.Graph(window.GetComponent<PlayMakerFSM>(), "Hide");
+		Hero.shangData.playerdata.cur_hp = 0;
+		Hero.shangData.playerdata.status = PlayerStatus.Die;
+
+		window.OnButtonReset();
+		Assert.Equal("Reset", reset.ActiveStateName);
+		Assert.Equal(Hero.GetMAXHP(CurPlayer.Shang), Hero.shangData.playerdata.cur_hp);
+		Assert.Equal(PlayerStatus.Normal, Hero.shangData.playerdata.status);
+		Assert.True(one.GetComponent<BoxCollider>().enabled && two.GetComponent<BoxCollider>().enabled);
+		Assert.Equal("Respawn", one.GetComponent<PlatformerController>().behaviorLogic.ActiveStateName);
+		Assert.Equal("Respawn", two.GetComponent<PlatformerController>().behaviorLogic.ActiveStateName);
+		Assert.Equal("Hide", window.GetComponent<PlayMakerFSM>().ActiveStateName);
+		Assert.Empty(Debug.Errors);
+	}
+}
+
+public class MapTests : WindowsTest
+{
+	WindowMainMap map;
+
+	GameObject MapButton(int levelID)
+	{
+		GameObject button = Scene.Button("Level" + levelID, map, "SelectLevel");
+		Wire.Child(button, "Sprite").AddComponent<UISprite>();
+		button.AddComponent<UIImageButton>();
+		MapLevelButton level = button.AddComponent<MapLevelButton>();
+		level.levelID = levelID;
+		level.spriteName = "map" + levelID;
+		return button;
+	}
+
+	LevelButton Node(int levelID)
+	{
+		LevelButton node = Scene.Button("Node" + levelID, map, "SelectLevel").AddComponent<LevelButton>();
+		node.levelID = levelID;
+		node.targetPos = Wire.Child(node.gameObject, "Target");
+		node.buttonBackGround = Wire.Child(node.gameObject, "Back").AddComponent<UISprite>();
+		node.buttonBackGround.gameObject.AddComponent<TweenColor>().enabled = false;
+		return node;
+	}
+
+	[Fact]
+	public void OnlyUnlockedLevelsArePickedAndEscQuitsWhileNoneIs()
+	{
+		Play(0);
+		map = new GameObject("MainMap").AddComponent<WindowMainMap>();
+		GameObject open = MapButton(90100), locked = MapButton(90101);
+		QuiteMap quit = Scene.Window<QuiteMap>("QuiteMap");
+		Scene.Graph(quit.fsm, "ShowMenu", "Quite", "HideMenu>Idle");
+		LevelInfoWindow info = Scene.Window<LevelInfoWindow>("LevelInfoWindow");
+		quit.mainMap = info.mainMap = map;
+		Engine.Frame();
+		Assert.Equal("map90100_unlocked", open.GetComponent<UIImageButton>().target.spriteName);
+		Assert.Equal("map90101_locked", locked.GetComponent<UIImageButton>().hoverSprite);
+
+		UICamera.Click(locked);
+		Assert.Equal(-1, map.selectedLevel);
+		UICamera.Click(open);
+		Assert.Equal(90100, map.selectedLevel);
+		info.ShowLevelInfo();
+		Assert.True(info.label.gameObject.activeSelf);
+		Input.Tap(KeyCode.Escape);
+		Engine.Frame();
+		Assert.Equal("Idle", quit.fsm.ActiveStateName);
+
+		map.Deselect();
+		Engine.Frame();
+		info.ShowLevelInfo();
+		Assert.False(info.label.gameObject.activeSelf);
+		Input.Tap(KeyCode.Escape);
+		Engine.Frame();
+		Assert.Equal("ShowMenu", quit.fsm.ActiveStateName);
+		quit.Confirm();
+		Assert.Equal("Quite", quit.fsm.ActiveStateName);
+		Assert.Empty(Debug.Errors);
+	}
+
+	[Fact]
+	public void ANewlyUnlockedNodeShowsItselfOnceAndCanBePicked()
+	{
+		Play(0);
+		new GameObject("Level").AddComponent<LevelAttributes>();
+		CameraScrolling scrolling = Camera.gameObject.AddComponent<CameraScrolling>();
+		map = new GameObject("MainMap").AddComponent<WindowMainMap>();
+		Level level = LevelManager.Instance.levelData.GetLevel(90102);
+		level.enable = level.enableAnim = true;
+		LevelButton node = Node(90102), locked = Node(90101);
+		Engine.Frame();
+
+		Assert.Equal(GameState.GameEvent, Game.gameState);
+		Assert.Same(node.targetPos.transform, scrolling.target);
+		Assert.True(node.buttonBackGround.GetComponent<TweenColor>().enabled);
+		Assert.False(locked.buttonBackGround.GetComponent<TweenColor>().enabled);
+		Assert.False(level.enableAnim);
+		node.ShowOver();
+		Assert.Equal(GameState.Play, Game.gameState);
+
+		UICamera.Click(locked.gameObject);
+		Assert.Equal(-1, map.selectedLevel);
+		UICamera.Click(node.gameObject);
+		Assert.Equal(90102, map.selectedLevel);
+		Assert.Empty(Debug.Errors);
+	}
+
+	[Fact]
+	public void LevelRecordShowsEachDifficultysScoreAndRank()
+	{
+		Play(0);
+		LevelRecordWindow record = Scene.Window<LevelRecordWindow>("LevelRecordWindow");
+		Scene.Graph(record.fsm, "ShowMenu", "HideMenu>Idle");
+		LevelGrade[] grades = LevelManager.Instance.levelData.GetLevel(10300).levelGrade;
+		grades[1].scores = 36000;
+		grades[1].rank = LevelRank.B;
+		grades[3].rank = LevelRank.S;
+
+		record.ShowLevelRecord(10300);
+		Assert.Equal("ShowMenu", record.fsm.ActiveStateName);
+		Assert.Equal("0", record.easyScore.text);
+		Assert.Equal("rankE", record.easyPic.spriteName);
+		Assert.Equal("36000", record.normalScore.text);
+		Assert.Equal("rankB", record.normalPic.spriteName);
+		Assert.Equal("rankS", record.extremePic.spriteName);
+		record.HideLevelRecord();
+		Assert.Equal("Idle", record.fsm.ActiveStateName);
+		Assert.Empty(Debug.Errors);
 	}
 }
