@@ -1,5 +1,3 @@
-using System;
-using System.Linq;
 using UnityEngine;
 using Xunit;
 
@@ -75,7 +73,7 @@ static class Scene
 	}
 
 	/// <summary>The list's row prefab: a button with a collider and key links, and the row script T.</summary>
-	public static T Row<T>(ItemList list) where T : Component
+	public static void Row<T>(ItemList list) where T : Component
 	{
 		GameObject row = Engine.NewPrefab("Test/" + list.name + "Row");
 		row.AddComponent<BoxCollider>();
@@ -88,7 +86,6 @@ static class Scene
 			else if (f.FieldType == typeof(GameObject))
 				f.SetValue(script, Asset(row, f.Name).AddComponent<UILabel>().gameObject);
 		list.newItem = row;
-		return script;
 	}
 }
 
