@@ -968,6 +968,8 @@ public class SaveDataManager : MonoBehaviour
         }
         Debug.Log("Load Game " + id);
         gameDataSaves[id].savedata.Load();
+        // The equipment just loaded gives the heroes their bonuses.
+        DataManager.Instance.UpdateEquipment();
         return true;
     }
 
