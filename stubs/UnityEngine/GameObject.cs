@@ -41,8 +41,9 @@ namespace UnityEngine
 			get
 			{
 				if (isAsset || destroyed) return false;
+				// What hangs under a prefab asset is part of the asset: outside the scene.
 				for (Transform t = transform; t != null; t = t.parentTransform)
-					if (!t.gameObject_.activeSelfFlag) return false;
+					if (!t.gameObject_.activeSelfFlag || t.gameObject_.isAsset) return false;
 				return true;
 			}
 		}
