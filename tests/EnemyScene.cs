@@ -53,6 +53,7 @@ public abstract class EnemyTest : GameTest
 		new GameObject("Sprite (money2)").transform.position = new Vector3(100, 100, 0);
 		new GameObject("Sprite (gold)").transform.position = new Vector3(100, 100, 0);
 		new GameObject("DynamicLayerEnemy").AddComponent<exLayer>();
+		new GameObject("DynamicLayer").AddComponent<exLayer>();
 
 		GameObject spawn = new GameObject("SpawnPoints");
 		spawn.SetActive(false);

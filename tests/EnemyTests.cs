@@ -25,7 +25,9 @@ public class EnemyTests : EnemyTest
 		ItemLoot loot = dagger.GetComponent<ItemLoot>();
 		loot.hunPointNum = 25;
 		loot.money = 40;
+		loot.gold = 5;
 		DataManager.Instance.player.critRate = 100;
+		Game.UI.comboQuality.exStart = true;
 		Assert.Equal(70, dagger.curHp);
 
 		PlayerAttack(10, dagger.transform.position).gameObject.SetActive(true);
@@ -45,6 +47,7 @@ public class EnemyTests : EnemyTest
 		Assert.True(EyeDataManager.Instance.enemyData.enemys[0].isEnable);
 		Assert.Equal(1, EyeDataManager.Instance.enemyData.GetEnemyTotalKillTimes(10101));
 		Assert.Equal(15040, DataManager.Instance.player.money);
+		Assert.Equal(10, DataManager.Instance.player.gold); // 5 for each hit during the EX burst
 		Assert.Equal(25, System.Linq.Enumerable.Sum(Object.FindObjectsOfType<HunPoint>(), p => p.hunPointNum));
 		Assert.Empty(Debug.Errors);
 	}
@@ -70,6 +73,250 @@ public class EnemyTests : EnemyTest
 		Engine.Frame();
 		Assert.Equal(3f * Engine.FrameTime, dagger.transform.position.x - x, 4);
 		Assert.True(dagger.enemyController.moveStateHelper.isGround);
+		Assert.Empty(Debug.Errors);
+	}
+
+	[Fact]
+	public void ABlockFacingTheAttackerStopsLightHitsButNotHeavyOnes()
+	{
+		Dagger dagger = NewDagger(new Vector3(3, 0, 0));
+		dagger.blockAttack = true;
+		dagger.logicFSM.Fsm.AddState("block", new OnGround());
+		dagger.logicFSM.Fsm.AddTransition("ground stand", "Block", "block");
+		dagger.logicFSM.SendEvent("Block");
+		AttackProperty slash = PlayerAttack(10, dagger.transform.position);
+		slash.attackedType = AttackType.Normal;
+		slash.defenseEffect.PsEffect = new[] { Engine.NewPrefab("Effect/Spark") };
+		slash.gameObject.SetActive(true);
+		Engine.Frame();
+
+		Assert.Equal(70, dagger.curHp);
+		Assert.NotNull(GameObject.Find("Spark(Clone)"));
+		Assert.True(Player.GetComponent<PlatformerController>().attackBlock);
+		Assert.Equal(0, DataManager.Instance.player.comboNum);
+
+		AttackProperty smash = PlayerAttack(10, dagger.transform.position);
+		smash.attackedType = AttackType.Heavy;
+		smash.gameObject.SetActive(true);
+		Engine.Frame();
+		Assert.True(dagger.curHp < 70);
+		Assert.Empty(Debug.Errors);
+	}
+
+	[Fact]
+	public void HitsCountOnlyWhileAtkedableAndTheAIOrTestModeIsOn()
+	{
+		Dagger dagger = NewDagger(new Vector3(3, 0, 0));
+		dagger.logicFSM.FsmVariables.GetFsmBool("Atkedable").Value = false;
+		PlayerAttack(10, dagger.transform.position).gameObject.SetActive(true);
+		Engine.Frame();
+		Assert.Equal(70, dagger.curHp);
+
+		dagger.logicFSM.FsmVariables.GetFsmBool("Atkedable").Value = true;
+		dagger.enableAI = false;
+		PlayerAttack(10, dagger.transform.position).gameObject.SetActive(true);
+		Engine.Frame();
+		Assert.Equal(70, dagger.curHp);
+
+		dagger.testMode = true;
+		PlayerAttack(10, dagger.transform.position).gameObject.SetActive(true);
+		Engine.Frame();
+		Assert.True(dagger.curHp < 70);
+		Assert.Equal(1, DataManager.Instance.player.comboNum);
+	}
+
+	[Fact]
+	public void OverkillStopsAtTheDeadLineWhichEndsFurtherHitsAndScore()
+	{
+		Dagger dagger = NewDagger(new Vector3(3, 0, 0));
+		DataManager.Instance.player.critRate = 0;
+		Assert.Equal(140, dagger.HPdeadline);
+		PlayerAttack(200, dagger.transform.position).gameObject.SetActive(true);
+		Engine.Frame();
+
+		// 400 damage on 70 hit points: down to -140, scored as the 210 it could take.
+		Assert.Equal(-140, dagger.curHp);
+		Assert.Equal(210, LevelManager.Instance.tempGrade.skillCombo);
+		PlayerAttack(200, dagger.transform.position).gameObject.SetActive(true);
+		Engine.Frame();
+		Assert.Equal(-140, dagger.curHp);
+		Assert.Equal(1, DataManager.Instance.player.comboNum);
+		Assert.Equal(1, EyeDataManager.Instance.enemyData.GetEnemyTotalKillTimes(10101));
+	}
+
+	[Fact]
+	public void DifficultyScalesLifeAndMakesTheAIFaster()
+	{
+		Game.gameDifficult = GameDifficult.Level3;
+		Dagger dagger = NewDagger(new Vector3(3, 0, 0));
+		Assert.Equal(150, dagger.MaxHp);
+		Assert.Equal(150, dagger.curHp);
+		Assert.Equal(300, dagger.HPdeadline);
+		EnemyAI ai = dagger.enemyAI;
+		Assert.True(ai.counterMode && ai.restoreMode);
+		Assert.Equal(2f, ai.mindFSM.FsmVariables.GetFsmFloat("AttackWeight").Value);
+
+		// Counters: the mind leaves "attacked state" as soon as it gets there.
+		ai.mindFSM.Fsm.AddState("attacked state");
+		ai.mindFSM.Fsm.AddState("counter");
+		ai.mindFSM.Fsm.AddTransition("wait", "Attacked", "attacked state");
+		ai.mindFSM.Fsm.AddTransition("attacked state", "NextStep", "counter");
+		ai.mindFSM.SendEvent("Attacked");
+		Engine.Frame();
+		Assert.Equal("counter", ai.mindFSM.ActiveStateName);
+	}
+}
+
+public class EnemyBossTests : EnemyTest
+{
+	[Fact]
+	public void KidneyLordTurnsAngryAtHalfLifeAndFiresItsVoidGap()
+	{
+		GameObject prefab = EnemyPrefab<KidneyLord_P3, KidneyLordAI_P3>("Enemy/KidneyLord", 200);
+		prefab.GetComponent<KidneyLord_P3>().rank = Enemy.EnemyRank.Boss;
+		KidneyLordAI_P3 ai = prefab.GetComponent<KidneyLordAI_P3>();
+		ai.skillcd = new[] { new SkillCD { skillName = "attack1", cooldown = 5f } };
+		Wire.Fill(ai, 1);
+		Wire.Fill(ai.groupObject.AddComponent<KidneyShotGroup_P3>(), 1);
+		KidneyShotGroup_P3 group = ai.groupObject.GetComponent<KidneyShotGroup_P3>();
+		group.kidneyLord = prefab;
+		group.point_voidgap.transform.localPosition = new Vector3(-2, 1, 0);
+		ai.moveHelperObject_front.AddComponent<EnemyMoveHelper>();
+		ai.moveHelperObject_back.AddComponent<EnemyMoveHelper>();
+		group.voidgap = Engine.NewPrefab("Enemy/VoidGap");
+		group.voidgap.AddComponent<BoxCollider>();
+		group.voidgap.AddComponent<PlayMakerFSM>();
+		Wire.Fill(group.voidgap.AddComponent<KidneyLordFlyVoidGap>(), 1);
+		group.voidgap.GetComponent<KidneyLordFlyVoidGap>().attack.AddComponent<AttackProperty>();
+		group.voidgap.GetComponent<KidneyLordFlyVoidGap>().flySpeed = 5f;
+		group.voidgap.GetComponent<KidneyLordFlyVoidGap>().shotDelay = 0.1f;
+		PlayMakerFSM logic = prefab.GetComponent<PlayMakerFSM>();
+		logic.Fsm.AddState("attack1", new SetShotType { typeIndex = 1 }, new ShotArrow());
+		logic.Fsm.AddTransition("ground stand", "Attack1", "attack1");
+		PlayMakerFSM mind = prefab.GetComponents<PlayMakerFSM>()[1];
+		mind.Fsm.AddState("attack1");
+		mind.Fsm.AddState("attacking");
+		mind.Fsm.AddTransition("wait", "Attack", "attack1");
+		mind.Fsm.AddTransition("attack1", "Action", "attacking");
+		KidneyLord_P3 boss = Spawn<KidneyLord_P3>(prefab, new Vector3(5, 0, 0));
+		boss.enableAI = true;
+		ai = boss.GetComponent<KidneyLordAI_P3>();
+		Engine.Frames(2);
+		Assert.Equal(1, boss.logicFSM.FsmVariables.GetFsmInt("Phase").Value);
+		Assert.False(ai.angryEffect.activeSelf);
+
+		// 140 hit points at Level1: a hit of 80 leaves 60, under half.
+		PlayerAttack(40, boss.transform.position).gameObject.SetActive(true);
+		Engine.Frames(2);
+		Assert.Equal(60, boss.curHp);
+		Assert.Equal(2, ai.currentPhase);
+		Assert.Equal(2, ai.mindFSM.FsmVariables.GetFsmInt("Phase").Value);
+		Assert.True(ai.angryEffect.activeSelf);
+
+		ai.mindFSM.SendEvent("Attack");
+		Engine.Frames(2);
+		Assert.Equal("attack1", boss.logicFSM.ActiveStateName);
+		Assert.Equal("attacking", ai.mindFSM.ActiveStateName);
+		KidneyLordFlyVoidGap gap = Object.FindObjectOfType<KidneyLordFlyVoidGap>();
+		Assert.Same(boss.gameObject, gap.attack.GetComponent<AttackProperty>().father);
+		Assert.Equal(new Vector3(3, 1, 0), gap.transform.position);
+		Engine.Frames(10);
+		Assert.True(gap.transform.position.y < 1f);
+		Assert.Empty(Debug.Errors);
+	}
+}
+
+public class EnemySpawnTests : EnemyTest
+{
+	[Fact]
+	public void ABattleSpawnsItsWaveFromThePoolOneAtATimeAndFinishes()
+	{
+		GameObject dagger = EnemyPrefab<Dagger, DaggerAI>("Enemy/Dagger", 100);
+		GameObject pool = new GameObject("SpawnPool");
+		pool.SetActive(false);
+		pool.AddComponent<SpawnPool>().spawnDataPool.Add(new SpawnData { prefab = dagger, preloadNumber = 2 });
+		pool.SetActive(true);
+		GameObject point = new GameObject("Point");
+		point.transform.position = new Vector3(6, 0, 0);
+
+		PlayMakerFSM battle = new GameObject("Battle").AddComponent<PlayMakerFSM>();
+		battle.Fsm.AddState("idle");
+		battle.Fsm.AddState("fight", new SpawnEnemyRandom
+		{
+			totalAmount = 2, spawninterval = 0.1f, maxAmount_firstwave = new[] { new FsmGameObject() },
+			commonSpawnpoints = new[] { point }, useResourceSystem = true,
+			enemys = new[] { dagger }, weights = new[] { new FsmFloat(1f) }, finishEvent = new FsmEvent("Won")
+		});
+		battle.Fsm.AddState("won");
+		battle.Fsm.AddTransition("idle", "Start", "fight");
+		battle.Fsm.AddTransition("fight", "Won", "won");
+		Engine.Frame();
+		battle.SendEvent("Start");
+		Engine.Frames(10);
+
+		Dagger[] daggers = Object.FindObjectsOfType<Dagger>();
+		Assert.Single(daggers);
+		Assert.Equal(new Vector3(6, 0, 0), daggers[0].transform.position);
+		Assert.True(daggers[0].enableAI && daggers[0].dynamicCreated);
+		Assert.Equal(-1f, daggers[0].enemyController.movement.direction.x);
+		Assert.Equal(0, ResourceManager.Instance.GetPool("Dagger").idx);
+
+		Object.Destroy(daggers[0].gameObject);
+		Engine.Frames(10);
+		Dagger second = Object.FindObjectOfType<Dagger>();
+		Assert.NotSame(daggers[0], second);
+		Assert.Equal("fight", battle.ActiveStateName);
+
+		Object.Destroy(second.gameObject);
+		Engine.Frames(2);
+		Assert.Equal("won", battle.ActiveStateName);
+		Assert.Empty(Debug.Errors);
+	}
+}
+
+public class EnemyTrapTests : EnemyTest
+{
+	[Fact]
+	public void AStabTrapDropsAnArrowThatAPlayerAttackDeflectsIntoTheGround()
+	{
+		GameObject arrow = Engine.NewPrefab("Trap/Arrow");
+		arrow.AddComponent<exLayer>();
+		arrow.AddComponent<BoxCollider>().isTrigger = true;
+		arrow.AddComponent<Arrow>().hSpeed = 10f;
+		GameObject sting = Wire.Child(arrow, "Attack");
+		sting.tag = "enemyattack";
+		sting.AddComponent<AttackProperty>();
+
+		GameObject trap = new GameObject("Stab");
+		trap.SetActive(false);
+		trap.transform.position = new Vector3(8, 5, 0);
+		PlayMakerFSM fsm = trap.AddComponent<PlayMakerFSM>();
+		fsm.Fsm.AddState("stop");
+		fsm.Fsm.AddState("launch", new ShotArrow());
+		fsm.Fsm.AddState("reload");
+		fsm.Fsm.AddTransition("stop", "Launch", "launch");
+		fsm.Fsm.AddTransition("launch", FsmEvent.Finished.Name, "reload");
+		Stab2AI stab = trap.AddComponent<Stab2AI>();
+		stab.Arrow = arrow;
+		stab.direction = -1;
+		stab.waitTime = 2f;
+		trap.SetActive(true);
+		Engine.Frames(2);
+
+		// Hung from the ceiling (direction -1) it shoots straight down, credited to the trap.
+		Arrow shot = Object.FindObjectOfType<Arrow>();
+		Assert.Same(trap, shot.GetComponentInChildren<AttackProperty>().father);
+		Assert.Equal(2f, fsm.FsmVariables.GetFsmFloat("WaitTime").Value);
+		Vector3 at = shot.transform.position;
+		Engine.Frame();
+		Assert.Equal(at + new Vector3(0, -10f * Engine.FrameTime, 0), shot.transform.position);
+
+		PlayerAttack(10, new Vector3(8, 2, 0)).gameObject.SetActive(true);
+		Assert.True(Engine.RunUntil(() => !shot.GetComponent<BoxCollider>().enabled, 100));
+		at = shot.transform.position;
+		Assert.True(at.x > 8f && at.y < -0.4f);
+		Engine.Frame();
+		Assert.Equal(at, shot.transform.position);
 		Assert.Empty(Debug.Errors);
 	}
 }

@@ -232,11 +232,13 @@ namespace UnityEngine
 						if (c is Collider && ((Collider)c).Live) yield return (Collider)c;
 		}
 
-		// What a moving controller stops at: live solid colliders of other objects, not ignored.
+		// What a moving controller stops at: live solid colliders of other objects, not ignored; a
+		// controller whose detectCollisions is off is passed through.
 		internal static IEnumerable<Collider> Solids(CharacterController self)
 		{
 			foreach (Collider c in All())
-				if (!c.isTrigger && c.gameObject != self.gameObject && !Ignored(self, c)) yield return c;
+				if (!c.isTrigger && c.gameObject != self.gameObject && !Ignored(self, c)
+					&& !(c is CharacterController && !((CharacterController)c).detectCollisions)) yield return c;
 		}
 
 		// Overlap on the two axes other than the one moved along (touching faces do not count).
