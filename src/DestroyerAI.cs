@@ -38,12 +38,10 @@ public class DestroyerAI : EnemyAI {
 		activePhase = 	1;
 		blocktimer = 0;
 		blocked =false;
-		// Accesses logicFSM before the null check below, so this assumes the FSM exists by
-		// OnEnable.
-		logicFSM.FsmVariables.GetFsmBool("block").Value = blocked;
 		shield.GetComponent<Animation>().Play("robot_glassshieldlow");
 		if(logicFSM != null && mindFSM != null)
 		{
+			logicFSM.FsmVariables.GetFsmBool("block").Value = blocked;
 			logicFSM.FsmVariables.GetFsmInt("Phase").Value = currentPhase;
 			mindFSM.FsmVariables.GetFsmInt("Phase").Value = currentPhase;
 			CommonBossDifficultSetting();

@@ -30,13 +30,16 @@ public class EnemyTests : EnemyTest
 		Game.UI.comboQuality.exStart = true;
 		Assert.Equal(70, dagger.curHp);
 
-		PlayerAttack(10, dagger.transform.position).gameObject.SetActive(true);
+		AttackProperty slash = PlayerAttack(10, dagger.transform.position);
+		slash.critHitEffect.attackedEffect = new[] { new AttackedEffict { attackedEffict = Engine.NewPrefab("Effect/Blood") } };
+		slash.gameObject.SetActive(true);
 		Engine.Frame();
 
 		// 10 power x Lv1 x attack 2, doubled by the crit.
 		Assert.Equal(30, dagger.curHp);
 		Assert.Equal("ground atked", dagger.logicFSM.ActiveStateName);
 		Assert.True(Object.FindObjectOfType<DamageNum>().GetComponent<Animation>().IsPlaying("damagenum_crit"));
+		Assert.True(Vector3.Distance(dagger.transform.position, GameObject.Find("Blood(Clone)").transform.position) <= 0.5f);
 		Assert.Equal(1, DataManager.Instance.player.comboNum);
 		Assert.False(EyeDataManager.Instance.enemyData.enemys[0].isEnable);
 
