@@ -117,7 +117,7 @@ public abstract class EnemyTest : GameTest
 		body.dynamicCreated = true;
 		enemy.AddComponent<TAI>().skillcd = new SkillCD[0];
 		enemy.AddComponent<ItemLoot>();
-		Wire.Child(enemy, "MoveStateHelper").AddComponent<EnemyMoveStateHelper>().isGround = true;
+		Wire.Child(enemy, "MoveStateHelper").AddComponent<EnemyMoveStateHelper>();
 		return enemy;
 	}
 
