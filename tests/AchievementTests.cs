@@ -157,4 +157,19 @@ public class AchievementTests : GameTest
 		UICamera.Click(earned.gameObject);
 		Assert.Equal("Play", gallery.ActiveStateName);
 	}
+
+	[Fact]
+	public void AnItemAchievementOffTheDemosWhiteListIsPaidButNotKept()
+	{
+		int points = DataManager.Instance.player.GetPoint(CurPlayer.Hun);
+
+		ConsoleWindow.Open().Submit("getitem-28-1");
+
+		Assert.Equal(1, Notes(NotificationWindow.NotifcationType.ObtainAchievement, 300013));
+		Assert.Equal(points + 100, DataManager.Instance.player.GetPoint(CurPlayer.Hun));
+		Assert.False(Info(300013).enable);
+		Reboot();
+		Assert.False(Info(300013).enable);
+		Assert.Empty(Debug.Errors);
+	}
 }
