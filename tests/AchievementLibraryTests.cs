@@ -2,15 +2,14 @@ using System;
 using System.Collections.Generic;
 using System.Linq;
 using HutongGames.PlayMaker;
-using HutongGames.PlayMaker.Actions;
 using UnityEngine;
 using Xunit;
 
 /// <summary>Runs the given code when its state is entered, as the editor's call-method actions do.</summary>
-public class Do : FsmStateAction
+public class RunOnEnter : FsmStateAction
 {
 	readonly Action action;
-	public Do(Action action) { this.action = action; }
+	public RunOnEnter(Action action) { this.action = action; }
 	public override void OnEnter() { action(); Finish(); }
 }
 
@@ -217,7 +216,7 @@ public class AchievementLibraryTests : GameTest
 		notes.fsm.Fsm.AddState("Wait");
 		foreach (string kind in new[] { "Item", "Achievement", "Book", "Enemy" })
 		{
-			notes.fsm.Fsm.AddState(kind, new Do(() => shown.Add(kind)));
+			notes.fsm.Fsm.AddState(kind, new RunOnEnter(() => shown.Add(kind)));
 			notes.fsm.Fsm.AddTransition("Wait", "Show" + kind, kind);
 			notes.fsm.Fsm.AddTransition(kind, "FINISHED", "Wait");
 		}

@@ -1,7 +1,6 @@
 using System.IO;
 using System.Linq;
 using HutongGames.PlayMaker;
-using HutongGames.PlayMaker.Actions;
 using UnityEngine;
 using Xunit;
 

@@ -1,5 +1,4 @@
 using HutongGames.PlayMaker;
-using HutongGames.PlayMaker.Actions;
 using UnityEngine;
 using Xunit;
 
@@ -33,8 +32,8 @@ public class DialogueTests : GameTest
 		UITypeWriter typer = label.AddComponent<UITypeWriter>();
 		typer.window = chat;
 		PlayMakerFSM fsm = box.AddComponent<PlayMakerFSM>();
-		fsm.Fsm.AddState("Hidden", new Do(() => label.SetActive(false)));
-		fsm.Fsm.AddState("ShowText", new Do(() => { label.SetActive(true); typer.enabled = true; chat.SendMessage(setText); }));
+		fsm.Fsm.AddState("Hidden", new RunOnEnter(() => label.SetActive(false)));
+		fsm.Fsm.AddState("ShowText", new RunOnEnter(() => { label.SetActive(true); typer.enabled = true; chat.SendMessage(setText); }));
 		fsm.Fsm.AddTransition("Hidden", show, "ShowText");
 		fsm.Fsm.AddTransition("ShowText", again, "ShowText");
 		fsm.Fsm.AddGlobalTransition(hide, "Hidden");
