@@ -158,16 +158,14 @@ public class AchievementTests : GameTest
 	}
 
 	[Fact]
-	public void AnItemAchievementOffTheDemosWhiteListIsPaidButNotKept()
+	public void AnItemAchievementOffTheDemosWhiteListIsNotAwarded()
 	{
 		int points = DataManager.Instance.player.GetPoint(CurPlayer.Hun);
 
 		ConsoleWindow.Open().Submit("getitem-28-1");
 
-		Assert.Equal(1, Notes(NotificationWindow.NotifcationType.ObtainAchievement, 300013));
-		Assert.Equal(points + 100, DataManager.Instance.player.GetPoint(CurPlayer.Hun));
-		Assert.False(Info(300013).enable);
-		Reboot();
+		Assert.Equal(0, Notes(NotificationWindow.NotifcationType.ObtainAchievement, 300013));
+		Assert.Equal(points, DataManager.Instance.player.GetPoint(CurPlayer.Hun));
 		Assert.False(Info(300013).enable);
 		Assert.Empty(Debug.Errors);
 	}
