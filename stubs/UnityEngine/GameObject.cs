@@ -40,9 +40,10 @@ namespace UnityEngine
 		{
 			get
 			{
-				if (isAsset || destroyed) return false;
+				if (destroyed) return false;
+				// A prefab's children are part of the asset: they run no scripts either.
 				for (Transform t = transform; t != null; t = t.parentTransform)
-					if (!t.gameObject_.activeSelfFlag) return false;
+					if (!t.gameObject_.activeSelfFlag || t.gameObject_.isAsset) return false;
 				return true;
 			}
 		}
