@@ -28,9 +28,9 @@ public static class PlayerLevel
 
 	/// <summary>Builds the player prefab (then lets the test set it as the editor would), loads the level in
 	/// the given mode and runs until the player has started.</summary>
-	public static void Load(GameMode mode, System.Action<GameObject> prefab = null)
+	public static void Load(GameMode mode, System.Action<GameObject> prefab = null, GameObject player = null)
 	{
-		Prefab = BuildPlayer("Test/Player");
+		Prefab = player ?? BuildPlayer("Test/Player");
 		if (prefab != null) prefab(Prefab);
 		GameMain.Instance.gameMode = mode;
 		Engine.LevelLoaded += Build;

@@ -62,3 +62,35 @@ public class PlayerTests : GameTest
 		NoErrors();
 	}
 }
+
+public class ScrollingPlayerTests : GameTest
+{
+	[Fact]
+	public void JumpsThroughTheLogicFsmAndLandsBackOnTheGround()
+	{
+		LevelManager.Instance.levelData.GetLevel(90100).levelType = LevelType.Scrolling;
+		GameObject runner = Engine.NewPrefab("Test/Runner");
+		runner.tag = "Player";
+		runner.AddComponent<CharacterController>();
+		runner.AddComponent<exLayer>();
+		PlayMakerFSM fsm = runner.AddComponent<PlayMakerFSM>();
+		fsm.Fsm.AddState("Run");
+		fsm.Fsm.AddState("Jump", new DidJump(), new RisingMovement { vetex = new Vector3(0, 3, 0) });
+		fsm.Fsm.AddTransition("Run", "Jump", "Jump");
+		fsm.Fsm.AddTransition("Jump", "Land", "Run");
+		runner.AddComponent<ScrollingController>();
+		PlayerLevel.Load(GameMode.Single, null, runner);
+
+		ScrollingController c = PlayerLevel.Player.GetComponent<ScrollingController>();
+		float ground = c.transform.position.y;
+		Assert.True(c.controller.isGrounded);
+		Input.Tap(KeyCode.I);
+		Engine.Frames(2);
+		Assert.Equal("Jump", c.logicFSM.ActiveStateName);
+		float top = ground;
+		Assert.True(Engine.RunUntil(() => { top = Mathf.Max(top, c.transform.position.y); return c.logicFSM.ActiveStateName == "Run"; }, 300));
+		Assert.True(top > ground + 1.5f);
+		Assert.Equal(ground, c.transform.position.y, 2);
+		Assert.Empty(Debug.Errors);
+	}
+}
