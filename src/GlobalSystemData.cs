@@ -23,7 +23,7 @@ public static class GlobalSystemData
 
 	// What the demo allows: a few IDs of each table.
 	static readonly int[] whiteListItem = { 1, 2, 3, 10, 11, 27, 28 };
-	static readonly int[] whiteListSkill = { 1, 2, 3, 4, 5, 21, 22, 23, 24, 25 };
+	static readonly int[] whiteListSkill = { 0, 1, 2, 3, 4, 5, 21, 22, 23, 24, 25 };
 	static readonly int[] whiteListEnemy = { 0, 1, 2, 3 };
 	static readonly int[] whiteListBook = { 0, 1, 2 };
 	static readonly int[] whiteListAchievement = { 1, 2, 5, 200019, 400016 };

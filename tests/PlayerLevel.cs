@@ -1,13 +1,12 @@
-using System.Collections.Generic;
 using EasyMotion2D;
 using HutongGames.PlayMaker;
 using UnityEngine;
 
 /// <summary>
-/// A platform level as its scene holds it: ground, main camera, level bounds, the battle windows the
-/// player code reaches, and SpawnPoints with the player prefab (both heroes: logic FSMs, status boxes,
-/// sprites with their attack scripts and attack boxes). SpawnPoints creates the player on the level's
-/// first frame.
+/// A platform level as its scene holds it: ground, main camera, level bounds, the windows the player
+/// code reaches, Shang's sword pools, and SpawnPoints with the player prefab (both heroes: logic FSMs,
+/// status boxes, sprites with their attack scripts and attack boxes) and the sword group prefab.
+/// SpawnPoints creates the player on the level's first frame.
 /// </summary>
 public static class PlayerLevel
 {
@@ -16,22 +15,29 @@ public static class PlayerLevel
 	/// <summary>The moving states of a hero's logic FSM: each is reached from the others by the event of its name.</summary>
 	static readonly string[] Moves = { "Stand", "Run", "RunStop", "Jump", "DoubleJump", "Fall", "Land" };
 	/// <summary>The other states: each is reached from anywhere by the event of its name.</summary>
-	static readonly string[] HeroStates = { "ChangeOut", "ChangeIn", "StartIn", "Respawn", "Die", "Dash", "DashDouble", "Attacked1", "Attacked2", "AttackedBlow",
-		"AirAttacked", "HuanSha", "HuanShaQTE", "1A", "2A", "3A", "1B", "0B", "C", "AirC", "GhostB", "GhostBAir", "GhostAirA" };
+	static readonly string[] HeroStates = { "ChangeOut", "ChangeIn", "StartIn", "Respawn", "Die", "Dash", "DashDouble",
+		"Attacked1", "Attacked2", "AttackedBlow", "AirAttacked", "HuanSha", "HuanShaQTE", "1A", "2A", "3A", "1B", "2B", "0B",
+		"C", "AirC", "GhostB", "GhostBAir", "GhostAirA", "SwordRelease" };
 
 	public static GameObject Player { get { return DataManager.Instance.player.playerObject; } }
 	public static PlatformerController Controller { get { return Player.GetComponent<PlatformerController>(); } }
 	public static PlayMakerFSM Hun { get { return Controller.behaviorLogicHun; } }
 	public static PlayMakerFSM Shang { get { return Controller.behaviorLogicShang; } }
 
-	static GameObject Prefab;
+	static GameObject prefab1, prefab2;
 
-	/// <summary>Builds the player prefab (then lets the test set it as the editor would), loads the level in
-	/// the given mode and runs until the player has started.</summary>
+	/// <summary>Builds the player prefabs (the first with the hero in control of DataManager's player, the
+	/// second with Shang) and lets the test set them as the editor would; loads the level in the given mode
+	/// and runs until the player has started.</summary>
 	public static void Load(GameMode mode, System.Action<GameObject> prefab = null, GameObject player = null)
 	{
-		Prefab = player ?? BuildPlayer("Test/Player");
-		if (prefab != null) prefab(Prefab);
+		prefab1 = player ?? BuildPlayer("Test/Player", DataManager.Instance.player.curPlayer);
+		prefab2 = BuildPlayer("Test/Player2", CurPlayer.Shang);
+		if (prefab != null)
+		{
+			prefab(prefab1);
+			prefab(prefab2);
+		}
 		GameMain.Instance.gameMode = mode;
 		Engine.LevelLoaded += Build;
 		Application.LoadLevel(Scene);
@@ -43,8 +49,7 @@ public static class PlayerLevel
 		if (level != Scene) return;
 		Engine.LevelLoaded -= Build;
 
-		GameObject bounds = new GameObject("LevelAttributes");
-		bounds.AddComponent<LevelAttributes>().bounds = new Rect(-50, -10, 100, 40);
+		new GameObject("LevelAttributes").AddComponent<LevelAttributes>().bounds = new Rect(-50, -10, 100, 40);
 
 		GameObject ground = new GameObject("Ground");
 		ground.tag = "ground";
@@ -63,9 +68,9 @@ public static class PlayerLevel
 		focus.cameraFront = Child(cam, "CameraFront").AddComponent<Camera>();
 		focus.cameraPlayer = Child(cam, "CameraPlayer").AddComponent<Camera>();
 
-		GameObject die = new GameObject("DieWindow");
-		die.AddComponent<PlayMakerFSM>();
-		die.AddComponent<DieWindow>().itemLeft = Child(die, "ItemLeft").AddComponent<UILabel>();
+		Window<DieWindow>("DieWindow", w => w.gameObject.AddComponent<PlayMakerFSM>());
+		Window<QTEButtonWindow>("QTEWindow2", w => w.singleButton.AddComponent<QTEButton>().buttonOnePic = Sprite(w.singleButton));
+		Pools();
 
 		GameObject points = new GameObject("SpawnPoints");
 		points.SetActive(false);
@@ -74,18 +79,13 @@ public static class PlayerLevel
 		at.transform.position = new Vector3(0, 1, 0);
 		at.AddComponent<SpawnPoint>();
 		spawn.spawnpoints = new[] { at };
-		spawn.player = Prefab;
-		spawn.player2 = Prefab;
+		spawn.player = prefab1;
+		spawn.player2 = prefab2;
+		spawn.swordGroup = SwordGroup();
 		spawn.playerActLayer = Child(points, "ActLayer");
 		spawn.playerActLayer.AddComponent<exLayer>();
 		points.SetActive(true);
 
-		UI();
-	}
-
-	/// <summary>The battle windows of the UI root that the player code reaches.</summary>
-	static void UI()
-	{
 		TelvoRioUI ui = GameMain.Instance.UI;
 		ui.battleWindow = Window<BattleWindow>("BattleWindow", battle =>
 		{
@@ -95,9 +95,8 @@ public static class PlayerLevel
 				label.AddComponent<UILabel>();
 				label.AddComponent<PlayMakerFSM>();
 			}
-			foreach (GameObject anim in new[] { battle.playerState, battle.HunPoint_UI, battle.ShangPoint_UI })
+			foreach (GameObject anim in new[] { battle.playerState, battle.HunPoint_UI, battle.ShangPoint_UI, battle.label_Kf.gameObject })
 				anim.AddComponent<Animation>();
-			battle.label_Kf.gameObject.AddComponent<Animation>();
 		});
 		ui.comboQuality = Window<UIComboQuality>("ComboQuality", null);
 	}
@@ -115,31 +114,73 @@ public static class PlayerLevel
 		return window;
 	}
 
-	/// <summary>The player prefab: Hun and Shang on one object, as Single mode plays them.</summary>
-	public static GameObject BuildPlayer(string path)
+	static GameObject Sprite(GameObject parent)
+	{
+		GameObject pic = Child(parent, "Pic");
+		pic.AddComponent<UISprite>();
+		return pic;
+	}
+
+	/// <summary>The scene's SpawnPool with Shang's light and heavy sword pools.</summary>
+	static void Pools()
+	{
+		GameObject go = new GameObject("SpawnPool");
+		go.SetActive(false);
+		SpawnPool pool = go.AddComponent<SpawnPool>();
+		foreach (string name in new[] { "ShangLightSword", "ShangHeavySword" })
+			pool.spawnDataPool.Add(new SpawnData { prefab = Sword(Engine.NewPrefab("Test/" + name), name == "ShangHeavySword"), preloadNumber = 6 });
+		go.SetActive(true);
+	}
+
+	static GameObject Sword(GameObject go, bool heavy)
+	{
+		go.AddComponent<PlayMakerFSM>();
+		go.AddComponent<ShangSword>().swordType = heavy ? ShangSword.HeavyLight.HeavySword : ShangSword.HeavyLight.LightSword;
+		return go;
+	}
+
+	/// <summary>The sword group prefab: the swords circling Shang, the defense effects and the attack poses.</summary>
+	static GameObject SwordGroup()
+	{
+		GameObject go = Engine.NewPrefab("Test/SwordGroup");
+		ShangSwordGroup group = go.AddComponent<ShangSwordGroup>();
+		Wire.Fill(group, 1);
+		group.buttonName1 = "Attack";
+		group.defenseEffact.AddComponent<PlayMakerFSM>();
+		group.heavyDefenseEffact.AddComponent<PlayMakerFSM>();
+		for (int i = 0; i < group.lightSwords.Length; i++) group.lightSwords[i] = Sword(Child(go, "Light" + i), false);
+		for (int i = 0; i < group.heavySwords.Length; i++) group.heavySwords[i] = Sword(Child(go, "Heavy" + i), true);
+		foreach (GameObject[] poses in new[] { group.normalAttack, group.toAirAttack, group.toGroundAttack })
+			for (int i = 0; i < poses.Length; i++) poses[i] = Child(go, "Pose");
+		return go;
+	}
+
+	/// <summary>The player prefab: Hun and Shang on one object, the given one shown and in control.</summary>
+	public static GameObject BuildPlayer(string path, CurPlayer first)
 	{
 		GameObject root = Engine.NewPrefab(path);
 		root.tag = "Player";
 		root.AddComponent<CharacterController>();
 		root.AddComponent<exLayer>();
-		foreach (string fsmName in new[] { "LogicFSMHun", "LogicFSMShang" })
+		foreach (CurPlayer hero in new[] { CurPlayer.Hun, CurPlayer.Shang })
 		{
 			PlayMakerFSM fsm = root.AddComponent<PlayMakerFSM>();
-			fsm.FsmName = fsmName;
+			fsm.FsmName = "LogicFSM" + hero;
 			foreach (string state in Moves)
-				fsm.Fsm.AddState(state);
+				fsm.Fsm.AddState(state, state == "Fall" ? new FsmStateAction[] { new Take(hero) } : new FsmStateAction[0]);
 			foreach (string from in Moves)
 				foreach (string to in Moves)
 					fsm.Fsm.AddTransition(from, to, to);
 			foreach (string state in HeroStates)
 			{
-				// A hero leaving hands over control; one coming in (or back) takes it.
-				bool? control = state == "ChangeOut" || state == "Die" ? false
-					: state == "ChangeIn" || state == "StartIn" || state == "Respawn" ? true : (bool?)null;
-				fsm.Fsm.AddState(state, control == null ? new FsmStateAction[0] : new FsmStateAction[] { new Control { value = control.Value } });
+				// A hero leaving hands over control and hides; one coming in (or back) takes it.
+				FsmStateAction[] actions = state == "ChangeOut" || state == "Die" ? new FsmStateAction[] { new Control { value = false, hide = state == "ChangeOut" ? hero.ToString() : null } }
+					: state == "ChangeIn" || state == "StartIn" || state == "Respawn" ? new FsmStateAction[] { new Control { value = true, show = hero.ToString() }, new Take(hero) }
+					: new FsmStateAction[0];
+				fsm.Fsm.AddState(state, actions);
 				fsm.Fsm.AddGlobalTransition(state, state);
 			}
-			fsm.FsmVariables.GetFsmBool("CanControl").Value = fsmName == "LogicFSMHun";
+			fsm.FsmVariables.GetFsmBool("CanControl").Value = hero == first;
 		}
 		PlatformerController controller = root.AddComponent<PlatformerController>();
 
@@ -156,6 +197,7 @@ public static class PlayerLevel
 		hunAttack.hunstatus = Status<HunStatus>(hun, root);
 		hunAttack.attack = Boxes(hun, "attack", 13);
 		hunAttack.spAttack = Boxes(hun, "spAttack", 59);
+		hun.SetActive(first == CurPlayer.Hun);
 
 		GameObject shang = Hero(root, controller, "Shang");
 		Shang_attack shangAttack = shang.AddComponent<Shang_attack>();
@@ -163,6 +205,8 @@ public static class PlayerLevel
 		shangAttack.shangstatus = Status<ShangStatus>(shang, root);
 		shangAttack.attack = Boxes(shang, "attack", 10);
 		shangAttack.spAttack = Boxes(shang, "spAttack", 30);
+		shangAttack.SwordAttPosFront = Child(shang, "SwordAttPosFront");
+		shang.SetActive(first == CurPlayer.Shang);
 		return root;
 	}
 
@@ -208,13 +252,30 @@ public static class PlayerLevel
 		return Wire.Child(parent, name);
 	}
 
-	/// <summary>What the graphs' states do with the "CanControl" variable.</summary>
+	/// <summary>What the graphs' states do with the "CanControl" variable and the heroes' sprites.</summary>
 	class Control : FsmStateAction
 	{
 		public bool value;
+		public string show, hide;
 		public override void OnEnter()
 		{
 			Fsm.Variables.GetFsmBool("CanControl").Value = value;
+			if (show != null) Owner.transform.Find(show).gameObject.SetActive(true);
+			if (hide != null) Owner.transform.Find(hide).gameObject.SetActive(false);
+			Finish();
+		}
+	}
+
+	/// <summary>Shang's graph hands the sword group SpawnPoints made to Shang_attack (CreatSwordGroup) once
+	/// the hero is out.</summary>
+	class Take : FsmStateAction
+	{
+		public CurPlayer hero;
+		public Take() { }
+		public Take(CurPlayer hero) { this.hero = hero; }
+		public override void OnUpdate()
+		{
+			if (hero == CurPlayer.Shang) Owner.transform.Find("Shang").SendMessage("CreatSwordGroup");
 			Finish();
 		}
 	}

@@ -61,6 +61,105 @@ public class PlayerTests : GameTest
 		Assert.False(c.ghoststepCD.ready());
 		NoErrors();
 	}
+
+	[Fact]
+	public void HunChainsCombosOnTheAnimationWindowsAndSpendsKillingForceOnSkills()
+	{
+		PlayerLevel.Load(GameMode.Single, p =>
+		{
+			Transform hun = p.transform.Find("Hun");
+			SpriteAnimation anim = hun.GetComponent<SpriteAnimation>();
+			anim.AddClip("1A", 0.3f, false);
+			anim.AddEvent("1A", 0.02f, "AttackStart", 0);
+			anim.AddEvent("1A", 0.04f, "StartNextAttInput");
+			anim.AddEvent("1A", 0.1f, "AttackEnd", 0);
+			anim.AddEvent("1A", 0.2f, "StartNextAtt", 1);
+			anim.AddClip("2A", 0.3f, false);
+			anim.AddEvent("2A", 0.04f, "StartNextAttInput");
+			anim.AddEvent("2A", 0.2f, "StartNextSpAtt", 2);
+			AttackProperty slash = hun.Find("attack0").GetComponent<AttackProperty>();
+			slash.attackEffect.Time = 0.2f;
+			slash.attackEffect.Delay = 0.5f;
+			slash.attackEffect.Shake = new Vector3(0.3f, 0, 0);
+			AttackProperty skill = hun.Find("spAttack31").GetComponent<AttackProperty>();
+			skill.skillID = 1;
+			skill.sp_use = 300;
+		});
+		DataManager.Instance.player.hunData.playerdata.cur_killingforce = 500;
+		Transform sprite = PlayerLevel.Player.transform.Find("Hun");
+		PlayMakerFSM fsm = PlayerLevel.Hun;
+		PlayMakerFSM shake = System.Array.Find(Game.GetComponents<PlayMakerFSM>(), f => f.FsmName == "CameraShake");
+
+		fsm.SendEvent("1A");
+		sprite.GetComponent<SpriteAnimation>().Play("1A");
+		Engine.Frames(3);
+		Assert.True(sprite.Find("attack0").gameObject.activeSelf);
+		Assert.Equal(0.2f, shake.FsmVariables.GetFsmFloat("time").Value);
+		Assert.Equal(0.3f, shake.FsmVariables.GetFsmVector3("pos").Value.x);
+		Assert.Equal(0.5f, Time.timeScale);
+		Input.Tap(KeyCode.J);
+		Assert.True(Engine.RunUntil(() => fsm.ActiveStateName == "2A", 30));
+		Assert.False(sprite.Find("attack0").gameObject.activeSelf);
+
+		sprite.GetComponent<SpriteAnimation>().Play("2A");
+		Engine.Frames(3);
+		Input.Tap(KeyCode.K);
+		Assert.True(Engine.RunUntil(() => fsm.ActiveStateName == "2B", 30));
+		Assert.Equal(200, DataManager.Instance.player.GetCurKillingforce(CurPlayer.Hun));
+		NoErrors();
+	}
+
+	[Fact]
+	public void TheChangeKeyHandsControlToTheOtherHeroAndPostsChangePlayer()
+	{
+		PlayerLevel.Load(GameMode.Single);
+		object sender = null;
+		EventManager.Instance.RegisterEvent(EventDefine.ChangePlayer, (id, s, e) => sender = s);
+		PlatformerController c = PlayerLevel.Controller;
+
+		Input.Tap(KeyCode.Q);
+		Engine.Frames(3);
+
+		Assert.Same(PlayerLevel.Player, sender);
+		Assert.Equal(CurPlayer.Shang, c.curPlayer);
+		Assert.Equal(CurPlayer.Shang, DataManager.Instance.player.curPlayer);
+		Assert.Same(PlayerLevel.Shang, c.behaviorLogic);
+		Assert.Equal("ChangeOut", PlayerLevel.Hun.ActiveStateName);
+		Assert.Equal("ChangeIn", PlayerLevel.Shang.ActiveStateName);
+		Assert.Equal((int)AppearanceType.Blow, PlayerLevel.Shang.FsmVariables.GetFsmInt("AppearanceType").Value);
+		Assert.True(c.shangStatus.gameObject.activeInHierarchy);
+		Assert.False(c.hunStatus.gameObject.activeInHierarchy);
+		Assert.Equal(c.changeCDShang, c.changeCD);
+		Assert.False(GameMain.Instance.UI.battleWindow.changeBright.activeSelf);
+		Assert.InRange(GameMain.Instance.UI.battleWindow.changeTime.sliderValue, 0f, 0.01f);
+		NoErrors();
+	}
+
+	[Fact]
+	public void TheNextSwitchWaitsForTheCoolDownAndNeverGoesToADeadHero()
+	{
+		PlayerLevel.Load(GameMode.Single);
+		PlatformerController c = PlayerLevel.Controller;
+		Input.Tap(KeyCode.Q);
+		Engine.Frames(3);
+		Assert.Equal(CurPlayer.Shang, c.curPlayer);
+
+		Input.Tap(KeyCode.Q);
+		Engine.Frames((int)(c.changeCD / Engine.FrameTime) - 10);
+		Assert.Equal(CurPlayer.Shang, c.curPlayer);
+		Engine.Frames(15);
+		Assert.True(GameMain.Instance.UI.battleWindow.changeBright.activeSelf);
+		DataManager.Instance.player.hunData.playerdata.status = PlayerStatus.Die;
+		Input.Tap(KeyCode.Q);
+		Engine.Frames(3);
+		Assert.Equal(CurPlayer.Shang, c.curPlayer);
+
+		DataManager.Instance.player.hunData.playerdata.status = PlayerStatus.Normal;
+		Input.Tap(KeyCode.Q);
+		Engine.Frames(3);
+		Assert.Equal(CurPlayer.Hun, c.curPlayer);
+		NoErrors();
+	}
 }
 
 public class ScrollingPlayerTests : GameTest
