@@ -95,6 +95,8 @@ public static class PlayerLevel
 				label.AddComponent<UILabel>();
 				label.AddComponent<PlayMakerFSM>();
 			}
+			battle.bossHP1.AddComponent<PlayMakerFSM>();
+			battle.bossHP2.AddComponent<PlayMakerFSM>();
 			foreach (GameObject anim in new[] { battle.playerState, battle.HunPoint_UI, battle.ShangPoint_UI, battle.label_Kf.gameObject })
 				anim.AddComponent<Animation>();
 		});

@@ -160,6 +160,89 @@ public class PlayerTests : GameTest
 		Assert.Equal(CurPlayer.Hun, c.curPlayer);
 		NoErrors();
 	}
+
+	/// <summary>An enemy's attack box switched on at the position.</summary>
+	static AttackProperty EnemyAttack(Vector3 at, float power)
+	{
+		GameObject box = new GameObject("EnemyAttack");
+		box.SetActive(false);
+		box.tag = "enemyattack";
+		box.transform.position = at;
+		box.AddComponent<BoxCollider>().isTrigger = true;
+		AttackProperty attack = box.AddComponent<AttackProperty>();
+		attack.minPower = power;
+		attack.attackedType = AttackType.Normal;
+		box.SetActive(true);
+		return attack;
+	}
+
+	[Fact]
+	public void AHitTakesHpAndTheLastOneKillsTheHeroIntoTheDieWindow()
+	{
+		PlayerLevel.Load(GameMode.Single);
+		int dead = 0;
+		EventManager.Instance.RegisterEvent(EventDefine.PlayerDead, (id, s, e) => dead++);
+		PlatformerController c = PlayerLevel.Controller;
+
+		EnemyAttack(c.transform.position, 100);
+		Engine.Frames(2);
+		Assert.Equal(350, DataManager.Instance.player.GetCurHP(CurPlayer.Hun));
+		Assert.Equal(50, LevelManager.Instance.tempGrade.damage);
+		Assert.Equal("Attacked1", PlayerLevel.Hun.ActiveStateName);
+
+		EnemyAttack(c.transform.position, 1000);
+		Engine.Frames(2);
+		Assert.Equal(0, DataManager.Instance.player.GetCurHP(CurPlayer.Hun));
+		Assert.Equal(PlayerStatus.Die, DataManager.Instance.player.GetStatus(CurPlayer.Hun));
+		Assert.Equal("Die", PlayerLevel.Hun.ActiveStateName);
+		Assert.Equal(1, dead);
+		Assert.False(c.hunStatus.GetComponent<BoxCollider>().enabled);
+		Assert.True(GameObject.Find("DieWindow").GetComponent<DieWindow>().isWindowEnable);
+		Assert.Equal(GameState.Pause, GameMain.Instance.gameState);
+		Assert.Equal(1, LevelManager.Instance.tempGrade.deathTimes);
+		NoErrors();
+	}
+
+	[Fact]
+	public void InDoubleModeADeadHeroRevivesWhenTheCountdownEnds()
+	{
+		PlayerLevel.Load(GameMode.Double, p =>
+		{
+			GameObject countDown = Engine.NewPrefab("Test/CountDown");
+			PlayerDieCountDown count = countDown.AddComponent<PlayerDieCountDown>();
+			count.number = PlayerLevel.Child(countDown, "Number").AddComponent<UILabel>();
+			count.from = 3;
+			count.hunGetUp = Engine.NewPrefab("Test/HunGetUp");
+			countDown.AddComponent<MoveWithPlayer>();
+			p.GetComponentsInChildren<HunStatus>(true)[0].countDownNum = countDown;
+		});
+		PlatformerController hun = PlayerLevel.Controller;
+		PlatformerController shang = DataManager.Instance.player.player2Object.GetComponent<PlatformerController>();
+		Assert.Equal(ThisPlayer.player2, shang.thisPlayer);
+		Assert.Equal("StartIn", shang.behaviorLogic.ActiveStateName);
+		Input.Press(KeyCode.Keypad6);
+		Engine.Frames(40);
+		Input.Release(KeyCode.Keypad6);
+		Assert.True(shang.transform.position.x > hun.transform.position.x + 3);
+
+		EnemyAttack(hun.transform.position, 1000);
+		Engine.Frames(2);
+		Assert.Equal(PlayerStatus.Die, DataManager.Instance.player.GetStatus(CurPlayer.Hun));
+		Assert.Equal(400, DataManager.Instance.player.GetCurHP(CurPlayer.Shang));
+		PlayerDieCountDown countdown = Object.FindObjectOfType<PlayerDieCountDown>();
+		Assert.Equal(CurPlayer.Hun, countdown.player);
+		Engine.Frames(2);
+		Assert.Equal("3", countdown.number.text);
+		Assert.Equal(hun.transform.position, countdown.transform.position);
+
+		Assert.True(Engine.RunUntil(() => countdown == null, 200));
+		Assert.Equal(PlayerStatus.Normal, DataManager.Instance.player.GetStatus(CurPlayer.Hun));
+		Assert.Equal(400, DataManager.Instance.player.GetCurHP(CurPlayer.Hun));
+		Assert.Equal(1000, DataManager.Instance.player.GetCurKillingforce(CurPlayer.Hun));
+		Assert.Equal("Respawn", hun.behaviorLogic.ActiveStateName);
+		Assert.True(hun.hunStatus.GetComponent<BoxCollider>().enabled);
+		NoErrors();
+	}
 }
 
 public class ScrollingPlayerTests : GameTest
