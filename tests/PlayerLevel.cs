@@ -25,12 +25,14 @@ public static class PlayerLevel
 	public static PlayMakerFSM Shang { get { return Controller.behaviorLogicShang; } }
 
 	static GameObject prefab1, prefab2;
+	static System.Action extra;
 
 	/// <summary>Builds the player prefabs (the first with the hero in control of DataManager's player, the
 	/// second with Shang) and lets the test set them as the editor would; loads the level in the given mode
-	/// and runs until the player has started.</summary>
-	public static void Load(GameMode mode, System.Action<GameObject> prefab = null, GameObject player = null)
+	/// and runs until the player has started. scene adds what else the level holds.</summary>
+	public static void Load(GameMode mode, System.Action<GameObject> prefab = null, GameObject player = null, System.Action scene = null)
 	{
+		extra = scene;
 		prefab1 = player ?? BuildPlayer("Test/Player", DataManager.Instance.player.curPlayer);
 		prefab2 = BuildPlayer("Test/Player2", CurPlayer.Shang);
 		if (prefab != null)
@@ -101,6 +103,7 @@ public static class PlayerLevel
 				anim.AddComponent<Animation>();
 		});
 		ui.comboQuality = Window<UIComboQuality>("ComboQuality", null);
+		if (extra != null) extra();
 	}
 
 	/// <summary>A window as the scene holds it: its script with the children its fields name, then what the

@@ -1,4 +1,5 @@
 using EasyMotion2D;
+using SpriteRenderer = EasyMotion2D.SpriteRenderer;
 using UnityEngine;
 using Xunit;
 
@@ -241,6 +242,123 @@ public class PlayerTests : GameTest
 		Assert.Equal(1000, DataManager.Instance.player.GetCurKillingforce(CurPlayer.Hun));
 		Assert.Equal("Respawn", hun.behaviorLogic.ActiveStateName);
 		Assert.True(hun.hunStatus.GetComponent<BoxCollider>().enabled);
+		NoErrors();
+	}
+
+	/// <summary>A buff box carrying the buff prefab, switched on at the position.</summary>
+	static void BuffBox<T>(Vector3 at, BuffType type, System.Action<T> set = null) where T : Buff
+	{
+		GameObject prefab = Engine.NewPrefab("Test/" + typeof(T).Name);
+		T buff = prefab.AddComponent<T>();
+		buff.type = type;
+		if (set != null) set(buff);
+		GameObject box = new GameObject("Buff");
+		box.SetActive(false);
+		box.tag = "buff";
+		box.transform.position = at;
+		box.AddComponent<BoxCollider>().isTrigger = true;
+		box.AddComponent<BuffProperty>().buff = buff;
+		box.GetComponent<BuffProperty>().target = BuffProperty.BuffTarget.Player;
+		box.SetActive(true);
+	}
+
+	static GameObject Trinket<T>() where T : TrinketEffact
+	{
+		GameObject prefab = Engine.NewPrefab("Test/" + typeof(T).Name);
+		prefab.AddComponent<T>();
+		return prefab;
+	}
+
+	[Fact]
+	public void EquippedTrinketsTakeEffectAndABurnTicksThroughTheResistance()
+	{
+		foreach (int id in new[] { 1, 2 })
+		{
+			ItemManager.Instance.GetItemInfo(id).isLocked = false;
+			ItemManager.Instance.GetItemInfo(id).itemLevel = 1;
+		}
+		DataManager.Instance.player.hunData.playerdata.playerEquipment[0] = 1;
+		DataManager.Instance.player.hunData.playerdata.playerEquipment[1] = 2;
+		PlayerLevel.Load(GameMode.Single, scene: () =>
+		{
+			GameObject go = new GameObject("Trinkets");
+			go.SetActive(false);
+			Trinkets trinkets = go.AddComponent<Trinkets>();
+			trinkets.HunTrinkets = PlayerLevel.Child(go, "Hun");
+			trinkets.ShangTrinkets = PlayerLevel.Child(go, "Shang");
+			trinkets.itemIDs = new System.Collections.Generic.List<int> { 1, 2 };
+			trinkets.trinketEffacts = new System.Collections.Generic.List<GameObject> { Trinket<HunDoubleJump>(), Trinket<IncreaseFireResistance>() };
+			go.SetActive(true);
+		});
+		PlatformerController c = PlayerLevel.Controller;
+		Assert.True(c.jump.doubleJumpHunEnabled);
+		Assert.Equal(6f, c.jump.hunExtraHeight);
+		Assert.Equal(0.05f, c.hunStatus.reduceFireDamage);
+		Assert.Equal(2, GameObject.Find("Trinkets").transform.Find("Hun").childCount);
+
+		BuffBox<DamageOverTime>(c.transform.position, BuffType.Fire, b => b.damagePerSecond = 10);
+		Engine.Frames(3);
+		DamageOverTime burn = c.hunStatus.GetComponentInChildren<DamageOverTime>();
+		Assert.Equal(396, DataManager.Instance.player.GetCurHP(CurPlayer.Hun));
+		Assert.Equal(burn.blendingColor, c.hunStatus.transform.parent.GetComponent<SpriteRenderer>().color);
+		Assert.True(Engine.RunUntil(() => burn == null, 200));
+		Assert.Equal(391, DataManager.Instance.player.GetCurHP(CurPlayer.Hun));
+		Assert.Equal(Color.white, c.hunStatus.transform.parent.GetComponent<SpriteRenderer>().color);
+		NoErrors();
+	}
+
+	[Fact]
+	public void GodFramesAndTheInvincibleBuffKeepOffDamageAndNewBuffs()
+	{
+		PlayerLevel.Load(GameMode.Single);
+		PlatformerController c = PlayerLevel.Controller;
+		SpriteAnimation hun = c.transform.Find("Hun").GetComponent<SpriteAnimation>();
+		hun.FireEvent("God", 1);
+		EnemyAttack(c.transform.position, 100);
+		Engine.Frames(2);
+		Assert.Equal(400, DataManager.Instance.player.GetCurHP(CurPlayer.Hun));
+		hun.FireEvent("God", 0);
+
+		BuffBox<Invincible>(c.transform.position, BuffType.Invincible, b => b.duration = 1);
+		Engine.Frames(2);
+		Assert.True(c.playerGod);
+		EnemyAttack(c.transform.position, 100);
+		BuffBox<DamageOverTime>(c.transform.position, BuffType.Fire);
+		Engine.Frames(2);
+		Assert.Equal(400, DataManager.Instance.player.GetCurHP(CurPlayer.Hun));
+		Assert.Null(c.hunStatus.GetComponentInChildren<DamageOverTime>());
+
+		Assert.True(Engine.RunUntil(() => !c.playerGod, 60));
+		EnemyAttack(c.transform.position, 100);
+		Engine.Frames(2);
+		Assert.Equal(350, DataManager.Instance.player.GetCurHP(CurPlayer.Hun));
+		NoErrors();
+	}
+
+	[Fact]
+	public void ASkillWithoutEnoughKillingForceIsRefusedAndShowsTheGauge()
+	{
+		PlayerLevel.Load(GameMode.Single, p =>
+		{
+			Transform hun = p.transform.Find("Hun");
+			SpriteAnimation anim = hun.GetComponent<SpriteAnimation>();
+			anim.AddClip("1A", 0.3f, false);
+			anim.AddEvent("1A", 0.04f, "StartNextAttInput");
+			anim.AddEvent("1A", 0.1f, "StartNextSpAtt", 1);
+			AttackProperty skill = hun.Find("spAttack30").GetComponent<AttackProperty>();
+			skill.skillID = 1;
+			skill.sp_use = 300;
+		});
+		DataManager.Instance.player.hunData.playerdata.cur_killingforce = 299;
+		PlayerLevel.Hun.SendEvent("1A");
+		PlayerLevel.Player.transform.Find("Hun").GetComponent<SpriteAnimation>().Play("1A");
+		Engine.Frames(3);
+		Input.Tap(KeyCode.K);
+		Engine.Frames(10);
+
+		Assert.Equal("1A", PlayerLevel.Hun.ActiveStateName);
+		Assert.Equal(299, DataManager.Instance.player.GetCurKillingforce(CurPlayer.Hun));
+		Assert.True(GameMain.Instance.UI.battleWindow.label_Kf.animation.IsPlaying("KFfadeout"));
 		NoErrors();
 	}
 }
