@@ -361,6 +361,57 @@ public class PlayerTests : GameTest
 		Assert.True(GameMain.Instance.UI.battleWindow.label_Kf.animation.IsPlaying("KFfadeout"));
 		NoErrors();
 	}
+
+	[Fact]
+	public void TheCameraFollowsThePlayerKeepsToALimitZoneAndRunsAlongATrack()
+	{
+		CameraLimitEvent zone = null;
+		PlayerLevel.Load(GameMode.Single, scene: () =>
+		{
+			GameObject go = new GameObject("CameraLimit");
+			go.SetActive(false);
+			go.transform.position = new Vector3(20, 1, 0);
+			go.AddComponent<BoxCollider>().isTrigger = true;
+			go.GetComponent<BoxCollider>().size = new Vector3(10, 4, 10);
+			zone = go.AddComponent<CameraLimitEvent>();
+			zone.bounds = new Rect(5, -10, 40, 40);
+			go.SetActive(true);
+		});
+		Transform player = PlayerLevel.Player.transform;
+		CameraScrolling cam = Camera.mainCamera.GetComponent<CameraScrolling>();
+		Assert.Same(player, cam.target);
+		Assert.Equal(8f, Camera.mainCamera.orthographicSize);
+
+		Input.Press(KeyCode.D);
+		Assert.True(Engine.RunUntil(() => cam.currentLimit == zone, 300));
+		Assert.Equal(5f, cam.levelBounds.xMin);
+		Input.Release(KeyCode.D);
+		Engine.Frames(150);
+		Assert.True(player.position.x < 17);
+		Assert.Equal(5 + 8 * 16f / 9, cam.transform.position.x, 1);
+		Input.Press(KeyCode.D);
+		Assert.True(Engine.RunUntil(() => cam.currentLimit == null, 300));
+		Assert.Equal(-50f, cam.levelBounds.xMin);
+		Input.Release(KeyCode.D);
+		Engine.Frames(100);
+		Assert.Equal(player.position.x, cam.transform.position.x, 0);
+
+		GameObject track = new GameObject("Track");
+		track.SetActive(false);
+		NavPoint from = PlayerLevel.Child(track, "A").AddComponent<NavPoint>();
+		NavPoint to = PlayerLevel.Child(track, "B").AddComponent<NavPoint>();
+		from.transform.position = new Vector3(40, 1, 0);
+		to.transform.position = new Vector3(50, 1, 0);
+		from.nextNavPoint = to;
+		to.preNavPoint = from;
+		track.AddComponent<CameraTracker>().speed = 5;
+		Transform center = new GameObject("Camera Center").AddComponent<CameraCenter>().transform;
+		track.SetActive(true);
+		Engine.Frames(50);
+		Assert.Same(center, cam.target);
+		Assert.Equal(45f, center.position.x, 1);
+		NoErrors();
+	}
 }
 
 public class ScrollingPlayerTests : GameTest
