@@ -1,4 +1,5 @@
 using EasyMotion2D;
+using HutongGames.PlayMaker;
 using SpriteRenderer = EasyMotion2D.SpriteRenderer;
 using UnityEngine;
 using Xunit;
@@ -410,6 +411,54 @@ public class PlayerTests : GameTest
 		Engine.Frames(50);
 		Assert.Same(center, cam.target);
 		Assert.Equal(45f, center.position.x, 1);
+		NoErrors();
+	}
+
+	[Fact]
+	public void AnAttackMetInTheDashStartsHuanShaAndItsQteInSlowMotion()
+	{
+		GameObject huansha = Engine.NewPrefab("Test/HuanSha");
+		PlayerLevel.Child(huansha, "Cut").AddComponent<AttackProperty>();
+		PlayerLevel.Load(GameMode.Single, p =>
+		{
+			PlayMakerFSM fsm = p.GetComponents<PlayMakerFSM>()[0];
+			fsm.Fsm.AddState("QTE",
+				new HuanShaAction { huanshaGameObject = huansha, enemy = fsm.FsmVariables.GetFsmGameObject("HuanShaGameObject") },
+				new QTEAction { type = QTEAction.QTEType.SingleButton, buttonName1 = "Attack", timeScale = 0.3f, time = 1f, timeSpan = 0.5f,
+					storeResult = new FsmInt(), successEvent = new FsmEvent("Kill"), failedEvent = new FsmEvent("Miss") });
+			fsm.Fsm.AddState("Kill");
+			fsm.Fsm.AddTransition("HuanSha", "FINISHED", "QTE");
+			fsm.Fsm.AddTransition("QTE", "Kill", "Kill");
+		});
+		PlatformerController c = PlayerLevel.Controller;
+		Input.Press(KeyCode.U);
+		Input.Press(KeyCode.D);
+		Engine.Frames(2);
+		Input.Release(KeyCode.U);
+		Input.Release(KeyCode.D);
+		Assert.Equal("Dash", PlayerLevel.Hun.ActiveStateName);
+
+		GameObject enemy = new GameObject("Enemy");
+		enemy.transform.position = new Vector3(3, 1, 0);
+		EnemyAttack(c.transform.position, 100).father = enemy;
+		Engine.Frames(3);
+		Assert.Equal("QTE", PlayerLevel.Hun.ActiveStateName);
+		Assert.Same(enemy, PlayerLevel.Hun.FsmVariables.GetFsmGameObject("HuanShaGameObject").Value);
+		Assert.Equal(400, DataManager.Instance.player.GetCurHP(CurPlayer.Hun));
+		AttackProperty cut = GameObject.Find("HuanSha(Clone)").GetComponentInChildren<AttackProperty>();
+		Assert.Same(PlayerLevel.Player, cut.father);
+		Assert.Equal(3f, cut.transform.position.x);
+		Assert.Equal(0.3f, Time.timeScale);
+		GameObject button = GameObject.Find("QTEWindow2").GetComponent<QTEButtonWindow>().singleButton;
+		Assert.True(button.activeSelf);
+		Assert.Equal("keys_j", button.GetComponent<QTEButton>().buttonOnePic.GetComponent<UISprite>().spriteName);
+
+		Input.Tap(KeyCode.J);
+		Engine.Frames(2);
+		Assert.Equal("Kill", PlayerLevel.Hun.ActiveStateName);
+		Assert.False(button.activeSelf);
+		Assert.False(c.hunStatus.isGod);
+		Assert.True(Engine.RunUntil(() => Time.timeScale == 1, 200));
 		NoErrors();
 	}
 }
