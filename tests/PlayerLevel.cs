@@ -102,7 +102,11 @@ public static class PlayerLevel
 			foreach (GameObject anim in new[] { battle.playerState, battle.HunPoint_UI, battle.ShangPoint_UI, battle.label_Kf.gameObject })
 				anim.AddComponent<Animation>();
 		});
-		ui.comboQuality = Window<UIComboQuality>("ComboQuality", null);
+		ui.comboQuality = Window<UIComboQuality>("ComboQuality", combo =>
+		{
+			foreach (GameObject rank in new[] { combo.rankA, combo.rankB, combo.rankC, combo.rankD, combo.rankE, combo.rankS })
+				rank.AddComponent<Animation>();
+		});
 		if (extra != null) extra();
 	}
 
@@ -283,5 +287,35 @@ public static class PlayerLevel
 			if (hero == CurPlayer.Shang) Owner.transform.Find("Shang").SendMessage("CreatSwordGroup");
 			Finish();
 		}
+	}
+
+	/// <summary>A goblin as a level holds it (AI off, open to hits): its logic and mind FSMs, controller, HP bar
+	/// and damage numbers.</summary>
+	public static UnitEnemy Enemy(Vector3 at, int hp)
+	{
+		if (GameObject.Find("DynamicLayerEnemy") == null) new GameObject("DynamicLayerEnemy").AddComponent<exLayer>();
+		GameObject go = new GameObject("Goblin");
+		go.SetActive(false);
+		go.tag = "enemy";
+		go.transform.position = at;
+		go.AddComponent<CharacterController>();
+		go.AddComponent<exLayer>();
+		go.AddComponent<SpriteRenderer>();
+		foreach (string name in new[] { "LogicFSM", "MindFSM" })
+			go.AddComponent<PlayMakerFSM>().FsmName = name;
+		go.GetComponent<PlayMakerFSM>().FsmVariables.GetFsmBool("Atkedable").Value = true;
+		go.AddComponent<EnemyController>().moveableUnit = false;
+		go.AddComponent<GoblinAI>();
+		BattleInfo info = go.AddComponent<BattleInfo>();
+		info.enemyHpBar = Engine.NewPrefab("Test/EnemyHpBar");
+		Wire.Fill(info.enemyHpBar.AddComponent<EnemyHpBar>(), 1);
+		info.damageNumber = Engine.NewPrefab("Test/DamageNum");
+		info.damageNumber.AddComponent<Animation>();
+		Wire.Fill(info.damageNumber.AddComponent<DamageNum>(), 1);
+		UnitEnemy enemy = go.AddComponent<UnitEnemy>();
+		enemy.MaxHp = hp;
+		enemy.testMode = true;
+		go.SetActive(true);
+		return enemy;
 	}
 }

@@ -461,6 +461,58 @@ public class PlayerTests : GameTest
 		Assert.True(Engine.RunUntil(() => Time.timeScale == 1, 200));
 		NoErrors();
 	}
+
+	[Fact]
+	public void TheHudShowsHitsOnBothSidesTheComboMeterAndTheBossBar()
+	{
+		UnitEnemy enemy = null;
+		PlayerHpBar bar = null;
+		PlayerLevel.Load(GameMode.Single, p =>
+		{
+			AttackProperty slash = p.transform.Find("Hun/attack0").GetComponent<AttackProperty>();
+			slash.minPower = 60;
+			slash.sp_add = 100;
+		}, scene: () =>
+		{
+			enemy = PlayerLevel.Enemy(new Vector3(0.8f, 1, 0), 1000);
+			bar = PlayerLevel.Window<PlayerHpBar>("HunHpBar", b =>
+			{
+				b.kfAise.AddComponent<ParticleSystem>();
+				b.kfBurst.AddComponent<AudioSource>();
+			});
+			GameMain.Instance.UI.bossHp = PlayerLevel.Window<BossHP>("BossHP", b =>
+			{
+				b.boss1HP.AddComponent<PlayMakerFSM>();
+				b.boss2HP.AddComponent<PlayMakerFSM>();
+				b.HpBar1.foreground = b.HpBar1.transform;
+				b.HpBar1.gameObject.AddComponent<UISlicedSprite>();
+			});
+		});
+		int full = enemy.curHp;
+		PlatformerController c = PlayerLevel.Controller;
+		c.transform.Find("Hun").GetComponent<SpriteAnimation>().FireEvent("AttackStart", 0);
+		Engine.Frames(3);
+
+		int damage = full - enemy.curHp;
+		Assert.True(damage == 120 || damage == 240);
+		DamageNum number = Object.FindObjectOfType<DamageNum>();
+		Assert.InRange(int.Parse(number.font.text), damage * 14 * 95 / 100, damage * 14 * 105 / 100);
+		EnemyHpBar enemyBar = Object.FindObjectOfType<EnemyHpBar>();
+		Assert.Equal((float)enemy.curHp / full, enemyBar.LifeBar.sliderValue);
+		UIComboQuality combo = GameMain.Instance.UI.comboQuality;
+		Assert.InRange(combo.comboQuality, 59f, 60f);
+		Assert.Equal(ComboRank.RankE, combo.curRank);
+		Assert.Equal(0.1f, bar.killingSprite.fillAmount);
+
+		GameMain.Instance.UI.bossHp.ShowTargetHP(enemy.gameObject);
+		Engine.Frames(2);
+		Assert.Equal(enemy.curHp % 500 / 500f, GameMain.Instance.UI.bossHp.HpBar1.sliderValue);
+
+		EnemyAttack(c.transform.position, 100);
+		Engine.Frames(2);
+		Assert.Equal(350 / 400f, bar.LifeBar.sliderValue);
+		NoErrors();
+	}
 }
 
 public class ScrollingPlayerTests : GameTest
