@@ -314,6 +314,7 @@ public static class PlayerLevel
 		Wire.Fill(info.damageNumber.AddComponent<DamageNum>(), 1);
 		UnitEnemy enemy = go.AddComponent<UnitEnemy>();
 		enemy.MaxHp = hp;
+		enemy.enemyID = 10101;
 		enemy.testMode = true;
 		go.SetActive(true);
 		return enemy;

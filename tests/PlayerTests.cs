@@ -513,6 +513,53 @@ public class PlayerTests : GameTest
 		Assert.Equal(350 / 400f, bar.LifeBar.sliderValue);
 		NoErrors();
 	}
+
+	/// <summary>A pick-up prefab: the script, the FSM that starts its flight and its particles.</summary>
+	static GameObject PickUp<T>(string path) where T : Component
+	{
+		GameObject prefab = Engine.NewPrefab(path);
+		prefab.AddComponent<PlayMakerFSM>();
+		prefab.AddComponent<ParticleEmitter>().maxEmission = 10;
+		prefab.AddComponent<T>();
+		return prefab;
+	}
+
+	[Fact]
+	public void AKillDropsHunPointsAndAHealthOrbThatFlyIntoThePlayer()
+	{
+		HunPoint point = PickUp<HunPoint>("GameItem/HunPoint0").GetComponent<HunPoint>();
+		point.particle = point.GetComponent<ParticleEmitter>();
+		point.absorbEffictHun = Engine.NewPrefab("Test/Absorb");
+		HealthPoint orb = PickUp<HealthPoint>("Test/HealthPoint").GetComponent<HealthPoint>();
+		orb.particle = orb.GetComponent<ParticleEmitter>();
+		orb.effect = Engine.NewPrefab("Test/Heal");
+		orb.HealthPointPer = 10;
+		PlayerLevel.Load(GameMode.Single, p => p.transform.Find("Hun/attack0").GetComponent<AttackProperty>().minPower = 60, scene: () =>
+		{
+			ItemLoot loot = PlayerLevel.Enemy(new Vector3(0.8f, 1, 0), 10).gameObject.AddComponent<ItemLoot>();
+			loot.hunPointNum = 3;
+			loot.healthPoint = orb.gameObject;
+			loot.healthPointRatio = 1;
+		});
+		PlatformerController c = PlayerLevel.Controller;
+		EnemyAttack(c.transform.position + Vector3.left, 100);
+		Input.Press(KeyCode.A);
+		Engine.Frames(5);
+		Input.Release(KeyCode.A);
+		Engine.Frames(20);
+		Assert.Equal(350, DataManager.Instance.player.GetCurHP(CurPlayer.Hun));
+
+		c.transform.Find("Hun").GetComponent<SpriteAnimation>().FireEvent("AttackStart", 0);
+		Engine.Frames(20);
+		HunPoint[] points = Object.FindObjectsOfType<HunPoint>();
+		Assert.Equal(3, points.Length);
+		foreach (HunPoint p in points) p.SetStart();
+		Object.FindObjectOfType<HealthPoint>().SetStart();
+		Assert.True(Engine.RunUntil(() => Object.FindObjectsOfType<HunPoint>().Length == 0 && Object.FindObjectOfType<HealthPoint>() == null, 300));
+		Assert.Equal(3, DataManager.Instance.player.GetPoint(CurPlayer.Hun));
+		Assert.Equal(390, DataManager.Instance.player.GetCurHP(CurPlayer.Hun));
+		NoErrors();
+	}
 }
 
 public class ScrollingPlayerTests : GameTest
