@@ -174,7 +174,7 @@ public class Shang_attack : MonoBehaviour {
 			}
 		}
 		UpdateSword();
-		if ((swordGroup.mode != ShangSwordGroup.ShangSwordMode.Normal) 
+		if ((swordGroup.mode == ShangSwordGroup.ShangSwordMode.Normal) 
 		    && swordGroup.numberOfHeavySword >=1
 		    && controller.jump.enabled
 		    && controller.jump.jumpdoubleflag
@@ -366,7 +366,7 @@ public class Shang_attack : MonoBehaviour {
 				swordModeStartTime = Time.time;
 			if (InputManager.Instance.GetVertical(controller.thisPlayer) > 0.5f) {
 				swordDefenseStartTime = Time.time;
-				if (swordGroup.mode != ShangSwordGroup.ShangSwordMode.Normal)
+				if (swordGroup.mode == ShangSwordGroup.ShangSwordMode.Normal)
 				{
 					SwordToDefense();
 				}
@@ -376,14 +376,14 @@ public class Shang_attack : MonoBehaviour {
 			swordMode = false;
 			// Defence swords are resumed only after swordDefenseTime has passed since up was last
 			// held in sword mode, which stops them flickering when up is released briefly.
-			if (swordGroup.mode == ShangSwordGroup.ShangSwordMode.Normal && swordGroup.numberOfLightSword > 0 && Time.time - swordDefenseStartTime > swordDefenseTime) {
+			if (swordGroup.mode == ShangSwordGroup.ShangSwordMode.Defense && swordGroup.numberOfLightSword > 0 && Time.time - swordDefenseStartTime > swordDefenseTime) {
 				ResumeDefenseSword();
 			}
 		}
 		if (InputManager.Instance.GetSpecialModeButtonUp(controller.thisPlayer)) {
 			// A short tap with no light or heavy sword active summons one light sword, gated by
 			// its own cooldown.
-			if (Time.time - swordModeStartTime < 0.2f && swordGroup.mode != ShangSwordGroup.ShangSwordMode.Normal && swordGroup.numberOfLightSword == 0 && swordGroup.numberOfHeavySword ==0 && controller.spLightSwordCD.ready()) {
+			if (Time.time - swordModeStartTime < 0.2f && swordGroup.mode == ShangSwordGroup.ShangSwordMode.Normal && swordGroup.numberOfLightSword == 0 && swordGroup.numberOfHeavySword ==0 && controller.spLightSwordCD.ready()) {
 				controller.spLightSwordCD.cast();
 				swordGroup.ActiveNextLightSword();
 			}

@@ -144,6 +144,7 @@ public static class PlayerLevel
 	static GameObject Sword(GameObject go, bool heavy)
 	{
 		go.AddComponent<PlayMakerFSM>();
+		go.AddComponent<SteeringBehaviour>();
 		go.AddComponent<ShangSword>().swordType = heavy ? ShangSword.HeavyLight.HeavySword : ShangSword.HeavyLight.LightSword;
 		return go;
 	}

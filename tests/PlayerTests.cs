@@ -560,6 +560,50 @@ public class PlayerTests : GameTest
 		Assert.Equal(390, DataManager.Instance.player.GetCurHP(CurPlayer.Hun));
 		NoErrors();
 	}
+
+	[Fact]
+	public void ShangSummonsAttacksAndDefendsWithSwordsAndSpendsKillingForceOnSkills()
+	{
+		DataManager.Instance.player.curPlayer = CurPlayer.Shang;
+		DataManager.Instance.player.shangData.playerdata.cur_killingforce = 150;
+		PlayerLevel.Load(GameMode.Single, p =>
+		{
+			AttackProperty skill = p.transform.Find("Shang/spAttack1").GetComponent<AttackProperty>();
+			skill.skillID = 21;
+			skill.sp_use = 100;
+		});
+		Shang_attack shang = PlayerLevel.Player.GetComponentInChildren<Shang_attack>();
+		ShangSwordGroup group = shang.swordGroup;
+		Assert.Same(PlayerLevel.Shang.FsmVariables.GetFsmGameObject("SwordGroup").Value, group.gameObject);
+
+		Input.Tap(KeyCode.U);
+		Engine.Frames(3);
+		Assert.Equal(1, group.numberOfLightSword);
+		Assert.Same(group.lightSwords[0], group.ActivedLightSwordList[0]);
+		shang.LightSword();
+		Assert.Equal(0, group.numberOfLightSword);
+		ShangSword stab = System.Array.Find(Object.FindObjectsOfType<ShangSword>(), s => s.type == ShangSword.SwordType.SwordAttack);
+		Assert.Equal(0.2f, stab.GetComponent<PlayMakerFSM>().FsmVariables.GetFsmFloat("waitTime").Value);
+
+		Engine.Frames(50);
+		Input.Tap(KeyCode.U);
+		Engine.Frames(3);
+		Input.Press(KeyCode.U);
+		Input.Press(KeyCode.W);
+		Engine.Frames(15);
+		Assert.Equal(ShangSwordGroup.ShangSwordMode.Defense, group.mode);
+		Assert.Equal(ShangSword.SwordType.Defense, group.defenseList[0].GetComponent<ShangSword>().type);
+		Input.Release(KeyCode.U);
+		Input.Release(KeyCode.W);
+		Assert.True(Engine.RunUntil(() => group.mode == ShangSwordGroup.ShangSwordMode.Normal, 60));
+		Assert.Equal(1, group.numberOfLightSword);
+
+		Input.Tap(KeyCode.K);
+		Engine.Frames(3);
+		Assert.Equal("0B", PlayerLevel.Shang.ActiveStateName);
+		Assert.Equal(50, DataManager.Instance.player.GetCurKillingforce(CurPlayer.Shang));
+		NoErrors();
+	}
 }
 
 public class ScrollingPlayerTests : GameTest
