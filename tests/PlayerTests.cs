@@ -247,7 +247,7 @@ public class PlayerTests : GameTest
 	}
 
 	/// <summary>A buff box carrying the buff prefab, switched on at the position.</summary>
-	static void BuffBox<T>(Vector3 at, BuffType type, System.Action<T> set = null) where T : Buff
+	static void BuffBox<T>(Vector3 at, BuffType type, System.Action<T> set = null, BuffProperty.BuffTarget target = BuffProperty.BuffTarget.Player) where T : Buff
 	{
 		GameObject prefab = Engine.NewPrefab("Test/" + typeof(T).Name);
 		T buff = prefab.AddComponent<T>();
@@ -259,7 +259,7 @@ public class PlayerTests : GameTest
 		box.transform.position = at;
 		box.AddComponent<BoxCollider>().isTrigger = true;
 		box.AddComponent<BuffProperty>().buff = buff;
-		box.GetComponent<BuffProperty>().target = BuffProperty.BuffTarget.Player;
+		box.GetComponent<BuffProperty>().target = target;
 		box.SetActive(true);
 	}
 
@@ -602,6 +602,29 @@ public class PlayerTests : GameTest
 		Engine.Frames(3);
 		Assert.Equal("0B", PlayerLevel.Shang.ActiveStateName);
 		Assert.Equal(50, DataManager.Instance.player.GetCurKillingforce(CurPlayer.Shang));
+		NoErrors();
+	}
+
+	[Fact]
+	public void BuffsOnAnEnemyHealItAndDoubleItsAttackForTheirTime()
+	{
+		UnitEnemy enemy = null;
+		PlayerLevel.Load(GameMode.Single, p => p.transform.Find("Hun/attack0").GetComponent<AttackProperty>().minPower = 60,
+			scene: () => enemy = PlayerLevel.Enemy(new Vector3(0.8f, 1, 0), 1000));
+		PlayerLevel.Player.transform.Find("Hun").GetComponent<SpriteAnimation>().FireEvent("AttackStart", 0);
+		Engine.Frames(2);
+		int hurt = enemy.curHp;
+		float power = enemy.attackpower;
+		BuffBox<Heal>(enemy.transform.position, BuffType.Heal, null, BuffProperty.BuffTarget.Enemy);
+		BuffBox<DoubleAttack>(enemy.transform.position, BuffType.DoubleAttack, null, BuffProperty.BuffTarget.Enemy);
+		Engine.Frames(3);
+		Assert.Equal(hurt + 14, enemy.curHp);
+		Assert.Equal(power * 2, enemy.attackpower);
+		Assert.Equal(Color.red, enemy.GetComponent<SpriteRenderer>().color);
+		Assert.True(Engine.RunUntil(() => enemy.GetComponentInChildren<Buff>() == null, 200));
+		Assert.Equal(hurt + 3 * 14, enemy.curHp);
+		Assert.Equal(power, enemy.attackpower);
+		Assert.Equal(Color.white, enemy.GetComponent<SpriteRenderer>().color);
 		NoErrors();
 	}
 }
