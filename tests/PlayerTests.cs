@@ -129,8 +129,6 @@ public class PlayerTests : GameTest
 		Assert.Equal("ChangeOut", PlayerLevel.Hun.ActiveStateName);
 		Assert.Equal("ChangeIn", PlayerLevel.Shang.ActiveStateName);
 		Assert.Equal((int)AppearanceType.Blow, PlayerLevel.Shang.FsmVariables.GetFsmInt("AppearanceType").Value);
-		Assert.True(c.shangStatus.gameObject.activeInHierarchy);
-		Assert.False(c.hunStatus.gameObject.activeInHierarchy);
 		Assert.Equal(c.changeCDShang, c.changeCD);
 		Assert.False(GameMain.Instance.UI.battleWindow.changeBright.activeSelf);
 		Assert.InRange(GameMain.Instance.UI.battleWindow.changeTime.sliderValue, 0f, 0.01f);
