@@ -151,6 +151,16 @@ public class PlatformerController : PlayerController
 		movement.direction = DataManager.Instance.player.direction;
 	}
 
+	void OnEnable()
+	{
+		EventManager.Instance.RegisterEvent(EventDefine.UseNirvana, Nirvana);
+	}
+
+	void OnDisable()
+	{
+		EventManager.Instance.UnregisterEvent(EventDefine.UseNirvana, Nirvana);
+	}
+
 	void Start()
 	{
 		spawnPointID = DataManager.Instance.player.spawnpointid;
@@ -480,6 +490,19 @@ public class PlatformerController : PlayerController
 		behaviorLogic.SendEvent("ChangeIn");
 
 		EventManager.Instance.PostEvent(EventDefine.ChangePlayer, gameObject);
+	}
+
+	/// <summary>
+	/// The die window spent a revive item: the heroes get up where they fell, with full HP.
+	/// </summary>
+	void Nirvana(EventDefine eventID, object sender, System.EventArgs e)
+	{
+		if (thisPlayer != ThisPlayer.player1)
+		{
+			return;
+		}
+		DataManager.Instance.ResetPlayer();
+		behaviorLogic.SendEvent("Respawn");
 	}
 
 	public Vector3 GetVelocity()

@@ -20,7 +20,8 @@ public class Trinkets : MonoBehaviour {
 	void Start () {
 		// With an empty itemIDs list, nothing spawns.
 		if(itemIDs.Count > 0){
-			// In BOTH mode both heroes get their effects, whatever player is set to.
+			// In Single mode, where one object holds both heroes, both get their effects, whatever
+			// player is set to.
 			if(GameMain.Instance.gameMode == GameMode.Single){
 				CreateHun();
 				CreateShang();

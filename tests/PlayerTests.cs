@@ -200,6 +200,14 @@ public class PlayerTests : GameTest
 		Assert.True(GameObject.Find("DieWindow").GetComponent<DieWindow>().isWindowEnable);
 		Assert.Equal(GameState.Pause, GameMain.Instance.gameState);
 		Assert.Equal(1, LevelManager.Instance.tempGrade.deathTimes);
+
+		ItemManager.Instance.GetItemInfo(27).count = 1;
+		GameObject.Find("DieWindow").GetComponent<DieWindow>().Nirvana();
+		Engine.Frame();
+		Assert.Equal(400, DataManager.Instance.player.GetCurHP(CurPlayer.Hun));
+		Assert.Equal(PlayerStatus.Normal, DataManager.Instance.player.GetStatus(CurPlayer.Hun));
+		Assert.True(c.hunStatus.GetComponent<BoxCollider>().enabled);
+		Assert.Equal(GameState.Play, GameMain.Instance.gameState);
 		NoErrors();
 	}
 
