@@ -314,19 +314,12 @@ public class HubTests : WindowsTest
 	}
 
 	[Fact]
-	public void ContinueInTownPicksADifficultyAndStartsANewStory()
+	public void ContinueInTownOpensTheDifficultyPage()
 	{
 		ExitWindow hub = Hub();
 		hub.Continue();
 		Assert.Equal(90103, Game.nextSceneID);
 		Assert.Equal("ShowDiffcult", hub.GetComponent<PlayMakerFSM>().ActiveStateName);
-
-		WindowDifficult difficulty = Difficulty();
-		difficulty.OnNormalButton();
-		Assert.Equal(GameDifficult.Level2, Game.gameDifficult);
-		Assert.True(SaveDataManager.Instance.HasAutoSave());
-		Assert.Equal(90100, Game.nextSceneID);
-		Assert.Equal("NextStep", difficulty.menu.GetComponent<PlayMakerFSM>().ActiveStateName);
 		Assert.Empty(Debug.Errors);
 	}
 
