@@ -29,6 +29,7 @@ namespace UnityEngine
 					new Resolution { width = 1920, height = 1080, refreshRate = 60 } };
 			}
 		}
+		internal static void Reset() { SetResolution(1280, 720, false); showCursor = true; lockCursor = false; }
 		public static void SetResolution(int w, int h, bool full) { SetResolution(w, h, full, 60); }
 		public static void SetResolution(int w, int h, bool full, int rate)
 		{
@@ -41,6 +42,7 @@ namespace UnityEngine
 	{
 		static int level = 3;
 		public static string[] names { get { return new[] { "Fastest", "Fast", "Simple", "Good", "Beautiful", "Fantastic" }; } }
+		internal static void Reset() { level = 3; }
 		public static int GetQualityLevel() { return level; }
 		public static void SetQualityLevel(int index) { SetQualityLevel(index, true); }
 		public static void SetQualityLevel(int index, bool applyExpensiveChanges) { level = Mathf.Clamp(index, 0, names.Length - 1); }

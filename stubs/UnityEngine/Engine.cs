@@ -318,7 +318,7 @@ namespace UnityEngine
 			foreach (GameObject go in SceneObjects()) if (go.transform.parentTransform == null) DestroyNow(go);
 			scene.Clear(); behaviours.Clear(); coroutines.Clear(); pendingDestroy.Clear(); prefabs.Clear();
 			pendingLevel = null; pendingLoad = null; QuitRequested = false; LevelLoaded = null;
-			Time.Reset(); Input.Reset(); Application.Reset(); Physics.Reset(); Debug.Reset(); PlayerPrefs.Reset(); Resources.Reset();
+			Time.Reset(); Input.Reset(); Application.Reset(); Physics.Reset(); Debug.Reset(); PlayerPrefs.Reset(); Resources.Reset(); Screen.Reset(); QualitySettings.Reset();
 			Random.seed = 0;
 		}
 	}
