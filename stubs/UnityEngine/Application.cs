@@ -6,13 +6,12 @@ using System.IO;
 namespace UnityEngine
 {
 	public enum RuntimePlatform { OSXEditor = 0, OSXPlayer = 1, WindowsPlayer = 2, WindowsEditor = 7, LinuxPlayer = 13 }
-	public enum SystemLanguage { Chinese = 6, English = 10, Unknown = 42 }
 
 	public static class Application
 	{
 		public delegate void LogCallback(string condition, string stackTrace, LogType type);
 
-		static string persistent, data;
+		static string persistent;
 		internal static readonly List<LogCallback> logCallbacks = new List<LogCallback>();
 
 		/// <summary>The scenes of the build in order (for LoadLevel(int) and loadedLevel); the host may set it.</summary>
@@ -23,22 +22,11 @@ namespace UnityEngine
 			get { return persistent ?? Path.Combine(Directory.GetCurrentDirectory(), "persistent"); }
 			set { persistent = value; }
 		}
-		public static string dataPath
-		{
-			get { return data ?? Path.Combine(Directory.GetCurrentDirectory(), "data"); }
-			set { data = value; }
-		}
 		public static string loadedLevelName { get; private set; } = "";
 		public static int loadedLevel { get { return levels.IndexOf(loadedLevelName); } }
 		public static bool isLoadingLevel { get; private set; }
 		public static bool isPlaying { get { return true; } }
-		public static bool isEditor { get { return false; } }
-		public static bool isWebPlayer { get { return false; } }
 		public static RuntimePlatform platform { get { return RuntimePlatform.LinuxPlayer; } }
-		public static SystemLanguage systemLanguage { get { return SystemLanguage.English; } }
-		public static string unityVersion { get { return "4.x stand-in"; } }
-		public static bool runInBackground { get; set; }
-		public static int targetFrameRate { get; set; }
 
 		public static void LoadLevel(string name) { isLoadingLevel = true; Engine.RequestLevel(name); }
 		public static void LoadLevel(int index) { LoadLevel(levels[index]); }

@@ -15,7 +15,6 @@ namespace UnityEngine
 		public static bool fullScreen { get; set; }
 		public static bool showCursor { get; set; } = true;
 		public static bool lockCursor { get; set; }
-		public static float dpi { get { return 96f; } }
 		public static Resolution currentResolution { get { return current; } }
 		public static Resolution[] resolutions
 		{
@@ -46,21 +45,15 @@ namespace UnityEngine
 		public static int GetQualityLevel() { return level; }
 		public static void SetQualityLevel(int index) { SetQualityLevel(index, true); }
 		public static void SetQualityLevel(int index, bool applyExpensiveChanges) { level = Mathf.Clamp(index, 0, names.Length - 1); }
-		public static int antiAliasing { get; set; }
-		public static int vSyncCount { get; set; }
-		public static int pixelLightCount { get; set; }
 	}
 
 	public static class Gizmos
 	{
 		public static Color color { get; set; }
-		public static Matrix4x4 matrix { get; set; }
 		public static void DrawLine(Vector3 a, Vector3 b) { }
 		public static void DrawRay(Vector3 a, Vector3 d) { }
 		public static void DrawSphere(Vector3 c, float r) { }
 		public static void DrawWireSphere(Vector3 c, float r) { }
-		public static void DrawCube(Vector3 c, Vector3 s) { }
-		public static void DrawWireCube(Vector3 c, Vector3 s) { }
 		public static void DrawIcon(Vector3 c, string name) { }
 		public static void DrawIcon(Vector3 c, string name, bool allowScaling) { }
 	}

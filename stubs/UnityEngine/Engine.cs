@@ -34,7 +34,6 @@ namespace UnityEngine
 		internal static GameObject[] SceneObjects() { return scene.Where(g => !g.destroyed).ToArray(); }
 
 		/// <summary>All live objects of the scene (for host and tests).</summary>
-		public static GameObject[] Objects { get { return SceneObjects(); } }
 
 		/// <summary>Makes an object that stands for a prefab asset: it is outside the scene and runs no scripts;
 		/// Resources.Load(path) answers it and Instantiate copies it into the scene.</summary>
@@ -327,7 +326,6 @@ namespace UnityEngine
 	{
 		public bool isDone { get; internal set; }
 		public float progress { get { return isDone ? 1f : 0f; } }
-		public bool allowSceneActivation = true;
 	}
 
 	/// <summary>Finds and calls messages by name on the concrete type and its bases, private ones too.</summary>

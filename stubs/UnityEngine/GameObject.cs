@@ -179,7 +179,6 @@ namespace UnityEngine
 			}
 			return null;
 		}
-		public static GameObject FindWithTag(string tag) { return FindGameObjectWithTag(tag); }
 		public static GameObject FindGameObjectWithTag(string tag)
 		{
 			GameObject[] all = FindGameObjectsWithTag(tag);
@@ -190,13 +189,6 @@ namespace UnityEngine
 			List<GameObject> r = new List<GameObject>();
 			foreach (GameObject go in Engine.SceneObjects()) if (go.tagName == tag && go.activeInHierarchy) r.Add(go);
 			return r.ToArray();
-		}
-		public static GameObject CreatePrimitive(PrimitiveType type)
-		{
-			GameObject go = new GameObject(type.ToString());
-			go.AddComponent<MeshRenderer>();
-			go.AddComponent<BoxCollider>();
-			return go;
 		}
 
 		public Renderer renderer { get { return GetComponent<Renderer>(); } }
@@ -210,5 +202,4 @@ namespace UnityEngine
 		public ParticleSystem particleSystem { get { return GetComponent<ParticleSystem>(); } }
 	}
 
-	public enum PrimitiveType { Sphere, Capsule, Cylinder, Cube, Plane, Quad }
 }

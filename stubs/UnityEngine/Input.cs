@@ -53,8 +53,6 @@ namespace UnityEngine
 		public static bool anyKey { get { return held.Count > 0; } }
 		public static bool anyKeyDown { get { return down.Count > 0; } }
 		public static Vector3 mousePosition { get; set; }
-		public static string inputString { get { return ""; } }
-		public static string[] GetJoystickNames() { return new string[0]; }
 	}
 
 	internal static class KeyNames

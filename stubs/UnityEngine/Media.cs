@@ -11,15 +11,12 @@ namespace UnityEngine
 		public static Shader Find(string name) { return new Shader { name = name }; }
 	}
 
-	public class Texture : Object { public int width, height; public FilterMode filterMode; public TextureWrapMode wrapMode; }
-	public enum FilterMode { Point, Bilinear, Trilinear }
-	public enum TextureWrapMode { Repeat, Clamp }
+	public class Texture : Object { public int width, height; }
 	public class Texture2D : Texture
 	{
 		public Texture2D() { }
 		public Texture2D(int w, int h) { width = w; height = h; }
 	}
-	public class RenderTexture : Texture { }
 
 	public class MovieTexture : Texture
 	{
@@ -41,52 +38,30 @@ namespace UnityEngine
 		public Shader shader;
 		public Color color = Color.white;
 		public Texture mainTexture;
-		public Vector2 mainTextureOffset, mainTextureScale = Vector2.one;
-		public int renderQueue;
-		public void SetColor(string n, Color c) { if (n == "_Color") color = c; props[n] = c; }
-		public Color GetColor(string n) { object v; return n == "_Color" ? color : props.TryGetValue(n, out v) ? (Color)v : Color.white; }
+		public Vector2 mainTextureOffset;
 		public void SetFloat(string n, float f) { props[n] = f; }
 		public float GetFloat(string n) { object v; return props.TryGetValue(n, out v) ? (float)v : 0f; }
-		public void SetTexture(string n, Texture t) { if (n == "_MainTex") mainTexture = t; props[n] = t; }
-		public Texture GetTexture(string n) { object v; return n == "_MainTex" ? mainTexture : props.TryGetValue(n, out v) ? (Texture)v : null; }
-		public void SetVector(string n, Vector4 v) { props[n] = v; }
-		public bool HasProperty(string n) { return n == "_Color" || n == "_MainTex" || props.ContainsKey(n); }
 	}
 
 	public class Renderer : Component
 	{
 		public bool enabled = true;
-		public bool castShadows, receiveShadows;
-		public int sortingOrder;
-		public string sortingLayerName = "Default";
+		public bool castShadows;
 		Material mat;
 		public Material material { get { return mat ?? (mat = new Material()); } set { mat = value; } }
 		public Material sharedMaterial { get { return material; } set { mat = value; } }
 		public Material[] materials { get { return new[] { material }; } set { mat = value != null && value.Length > 0 ? value[0] : null; } }
-		public Material[] sharedMaterials { get { return materials; } set { materials = value; } }
 		public Bounds bounds { get { return new Bounds(transform.position, Vector3.zero); } }
-		public bool isVisible { get { return enabled && gameObject.activeInHierarchy; } }
 	}
 	public class MeshRenderer : Renderer { }
-	public class SkinnedMeshRenderer : Renderer { }
-	public class LineRenderer : Renderer
-	{
-		public bool useWorldSpace = true;
-		public void SetVertexCount(int n) { }
-		public void SetPosition(int i, Vector3 p) { }
-		public void SetWidth(float a, float b) { }
-		public void SetColors(Color a, Color b) { }
-	}
-
-	public class Light : Behaviour { public Color color = Color.white; public float intensity = 1f, range = 10f; }
+	public class Light : Behaviour { public Color color = Color.white; public float range = 10f; }
 
 	public class AudioClip : Object
 	{
 		public float length { get { return 0f; } }
-		public int samples, channels, frequency;
+		public int samples, channels;
 	}
 
-	public enum AudioRolloffMode { Logarithmic, Linear, Custom }
 
 	public class AudioSource : Behaviour
 	{
@@ -94,11 +69,9 @@ namespace UnityEngine
 		public float volume = 1f, pitch = 1f, minDistance = 1f, maxDistance = 500f, panLevel, pan, time;
 		public bool loop, mute, playOnAwake = true, ignoreListenerVolume, ignoreListenerPause, bypassEffects;
 		public int priority = 128;
-		public AudioRolloffMode rolloffMode;
 		public bool isPlaying { get; private set; }
 		public void Play() { isPlaying = clip != null; }
 		public void Play(ulong delay) { Play(); }
-		public void PlayDelayed(float delay) { Play(); }
 		public void Stop() { isPlaying = false; }
 		public void Pause() { isPlaying = false; }
 		public void PlayOneShot(AudioClip c) { }
@@ -107,16 +80,8 @@ namespace UnityEngine
 		public static void PlayClipAtPoint(AudioClip c, Vector3 position, float volume) { }
 	}
 
-	public class AudioListener : Behaviour
-	{
-		public static float volume { get; set; } = 1f;
-		public static bool pause { get; set; }
-	}
-
 	public enum WrapMode { Once = 1, Loop = 2, PingPong = 4, Default = 0, ClampForever = 8, Clamp = 1 }
 	public enum PlayMode { StopSameLayer = 0, StopAll = 4 }
-	public enum QueueMode { CompleteOthers = 0, PlayNow = 2 }
-	public enum AnimationBlendMode { Blend = 0, Additive = 1 }
 
 	public class AnimationClip : Object
 	{
@@ -132,7 +97,6 @@ namespace UnityEngine
 		public float weight, time, normalizedTime, speed = 1f, normalizedSpeed = 1f, length = 1f;
 		public int layer;
 		public WrapMode wrapMode;
-		public AnimationBlendMode blendMode;
 		public AnimationClip clip;
 	}
 
@@ -140,7 +104,7 @@ namespace UnityEngine
 	{
 		readonly Dictionary<string, AnimationState> states = new Dictionary<string, AnimationState>();
 		public AnimationClip clip;
-		public bool playAutomatically = true, animatePhysics;
+		public bool animatePhysics;
 		public WrapMode wrapMode;
 		string playing;
 		public bool isPlaying { get { return playing != null; } }
@@ -157,8 +121,6 @@ namespace UnityEngine
 		public void CrossFade(string name, float fade, PlayMode mode) { Play(name); }
 		public void Blend(string name) { Play(name); }
 		public void Blend(string name, float weight) { Play(name); }
-		public AnimationState PlayQueued(string name) { Play(name); return this[name]; }
-		public AnimationState CrossFadeQueued(string name) { Play(name); return this[name]; }
 		public bool IsPlaying(string name) { return playing == name; }
 		public void Stop() { playing = null; }
 		public void Stop(string name) { if (playing == name) playing = null; }
@@ -167,7 +129,6 @@ namespace UnityEngine
 		public void Sample() { }
 		public void AddClip(AnimationClip c, string name) { this[name].clip = c; }
 		public AnimationClip GetClip(string name) { AnimationState s; return states.TryGetValue(name, out s) ? s.clip : null; }
-		public int GetClipCount() { return states.Count; }
 		public IEnumerator GetEnumerator() { return states.Values.GetEnumerator(); }
 	}
 
@@ -181,31 +142,24 @@ namespace UnityEngine
 	public class ParticleEmitter : Component
 	{
 		public bool emit = true, enabled = true, useWorldSpace = true;
-		public float minSize = 0.1f, maxSize = 0.1f, minEnergy = 3f, maxEnergy = 3f, minEmission = 50f, maxEmission = 50f, emitterVelocityScale, angularVelocity, rndAngularVelocity;
-		public Vector3 worldVelocity, localVelocity, rndVelocity;
-		public bool rndRotation;
+		public float maxSize = 0.1f, minEnergy = 3f, maxEnergy = 3f, minEmission = 50f, maxEmission = 50f, emitterVelocityScale, angularVelocity, rndAngularVelocity;
+		public Vector3 worldVelocity, localVelocity;
 		public int particleCount { get { return particles.Length; } }
 		public Particle[] particles = new Particle[0];
 		public void Emit() { }
 		public void Emit(int count) { }
 		public void Emit(Vector3 pos, Vector3 velocity, float size, float energy, Color color) { }
-		public void ClearParticles() { particles = new Particle[0]; }
 		public void Simulate(float deltaTime) { }
 	}
 
-	public class ParticleAnimator : Component { public bool autodestruct, doesAnimateColor; public Vector3 force, rndForce; public float damping; }
-	public class ParticleRenderer : Renderer { }
 
 	public class ParticleSystem : Component
 	{
 		public bool loop = true, playOnAwake = true, enableEmission = true;
 		public float duration = 5f, startDelay, startLifetime = 5f, startSpeed = 5f, startSize = 1f, startRotation, playbackSpeed = 1f, emissionRate = 10f, time, gravityModifier;
-		public Color startColor = Color.white;
 		public int particleCount { get { return 0; } }
-		public int maxParticles = 1000;
 		public bool isPlaying { get; private set; }
 		public bool isPaused { get; private set; }
-		public bool isStopped { get { return !isPlaying && !isPaused; } }
 		public void Play() { Play(true); }
 		public void Play(bool withChildren) { isPlaying = true; isPaused = false; }
 		public void Stop() { Stop(true); }
@@ -220,7 +174,6 @@ namespace UnityEngine
 		public bool IsAlive(bool withChildren) { return isPlaying; }
 	}
 
-	public enum CameraClearFlags { Skybox = 1, Color = 2, SolidColor = 2, Depth = 3, Nothing = 4 }
 
 	public class Camera : Behaviour
 	{
@@ -228,14 +181,9 @@ namespace UnityEngine
 		public bool isOrthoGraphic { get { return orthographic; } set { orthographic = value; } }
 		public float orthographicSize = 5f, fieldOfView = 60f, nearClipPlane = 0.3f, farClipPlane = 1000f, depth;
 		public int cullingMask = -1;
-		public Color backgroundColor;
-		public CameraClearFlags clearFlags;
 		public Rect rect = new Rect(0, 0, 1, 1);
-		public RenderTexture targetTexture;
 		public float aspect { get { return (float)Screen.width / Screen.height; } }
 		public Rect pixelRect { get { return new Rect(rect.x * Screen.width, rect.y * Screen.height, rect.width * Screen.width, rect.height * Screen.height); } }
-		public float pixelWidth { get { return pixelRect.width; } }
-		public float pixelHeight { get { return pixelRect.height; } }
 
 		public static Camera main
 		{
@@ -271,19 +219,11 @@ namespace UnityEngine
 			Vector3 local = new Vector3((v.x - 0.5f) * 2f * h.x, (v.y - 0.5f) * 2f * h.y, v.z);
 			return transform.position + transform.TransformDirection(local);
 		}
-		public Vector3 WorldToScreenPoint(Vector3 p)
-		{
-			Vector3 v = WorldToViewportPoint(p);
-			Rect r = pixelRect;
-			return new Vector3(r.x + v.x * r.width, r.y + v.y * r.height, v.z);
-		}
 		public Vector3 ScreenToWorldPoint(Vector3 s)
 		{
 			Rect r = pixelRect;
 			return ViewportToWorldPoint(new Vector3((s.x - r.x) / r.width, (s.y - r.y) / r.height, s.z));
 		}
-		public Vector3 ScreenToViewportPoint(Vector3 s) { Rect r = pixelRect; return new Vector3((s.x - r.x) / r.width, (s.y - r.y) / r.height, s.z); }
-		public Vector3 ViewportToScreenPoint(Vector3 v) { Rect r = pixelRect; return new Vector3(r.x + v.x * r.width, r.y + v.y * r.height, v.z); }
 		public Ray ScreenPointToRay(Vector3 s)
 		{
 			Vector3 a = ScreenToWorldPoint(new Vector3(s.x, s.y, nearClipPlane)), b = ScreenToWorldPoint(new Vector3(s.x, s.y, farClipPlane));
@@ -292,7 +232,5 @@ namespace UnityEngine
 		public void Render() { }
 	}
 
-	public class Font : Object { }
-	public class Mesh : Object { public Vector3[] vertices; public Color[] colors; public Bounds bounds; }
-	public class MeshFilter : Component { public Mesh mesh, sharedMesh; }
+	public class Mesh : Object { public Color[] colors; public Bounds bounds; }
 }

@@ -39,35 +39,7 @@ namespace UnityEngine
 		public override Bounds bounds { get { return Box(center, size); } }
 	}
 
-	public class SphereCollider : Collider
-	{
-		public Vector3 center;
-		public float radius = 0.5f;
-		public override Bounds bounds { get { return Box(center, Vector3.one * radius * 2f); } }
-	}
-
-	public class CapsuleCollider : Collider
-	{
-		public Vector3 center;
-		public float radius = 0.5f, height = 2f;
-		public int direction = 1;
-		public override Bounds bounds
-		{
-			get
-			{
-				Vector3 s = Vector3.one * radius * 2f;
-				s[direction] = Mathf.Max(height, radius * 2f);
-				return Box(center, s);
-			}
-		}
-	}
-
-	public class MeshCollider : Collider
-	{
-		public override Bounds bounds { get { return Box(Vector3.zero, Vector3.one); } }
-	}
-
-	public class PhysicMaterial : Object { public float dynamicFriction, staticFriction, bounciness; }
+	public class PhysicMaterial : Object { public float dynamicFriction, staticFriction; }
 
 	public class CharacterController : Collider
 	{
@@ -123,11 +95,6 @@ namespace UnityEngine
 			foreach (ControllerColliderHit h in hits) gameObject.SendMessage("OnControllerColliderHit", h, SendMessageOptions.DontRequireReceiver);
 			return flags;
 		}
-		public bool SimpleMove(Vector3 speed)
-		{
-			Move((speed + Physics.gravity) * Time.deltaTime);
-			return isGrounded;
-		}
 	}
 
 	public class ControllerColliderHit
@@ -151,16 +118,12 @@ namespace UnityEngine
 	{
 		public Vector3 velocity, angularVelocity;
 		public float mass = 1f, drag, angularDrag = 0.05f;
-		public bool useGravity = true, isKinematic, freezeRotation, detectCollisions = true;
+		public bool isKinematic, freezeRotation, detectCollisions = true;
 		public RigidbodyInterpolation interpolation;
 		public Vector3 position { get { return transform.position; } set { transform.position = value; } }
 		public Quaternion rotation { get { return transform.rotation; } set { transform.rotation = value; } }
-		public void MovePosition(Vector3 p) { transform.position = p; }
-		public void MoveRotation(Quaternion r) { transform.rotation = r; }
 		public void AddForce(Vector3 f) { AddForce(f, ForceMode.Force); }
 		public void AddForce(Vector3 f, ForceMode mode) { velocity += mode == ForceMode.VelocityChange || mode == ForceMode.Impulse ? f / (mode == ForceMode.Impulse ? mass : 1f) : f * Time.deltaTime / mass; }
-		public void Sleep() { velocity = Vector3.zero; }
-		public void WakeUp() { }
 	}
 
 	public class Collision
@@ -168,7 +131,6 @@ namespace UnityEngine
 		public Collider collider { get; internal set; }
 		public GameObject gameObject { get { return collider.gameObject; } }
 		public Transform transform { get { return collider.transform; } }
-		public Vector3 relativeVelocity { get; internal set; }
 	}
 
 	public struct RaycastHit
@@ -187,8 +149,6 @@ namespace UnityEngine
 		public static implicit operator int(LayerMask m) { return m.mask; }
 		public static implicit operator LayerMask(int m) { return new LayerMask { mask = m }; }
 		public static string[] layerNames = new string[32];
-		public static int NameToLayer(string name) { return Array.IndexOf(layerNames, name); }
-		public static string LayerToName(int layer) { return layerNames[layer] ?? ""; }
 	}
 
 	public static class Physics
@@ -217,7 +177,6 @@ namespace UnityEngine
 		{
 			if (ignore) ignoredLayers.Add(LayerKey(a, b)); else ignoredLayers.Remove(LayerKey(a, b));
 		}
-		public static bool GetIgnoreLayerCollision(int a, int b) { return ignoredLayers.Contains(LayerKey(a, b)); }
 
 		static bool Ignored(Collider a, Collider b)
 		{

@@ -31,8 +31,6 @@ namespace UnityEngine
 
 		public static bool HasKey(string key) { return Values.ContainsKey(key); }
 		public static void DeleteKey(string key) { Values.Remove(key); Save(); }
-		public static void DeleteAll() { Values.Clear(); Save(); }
-		public static void SetInt(string key, int v) { Values[key] = v.ToString(CultureInfo.InvariantCulture); Save(); }
 		public static void SetFloat(string key, float v) { Values[key] = v.ToString("R", CultureInfo.InvariantCulture); Save(); }
 		public static void SetString(string key, string v) { Values[key] = v ?? ""; Save(); }
 		public static int GetInt(string key) { return GetInt(key, 0); }

@@ -110,9 +110,6 @@ namespace UnityEngine
 			return o;
 		}
 
-		public static Object[] LoadAll(string path, Type type) { return new Object[0]; }
-		public static void UnloadAsset(Object asset) { }
-		public static AsyncOperation UnloadUnusedAssets() { return new AsyncOperation { isDone = true }; }
 		internal static void Reset() { placeholders.Clear(); }
 	}
 }

@@ -7,14 +7,10 @@ namespace UnityEngine
 		public static float time { get; private set; }
 		public static float deltaTime { get; private set; }
 		public static float unscaledDeltaTime { get; private set; }
-		public static float smoothDeltaTime { get { return deltaTime; } }
 		public static float fixedDeltaTime { get; set; } = Engine.FrameTime;
-		public static float fixedTime { get { return time; } }
 		public static float realtimeSinceStartup { get; private set; }
 		public static float timeSinceLevelLoad { get { return time - levelStart; } }
 		public static int frameCount { get; private set; }
-		public static float maximumDeltaTime { get; set; } = 0.333f;
-		public static int captureFramerate { get; set; }
 		static float levelStart;
 		public static float timeScale
 		{
