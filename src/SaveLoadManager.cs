@@ -13,14 +13,12 @@ public class SaveLoadManager
 {
 	string dir;
 	string file;
-	bool encrypt;
 	string data;
 
 	public SaveLoadManager(string _dir, string _file, bool _encrypt)
 	{
 		dir = _dir;
 		file = _file;
-		encrypt = _encrypt;
 	}
 
 	string FolderPath
