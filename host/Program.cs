@@ -33,6 +33,7 @@ public static class Host
 		main.gameLanguage = GameLanguage.English;
 		GameObject ui = Child(prefab, "UI");
 		ui.AddComponent<UIRoot>();
+		Child(ui, "Camera").AddComponent<UICamera>();
 		main.UI = ui.AddComponent<TelvoRioUI>();
 		GameObject notes = Child(ui, "NotificationWindow");
 		main.UI.notificationWindow = notes.AddComponent<NotificationWindow>();

@@ -25,19 +25,6 @@ public class DialogueManager : MonoBehaviour
         // Loads from a Resources folder. If the asset is missing or is not a StringTable,
         // stringTable becomes null.
         stringTable = Resources.Load(dir, typeof (StringTable)) as StringTable;
-
-        // The dictionary is not serialized with the asset: it is filled here from the levels' events,
-        // keyed by dialogueID.
-        foreach (StringTableLevel level in stringTable.levelInfo)
-        {
-            foreach (StringTableEvent stringTableEvent in level.stringTableEvent)
-            {
-                foreach (Dialogue dialogue in stringTableEvent.dialogue)
-                {
-                    stringTable.InsertDialogue(dialogue.dialogueID, dialogue);
-                }
-            }
-        }
     }
 
     public static DialogueManager Instance

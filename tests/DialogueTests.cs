@@ -39,7 +39,7 @@ public class DialogueTests : GameTest
 		fsm.Fsm.AddGlobalTransition(hide, "Hidden");
 	}
 
-	static Dialogue Line(int id) { return DialogueManager.Instance.stringTable.table[id]; }
+	static Dialogue Line(int index) { return DialogueManager.Instance.stringTable.levelInfo[0].stringTableEvent[0].dialogue[index]; }
 
 	static ShowDialogue Say(Dialogue line)
 	{

@@ -395,7 +395,7 @@ public class PlayerTests : GameTest
 		Input.Release(KeyCode.D);
 		Engine.Frames(150);
 		Assert.True(player.position.x < 17);
-		Assert.Equal(5 + 8 * 16f / 9, cam.transform.position.x, 1);
+		Assert.Equal(5 + 8 * Camera.mainCamera.aspect, cam.transform.position.x, 1);
 		Input.Press(KeyCode.D);
 		Assert.True(Engine.RunUntil(() => cam.currentLimit == null, 300));
 		Assert.Equal(-50f, cam.levelBounds.xMin);

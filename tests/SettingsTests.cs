@@ -93,7 +93,6 @@ public class SettingsTests : GameTest
 	[Fact]
 	public void SettingsChosenInThePauseMenuAreSavedAndInForceAtTheNextBoot()
 	{
-		Screen.SetResolution(1280, 720, false);
 		bool? barShown = null;
 		EventManager.Instance.RegisterEvent(EventDefine.ToggleEnemyBar, (id, sender, e) => barShown = ((BoolEventArgs)e).boolValue);
 		SettingWindow setting = OpenSettings();
@@ -123,6 +122,9 @@ public class SettingsTests : GameTest
 
 		Reboot();
 
+		Assert.Equal(1, QualitySettings.GetQualityLevel());
+		Assert.Equal(1024, Screen.currentResolution.width);
+		Assert.True(Screen.fullScreen);
 		Assert.Equal(0.5f, GameHandler.Instance.gameAudio);
 		Assert.Equal(0.25f, GameHandler.Instance.chatVoice.volume);
 		ConfigManager config = ConfigManager.Instance;

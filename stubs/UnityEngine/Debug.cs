@@ -15,7 +15,8 @@ namespace UnityEngine
 		/// <summary>Whether messages are written to the console too (the host turns it on).</summary>
 		public static bool Echo;
 
-		public static bool isDebugBuild { get { return true; } }
+		// The host plays a release build of the player.
+		public static bool isDebugBuild { get { return false; } }
 
 		public static void Log(object message) { Write(message, LogType.Log, ""); }
 		public static void Log(object message, Object context) { Log(message); }
