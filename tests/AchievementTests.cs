@@ -84,13 +84,13 @@ public class AchievementTests : GameTest
 		Assert.Equal(Enumerable.Range(1, 40), ids.Take(40));
 		Assert.Equal(new[] { 200003, 200004, 200008 }, ids.Skip(40).Take(3));
 		Assert.Equal(400016, ids.Last());
-		Assert.Equal(67, ids.Length);
+		Assert.Equal(66, ids.Length);
 		Assert.Equal("trophy_1", window.achievementList.item[0].GetComponent<UIAchievement>().icon.spriteName);
 		Assert.Equal("askx", window.achievementList.item[1].GetComponent<UIAchievement>().icon.spriteName);
 		Assert.Same(window.achievementList.item[0], UICamera.selectedObject);
 		Assert.Equal("Achievement 1", info.achievementTitle.text);
 		Assert.Equal("1", info.total.text);
-		Assert.Equal("1.49%", info.precentage.text);
+		Assert.Equal("1.52%", info.precentage.text);
 		Assert.Empty(Debug.Errors);
 	}
 

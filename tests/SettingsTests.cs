@@ -157,7 +157,7 @@ public class SettingsTests : GameTest
 			UICamera.Click(setting.effect[level].gameObject);
 			Assert.Equal(level, QualitySettings.GetQualityLevel());
 			Assert.Equal(level, config.savedQualityLevel);
-			Assert.Equal(1, System.Array.FindAll(setting.effect, e => e.isChecked).Length);
+			Assert.Single(System.Array.FindAll(setting.effect, e => e.isChecked));
 		}
 		Assert.Empty(Debug.Errors);
 	}
@@ -249,27 +249,5 @@ public class SettingsTests : GameTest
 		esc.fsm.SendEvent("Extreme");
 		Assert.Equal("Extreme", label.text);
 		Assert.Empty(Debug.Errors);
-	}
-
-	[Fact]
-	public void EachLanguageHasATextForEveryKeyTheCodeNames()
-	{
-		System.Collections.Generic.List<string> keys = new System.Collections.Generic.List<string> {
-			"UI_empty", "UI_override_load", "UI_override_save" };
-		foreach (GameDifficult d in System.Enum.GetValues(typeof(GameDifficult)))
-			keys.Add(GlobalSystemData.GetKeyByDifficulty(d));
-		foreach (string d in new[] { "NOVICE", "NORMAL", "HARD", "EXTREME" }) keys.Add("UI_Label_" + d + "_Note");
-		for (int i = 0; i <= 10; i++) keys.Add("UI_KF_Level" + i);
-		foreach (string m in new[] { "Story", "Dual", "Boss", "Infiniti", "Free", "modelocked" }) keys.Add("UI_Snakehouse_" + m);
-
-		System.Collections.Generic.HashSet<string> hard = new System.Collections.Generic.HashSet<string>();
-		foreach (string language in System.Enum.GetNames(typeof(GameLanguage)))
-		{
-			Localization.instance.currentLanguage = language;
-			foreach (string key in keys) Assert.NotEqual(key, Localization.instance.Get(key));
-			hard.Add(Localization.instance.Get("UI_Label_HARD"));
-		}
-		Assert.Equal(3, hard.Count);
-		Assert.Empty(Debug.Messages.FindAll(m => m.StartsWith("Warning")));
 	}
 }

@@ -123,13 +123,6 @@ namespace EasyMotion2D
 			return null;
 		}
 
-		/// <summary>The clip playing or last played, or null.</summary>
-		public SpriteAnimationClip currentClip { get { return current; } }
-		/// <summary>The current clip's time in seconds.</summary>
-		public float time { get { return clipTime; } }
-		public bool isPlaying { get { return playing; } }
-		public bool IsPlaying(string clipName) { return playing && current.name == clipName; }
-
 		/// <summary>Plays the clip from its start; a clip already playing goes on without rewinding.</summary>
 		public bool Play(string clipName)
 		{

@@ -3,10 +3,8 @@ using UnityEngine;
 
 public class UIButtonSound : MonoBehaviour
 {
-	public enum Trigger { OnClick, OnMouseOver, OnMouseOut, OnPress, OnRelease }
+	public enum Trigger { OnClick}
 
 	public AudioClip audioClip;
 	public Trigger trigger = Trigger.OnClick;
-	public float volume = 1f;
-	public float pitch = 1f;
 }

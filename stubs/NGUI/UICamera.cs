@@ -2,8 +2,8 @@
 // SendMessage (OnHover, OnPress, OnSelect, OnClick, OnKey, OnInput, OnScroll). The first enabled UICamera reads
 // the engine's Input each frame: the mouse (raycast through its camera), arrow keys and W/A/S/D (OnKey), Return
 // or joystick button 0 (press and click on the selected object), Escape or joystick button 1 (OnKey Escape),
-// and with useController the "Horizontal"/"Vertical" axes. Click, Press, Hover, Key, Type and Scroll are the
-// stand-in's own driving API for the host and tests.
+// and with useController the "Horizontal"/"Vertical" axes. Click and Type are the stand-in's own driving API for
+// the host and tests.
 using System.Collections.Generic;
 using UnityEngine;
 
@@ -80,27 +80,17 @@ public class UICamera : MonoBehaviour
 	}
 
 	/// <summary>The pointer goes down on the object (which becomes selected) or comes up from it.</summary>
-	public static void Press(GameObject go, bool pressed)
+	static void Press(GameObject go, bool pressed)
 	{
 		Notify(go, "OnPress", pressed);
 		if (pressed) selectedObject = go;
 	}
 
-	/// <summary>The mouse moves onto the object, or off it.</summary>
-	public static void Hover(GameObject go, bool isOver)
-	{
-		if (isOver) SetHover(go);
-		else if (mHovered == go) SetHover(null);
-	}
-
 	/// <summary>A key pressed on the selected object (arrows move the selection through UIButtonKeys).</summary>
-	public static void Key(KeyCode key) { Notify(selectedObject, "OnKey", key); }
+	static void Key(KeyCode key) { Notify(selectedObject, "OnKey", key); }
 
 	/// <summary>Text typed into the selected object ('\b' erases, '\n' submits an input field).</summary>
 	public static void Type(string text) { Notify(selectedObject, "OnInput", text); }
-
-	/// <summary>The mouse wheel turned over the object (positive: up).</summary>
-	public static void Scroll(GameObject go, float delta) { Notify(go, "OnScroll", delta); }
 
 	// ---- Unity's input ----------------------------------------------------------------------
 

@@ -7,7 +7,6 @@ public class UIScrollBar : MonoBehaviour
 	public GameObject eventReceiver;
 	public string functionName = "OnScrollBarChange";
 	[SerializeField] float mScroll;
-	[SerializeField] float mSize = 1f;
 
 	public float scrollValue
 	{
@@ -21,6 +20,4 @@ public class UIScrollBar : MonoBehaviour
 				eventReceiver.SendMessage(functionName, this, SendMessageOptions.DontRequireReceiver);
 		}
 	}
-
-	public float barSize { get { return mSize; } set { mSize = Mathf.Clamp01(value); } }
 }

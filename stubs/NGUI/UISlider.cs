@@ -5,7 +5,7 @@ using UnityEngine;
 
 public class UISlider : MonoBehaviour
 {
-	public enum Direction { Horizontal, Vertical }
+	public enum Direction { Horizontal}
 
 	public Transform foreground;
 	public Direction direction = Direction.Horizontal;

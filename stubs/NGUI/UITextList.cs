@@ -21,11 +21,5 @@ public class UITextList : MonoBehaviour
 		Show();
 	}
 
-	public void Clear()
-	{
-		mParagraphs.Clear();
-		Show();
-	}
-
 	void Show() { if (textLabel != null) textLabel.text = string.Join("\n", mParagraphs); }
 }

@@ -14,9 +14,6 @@ public abstract class UITweener : MonoBehaviour
 	[System.NonSerialized] float mFactor;
 	[System.NonSerialized] float mDirection = 1f;
 
-	/// <summary>How far the tween is, 0 (from) to 1 (to).</summary>
-	public float tweenFactor { get { return mFactor; } }
-
 	void Start() { Sample(mFactor, false); }
 
 	void Update()
@@ -40,13 +37,6 @@ public abstract class UITweener : MonoBehaviour
 			return;
 		}
 		Sample(mFactor, false);
-	}
-
-	/// <summary>Plays toward the end (forward) or back toward the start.</summary>
-	public void Play(bool forward)
-	{
-		mDirection = forward ? 1f : -1f;
-		enabled = true;
 	}
 
 	// Starts a fresh one-shot play forward (used by the Begin helpers).

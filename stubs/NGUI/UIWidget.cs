@@ -3,16 +3,11 @@ using UnityEngine;
 
 public abstract class UIWidget : MonoBehaviour
 {
-	public enum Pivot { TopLeft, Top, TopRight, Left, Center, Right, BottomLeft, Bottom, BottomRight }
 
 	[SerializeField] Color mColor = Color.white;
-	[SerializeField] Pivot mPivot = Pivot.Center;
-	[SerializeField] int mDepth;
 
 	public Color color { get { return mColor; } set { mColor = value; } }
 	public float alpha { get { return mColor.a; } set { mColor.a = value; } }
-	public Pivot pivot { get { return mPivot; } set { mPivot = value; } }
-	public int depth { get { return mDepth; } set { mDepth = value; } }
 	public Transform cachedTransform { get { return transform; } }
 
 	/// <summary>Sizes the widget to its pixels on screen; nothing is drawn here, so the size stays as set.</summary>

@@ -8,7 +8,7 @@ namespace HutongGames.PlayMaker
 		Action, Animation, Camera, Character, Color, Effects, GameLogic, GameObject, Gen, GUI, Input, Level, Logic, Physics2D, Playback
 	}
 
-	public enum UIHint { None, Variable }
+	public enum UIHint { Variable }
 
 	[AttributeUsage(AttributeTargets.Class)]
 	public sealed class ActionCategoryAttribute : Attribute

@@ -14,8 +14,6 @@ namespace HutongGames.PlayMaker
 
 		FsmTransition() { }
 		internal FsmTransition(string eventName, string toState) { this.eventName = eventName; this.toState = toState; }
-		public string EventName { get { return eventName; } }
-		public string ToState { get { return toState; } }
 
 		internal static string Find(List<FsmTransition> list, string eventName)
 		{
@@ -39,7 +37,6 @@ namespace HutongGames.PlayMaker
 		}
 
 		public string Name { get { return name; } }
-		public Fsm Fsm { get { return fsm; } }
 		public FsmStateAction[] Actions { get { return actions; } }
 		internal List<FsmTransition> Transitions { get { return transitions; } }
 
@@ -75,10 +72,7 @@ namespace HutongGames.PlayMaker
 		public MonoBehaviour Owner { get { return owner; } }
 		public GameObject GameObject { get { return owner == null ? null : owner.gameObject; } }
 		public FsmVariables Variables { get { return variables; } }
-		public FsmState ActiveState { get { return activeState; } }
 		public string ActiveStateName { get { return activeState == null ? "" : activeState.Name; } }
-		/// <summary>The state entered when the FSM starts; the first state added unless set.</summary>
-		public string StartState { get { return startState; } set { startState = value; } }
 
 		public GameObject GetOwnerDefaultTarget(FsmOwnerDefault ownerDefault)
 		{

@@ -14,7 +14,6 @@ namespace HutongGames.PlayMaker
 		[NonSerialized] internal bool awoken;
 
 		public Fsm Fsm { get { return fsm; } }
-		public FsmState State { get { return state; } }
 		/// <summary>The object of the PlayMakerFSM running this action.</summary>
 		public GameObject Owner { get { return fsm == null ? null : fsm.GameObject; } }
 		/// <summary>A disabled action is skipped and does not hold its state from finishing.</summary>

@@ -17,7 +17,7 @@ namespace HutongGames.PlayMaker
 		public override string ToString() { return name; }
 	}
 
-	public enum OwnerDefaultOption { UseOwner, SpecifyGameObject }
+	public enum OwnerDefaultOption { UseOwner}
 
 	/// <summary>An action's target: the FSM's own object, or a given one.</summary>
 	public class FsmOwnerDefault

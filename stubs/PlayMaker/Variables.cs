@@ -84,8 +84,6 @@ namespace HutongGames.PlayMaker
 		Color value;
 		public Color Value { get { return value; } set { this.value = value; } }
 		public FsmColor() { }
-		public FsmColor(Color value) { this.value = value; }
-		public static implicit operator FsmColor(Color value) { return new FsmColor(value); }
 		public override string ToString() { return value.ToString(); }
 	}
 

@@ -5,7 +5,7 @@ using System.IO;
 
 namespace UnityEngine
 {
-	public enum RuntimePlatform { OSXEditor = 0, OSXPlayer = 1, WindowsPlayer = 2, WindowsEditor = 7, LinuxPlayer = 13 }
+	public enum RuntimePlatform { WindowsPlayer = 2, WindowsEditor = 7, LinuxPlayer = 13 }
 
 	public static class Application
 	{
@@ -25,13 +25,10 @@ namespace UnityEngine
 		public static string loadedLevelName { get; private set; } = "";
 		public static int loadedLevel { get { return levels.IndexOf(loadedLevelName); } }
 		public static bool isLoadingLevel { get; private set; }
-		public static bool isPlaying { get { return true; } }
 		public static RuntimePlatform platform { get { return RuntimePlatform.LinuxPlayer; } }
 
 		public static void LoadLevel(string name) { isLoadingLevel = true; Engine.RequestLevel(name); }
-		public static void LoadLevel(int index) { LoadLevel(levels[index]); }
 		public static AsyncOperation LoadLevelAsync(string name) { isLoadingLevel = true; return Engine.RequestLevel(name); }
-		public static AsyncOperation LoadLevelAsync(int index) { return LoadLevelAsync(levels[index]); }
 		internal static void SetLoadedLevel(string name) { loadedLevelName = name; isLoadingLevel = false; }
 
 		public static void Quit() { Engine.QuitRequested = true; }

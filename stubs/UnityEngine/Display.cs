@@ -51,10 +51,8 @@ namespace UnityEngine
 	{
 		public static Color color { get; set; }
 		public static void DrawLine(Vector3 a, Vector3 b) { }
-		public static void DrawRay(Vector3 a, Vector3 d) { }
 		public static void DrawSphere(Vector3 c, float r) { }
 		public static void DrawWireSphere(Vector3 c, float r) { }
 		public static void DrawIcon(Vector3 c, string name) { }
-		public static void DrawIcon(Vector3 c, string name, bool allowScaling) { }
 	}
 }

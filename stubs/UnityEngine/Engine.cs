@@ -19,7 +19,6 @@ namespace UnityEngine
 		static readonly Dictionary<string, Object> prefabs = new Dictionary<string, Object>();
 		static string pendingLevel;
 		static AsyncOperation pendingLoad;
-		static bool inEndOfFrame;
 
 		/// <summary>Set by Application.Quit; the host stops its loop on it.</summary>
 		public static bool QuitRequested { get; internal set; }
@@ -43,8 +42,6 @@ namespace UnityEngine
 			prefabs[path] = go;
 			return go;
 		}
-		/// <summary>Answers an asset under a Resources path (for assets other than prefabs).</summary>
-		public static void RegisterAsset(string path, Object asset) { prefabs[path] = asset; }
 		internal static Object FindAsset(string path)
 		{
 			Object o;
@@ -120,17 +117,13 @@ namespace UnityEngine
 				if (!b.started) { b.started = true; Messages.Call(b, "Start"); }
 
 			foreach (Behaviour b in Live()) if (b.started) Messages.Call(b, "FixedUpdate");
-			ResumeCoroutines(y => y is WaitForFixedUpdate);
 			Physics.Step();
 
 			foreach (Behaviour b in Live()) if (b.started) Messages.Call(b, "Update");
 			RunInvokes();
-			ResumeCoroutines(y => !(y is WaitForEndOfFrame) && !(y is WaitForFixedUpdate));
+			ResumeCoroutines();
 			foreach (Behaviour b in Live()) if (b.started) Messages.Call(b, "LateUpdate");
 
-			inEndOfFrame = true;
-			ResumeCoroutines(y => y is WaitForEndOfFrame);
-			inEndOfFrame = false;
 			ProcessDestroys();
 			ProcessLevelLoad();
 			Input.EndFrame();
@@ -164,7 +157,8 @@ namespace UnityEngine
 		}
 
 		// ---- coroutines -------------------------------------------------------------------------
-		class Wait { public float until; public int frame; }
+		// A coroutine that yielded null (or any plain value) resumes at the next frame.
+		class NextFrame { public int frame; }
 
 		internal static Coroutine StartCoroutine(MonoBehaviour owner, IEnumerator routine, string name)
 		{
@@ -198,10 +192,7 @@ namespace UnityEngine
 				}
 				object y = top.Current;
 				if (y is IEnumerator) { co.stack.Push((IEnumerator)y); continue; }
-				if (y is WaitForSeconds) co.waitFor = new Wait { until = Time.time + ((WaitForSeconds)y).seconds };
-				else if (y == null || !(y is YieldInstruction || y is Coroutine || y is AsyncOperation)) co.waitFor = new Wait { frame = Time.frameCount + 1, until = float.MinValue };
-				else if (y is WaitForEndOfFrame && inEndOfFrame) co.waitFor = new Wait { frame = Time.frameCount + 1, until = float.MinValue, };
-				else co.waitFor = y;
+				co.waitFor = y is Coroutine || y is AsyncOperation ? y : new NextFrame { frame = Time.frameCount + 1 };
 				break;
 			}
 			if (co.done)
@@ -211,19 +202,16 @@ namespace UnityEngine
 			}
 		}
 
-		static void ResumeCoroutines(Func<object, bool> phase)
+		static void ResumeCoroutines()
 		{
 			foreach (Coroutine co in coroutines.ToArray())
 			{
 				if (co.done) { coroutines.Remove(co); co.owner.coroutines.Remove(co); continue; }
 				if (co.owner.destroyed || co.owner.gameObject_ == null || !co.owner.gameObject_.activeInHierarchy) { co.done = true; continue; }
 				object w = co.waitFor;
-				if (!phase(w)) continue;
-				Wait wait = w as Wait;
-				bool ready = wait != null ? (Time.frameCount >= wait.frame && Time.time >= wait.until)
+				bool ready = w is NextFrame ? Time.frameCount >= ((NextFrame)w).frame
 					: w is Coroutine ? ((Coroutine)w).done
-					: w is AsyncOperation ? ((AsyncOperation)w).isDone
-					: true;
+					: ((AsyncOperation)w).isDone;
 				if (ready) Step(co);
 			}
 		}
@@ -325,7 +313,6 @@ namespace UnityEngine
 	public class AsyncOperation : YieldInstruction
 	{
 		public bool isDone { get; internal set; }
-		public float progress { get { return isDone ? 1f : 0f; } }
 	}
 
 	/// <summary>Finds and calls messages by name on the concrete type and its bases, private ones too.</summary>

@@ -1,5 +1,6 @@
-// Stand-in for Unity's Input: keys, mouse buttons and axes fed by the host and the tests through
-// Input.Press / Release / Tap / SetAxis (those four are the stand-in's own driving API, see README).
+// Stand-in for Unity's Input: keys and mouse buttons fed by the host and the tests through
+// Input.Press / Release / Tap (those three are the stand-in's own driving API, see README); the
+// "Horizontal" and "Vertical" axes follow the arrow keys and W/A/S/D, as Unity's default input settings do.
 using System.Collections.Generic;
 
 namespace UnityEngine
@@ -8,7 +9,6 @@ namespace UnityEngine
 	{
 		static readonly HashSet<KeyCode> held = new HashSet<KeyCode>(), down = new HashSet<KeyCode>(), up = new HashSet<KeyCode>();
 		static readonly HashSet<KeyCode> pendingDown = new HashSet<KeyCode>(), pendingUp = new HashSet<KeyCode>(), taps = new HashSet<KeyCode>();
-		static readonly Dictionary<string, float> axes = new Dictionary<string, float>();
 
 		// ---- driving API (host and tests) ----
 		/// <summary>The key goes down at the next frame and stays held.</summary>
@@ -17,7 +17,6 @@ namespace UnityEngine
 		public static void Release(KeyCode key) { pendingUp.Add(key); }
 		/// <summary>The key goes down at the next frame and comes up at the frame after.</summary>
 		public static void Tap(KeyCode key) { pendingDown.Add(key); taps.Add(key); }
-		public static void SetAxis(string name, float value) { axes[name] = value; }
 
 		internal static void BeginFrame()
 		{
@@ -33,7 +32,7 @@ namespace UnityEngine
 		}
 		internal static void Reset()
 		{
-			held.Clear(); down.Clear(); up.Clear(); pendingDown.Clear(); pendingUp.Clear(); taps.Clear(); axes.Clear();
+			held.Clear(); down.Clear(); up.Clear(); pendingDown.Clear(); pendingUp.Clear(); taps.Clear();
 			mousePosition = Vector3.zero;
 		}
 
@@ -41,28 +40,18 @@ namespace UnityEngine
 		public static bool GetKey(KeyCode key) { return held.Contains(key); }
 		public static bool GetKeyDown(KeyCode key) { return down.Contains(key); }
 		public static bool GetKeyUp(KeyCode key) { return up.Contains(key); }
-		public static bool GetKey(string name) { return GetKey(KeyNames.Parse(name)); }
-		public static bool GetKeyDown(string name) { return GetKeyDown(KeyNames.Parse(name)); }
-		public static bool GetKeyUp(string name) { return GetKeyUp(KeyNames.Parse(name)); }
 		public static bool GetMouseButton(int button) { return GetKey(KeyCode.Mouse0 + button); }
 		public static bool GetMouseButtonDown(int button) { return GetKeyDown(KeyCode.Mouse0 + button); }
 		public static bool GetMouseButtonUp(int button) { return GetKeyUp(KeyCode.Mouse0 + button); }
-		public static float GetAxis(string name) { float v; return axes.TryGetValue(name, out v) ? v : 0f; }
-		public static float GetAxisRaw(string name) { return GetAxis(name); }
-		public static bool GetButton(string name) { return GetAxis(name) != 0f; }
+		public static float GetAxis(string name)
+		{
+			if (name == "Horizontal") return Axis(KeyCode.RightArrow, KeyCode.D) - Axis(KeyCode.LeftArrow, KeyCode.A);
+			if (name == "Vertical") return Axis(KeyCode.UpArrow, KeyCode.W) - Axis(KeyCode.DownArrow, KeyCode.S);
+			return 0f;
+		}
+		static float Axis(KeyCode a, KeyCode b) { return held.Contains(a) || held.Contains(b) ? 1f : 0f; }
 		public static bool anyKey { get { return held.Count > 0; } }
 		public static bool anyKeyDown { get { return down.Count > 0; } }
 		public static Vector3 mousePosition { get; set; }
-	}
-
-	internal static class KeyNames
-	{
-		internal static KeyCode Parse(string name)
-		{
-			KeyCode k;
-			if (System.Enum.TryParse(name.Replace(" ", ""), true, out k)) return k;
-			if (name.Length == 1 && char.IsDigit(name[0])) return KeyCode.Alpha0 + (name[0] - '0');
-			return KeyCode.None;
-		}
 	}
 }

@@ -8,16 +8,13 @@ using System.Linq;
 namespace UnityEngine
 {
 	[Flags] public enum CollisionFlags { None = 0, Sides = 1, Above = 2, Below = 4 }
-	public enum RigidbodyInterpolation { None = 0, Interpolate = 1, Extrapolate = 2 }
-	public enum ForceMode { Force = 0, Acceleration = 5, Impulse = 1, VelocityChange = 2 }
+	public enum RigidbodyInterpolation { Interpolate = 1}
 
 	public class Collider : Component
 	{
 		bool enabledFlag = true;
 		public bool enabled { get { return enabledFlag; } set { enabledFlag = value; } }
 		public bool isTrigger;
-		public PhysicMaterial material, sharedMaterial;
-		public Rigidbody attachedRigidbody { get { return gameObject.GetComponentInParent<Rigidbody>(); } }
 		public virtual Bounds bounds { get { return new Bounds(transform.position, Vector3.zero); } }
 		internal bool Live { get { return !destroyed && enabledFlag && gameObject != null && gameObject.activeInHierarchy; } }
 		protected Bounds Box(Vector3 center, Vector3 size)
@@ -39,12 +36,10 @@ namespace UnityEngine
 		public override Bounds bounds { get { return Box(center, size); } }
 	}
 
-	public class PhysicMaterial : Object { public float dynamicFriction, staticFriction; }
-
 	public class CharacterController : Collider
 	{
 		public Vector3 center;
-		public float radius = 0.5f, height = 2f, slopeLimit = 45f, stepOffset = 0.3f;
+		public float radius = 0.5f, height = 2f;
 		public bool detectCollisions = true;
 		public CollisionFlags collisionFlags { get; private set; }
 		public bool isGrounded { get { return (collisionFlags & CollisionFlags.Below) != 0; } }
@@ -106,8 +101,6 @@ namespace UnityEngine
 		public CharacterController controller { get; private set; }
 		public Collider collider { get; private set; }
 		public GameObject gameObject { get { return collider.gameObject; } }
-		public Transform transform { get { return collider.transform; } }
-		public Rigidbody rigidbody { get { return collider.attachedRigidbody; } }
 		public Vector3 point { get; private set; }
 		public Vector3 normal { get; private set; }
 		public Vector3 moveDirection { get; private set; }
@@ -116,21 +109,8 @@ namespace UnityEngine
 
 	public class Rigidbody : Component
 	{
-		public Vector3 velocity, angularVelocity;
-		public float mass = 1f, drag, angularDrag = 0.05f;
-		public bool isKinematic, freezeRotation, detectCollisions = true;
+		public Vector3 velocity;
 		public RigidbodyInterpolation interpolation;
-		public Vector3 position { get { return transform.position; } set { transform.position = value; } }
-		public Quaternion rotation { get { return transform.rotation; } set { transform.rotation = value; } }
-		public void AddForce(Vector3 f) { AddForce(f, ForceMode.Force); }
-		public void AddForce(Vector3 f, ForceMode mode) { velocity += mode == ForceMode.VelocityChange || mode == ForceMode.Impulse ? f / (mode == ForceMode.Impulse ? mass : 1f) : f * Time.deltaTime / mass; }
-	}
-
-	public class Collision
-	{
-		public Collider collider { get; internal set; }
-		public GameObject gameObject { get { return collider.gameObject; } }
-		public Transform transform { get { return collider.transform; } }
 	}
 
 	public struct RaycastHit
@@ -138,23 +118,10 @@ namespace UnityEngine
 		public Vector3 point, normal;
 		public float distance;
 		public Collider collider { get; internal set; }
-		public Transform transform { get { return collider == null ? null : collider.transform; } }
-		public Rigidbody rigidbody { get { return collider == null ? null : collider.attachedRigidbody; } }
-	}
-
-	public struct LayerMask
-	{
-		int mask;
-		public int value { get { return mask; } set { mask = value; } }
-		public static implicit operator int(LayerMask m) { return m.mask; }
-		public static implicit operator LayerMask(int m) { return new LayerMask { mask = m }; }
-		public static string[] layerNames = new string[32];
 	}
 
 	public static class Physics
 	{
-		public static Vector3 gravity = new Vector3(0, -9.81f, 0);
-		public const int DefaultRaycastLayers = -5;
 		static readonly HashSet<long> ignoredPairs = new HashSet<long>();
 		static readonly HashSet<long> ignoredLayers = new HashSet<long>();
 		static Dictionary<long, KeyValuePair<Collider, Collider>> touching = new Dictionary<long, KeyValuePair<Collider, Collider>>();
@@ -165,17 +132,10 @@ namespace UnityEngine
 			return ((long)x << 32) | (uint)y;
 		}
 		static long LayerKey(int a, int b) { return ((long)Math.Min(a, b) << 32) | (uint)Math.Max(a, b); }
-
-		public static void IgnoreCollision(Collider a, Collider b) { IgnoreCollision(a, b, true); }
 		public static void IgnoreCollision(Collider a, Collider b, bool ignore)
 		{
 			if (Object.IsNull(a) || Object.IsNull(b)) return;
 			if (ignore) ignoredPairs.Add(Key(a, b)); else ignoredPairs.Remove(Key(a, b));
-		}
-		public static void IgnoreLayerCollision(int a, int b) { IgnoreLayerCollision(a, b, true); }
-		public static void IgnoreLayerCollision(int a, int b, bool ignore)
-		{
-			if (ignore) ignoredLayers.Add(LayerKey(a, b)); else ignoredLayers.Remove(LayerKey(a, b));
 		}
 
 		static bool Ignored(Collider a, Collider b)
@@ -243,13 +203,6 @@ namespace UnityEngine
 			if (a.Live && b.Live) Messages.Send(a.gameObject, msg, b, true);
 			if (a.Live && b.Live) Messages.Send(b.gameObject, msg, a, true);
 		}
-
-		public static bool Raycast(Vector3 origin, Vector3 direction) { RaycastHit h; return Raycast(origin, direction, out h, Mathf.Infinity, DefaultRaycastLayers); }
-		public static bool Raycast(Vector3 origin, Vector3 direction, float distance) { RaycastHit h; return Raycast(origin, direction, out h, distance, DefaultRaycastLayers); }
-		public static bool Raycast(Vector3 origin, Vector3 direction, float distance, int mask) { RaycastHit h; return Raycast(origin, direction, out h, distance, mask); }
-		public static bool Raycast(Vector3 origin, Vector3 direction, out RaycastHit hit) { return Raycast(origin, direction, out hit, Mathf.Infinity, DefaultRaycastLayers); }
-		public static bool Raycast(Vector3 origin, Vector3 direction, out RaycastHit hit, float distance) { return Raycast(origin, direction, out hit, distance, DefaultRaycastLayers); }
-		public static bool Raycast(Ray ray, out RaycastHit hit, float distance) { return Raycast(ray.origin, ray.direction, out hit, distance, DefaultRaycastLayers); }
 		public static bool Raycast(Vector3 origin, Vector3 direction, out RaycastHit hit, float distance, int mask)
 		{
 			hit = new RaycastHit();

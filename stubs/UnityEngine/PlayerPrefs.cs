@@ -31,13 +31,7 @@ namespace UnityEngine
 
 		public static bool HasKey(string key) { return Values.ContainsKey(key); }
 		public static void DeleteKey(string key) { Values.Remove(key); Save(); }
-		public static void SetFloat(string key, float v) { Values[key] = v.ToString("R", CultureInfo.InvariantCulture); Save(); }
 		public static void SetString(string key, string v) { Values[key] = v ?? ""; Save(); }
-		public static int GetInt(string key) { return GetInt(key, 0); }
-		public static int GetInt(string key, int def) { int r; string s; return Values.TryGetValue(key, out s) && int.TryParse(s, NumberStyles.Integer, CultureInfo.InvariantCulture, out r) ? r : def; }
-		public static float GetFloat(string key) { return GetFloat(key, 0f); }
-		public static float GetFloat(string key, float def) { float r; string s; return Values.TryGetValue(key, out s) && float.TryParse(s, NumberStyles.Float, CultureInfo.InvariantCulture, out r) ? r : def; }
-		public static string GetString(string key) { return GetString(key, ""); }
 		public static string GetString(string key, string def) { string s; return Values.TryGetValue(key, out s) ? s : def; }
 
 		public static void Save()

@@ -25,7 +25,6 @@ namespace UnityEngine
 		static readonly Dictionary<string, Object> placeholders = new Dictionary<string, Object>();
 
 		public static Object Load(string path) { return Load(path, null); }
-		public static T Load<T>(string path) where T : Object { return Load(path, typeof(T)) as T; }
 
 		public static Object Load(string path, Type type)
 		{

@@ -85,13 +85,6 @@ public class cInput : MonoBehaviour
 		return a.value;
 	}
 
-	/// <summary>The axis without smoothing: -1, 0 or 1.</summary>
-	public static float GetAxisRaw(string name)
-	{
-		Axis a = FindAxis(name);
-		return a == null ? 0f : Raw(a);
-	}
-
 	/// <summary>The name of the key bound to the input (which: 1 primary, 2 secondary), or ". . ." while ChangeKey waits for it.</summary>
 	public static string GetText(string name, int which = 1)
 	{
@@ -113,16 +106,6 @@ public class cInput : MonoBehaviour
 		waiting = b;
 		waitingSlot = which == 2 ? 1 : 0;
 		waitingSince = Time.frameCount;
-	}
-
-	/// <summary>Binds the given keys at once; the secondary key stays as it is when not given.</summary>
-	public static void ChangeKey(string name, string primary, string secondary = null)
-	{
-		Binding b = Find(name);
-		if (b == null) return;
-		b.keys[0] = Parse(primary);
-		if (secondary != null) b.keys[1] = Parse(secondary);
-		Save(b);
 	}
 
 	/// <summary>Puts every input back on its SetKey defaults and forgets the saved bindings.</summary>

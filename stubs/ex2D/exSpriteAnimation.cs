@@ -7,7 +7,7 @@ using UnityEngine;
 /// <summary>A clip asset: frames shown one after another, events at times, and what happens at its end.</summary>
 public class exSpriteAnimClip : ScriptableObject
 {
-	public enum StopAction { DoNothing, Hide, Destroy }
+	public enum StopAction { Hide, Destroy }
 
 	[Serializable]
 	public class FrameInfo
@@ -73,38 +73,6 @@ public class exSpriteAnimation : MonoBehaviour
 	[NonSerialized] bool fresh;
 	[NonSerialized] int playCount;
 
-	// ---- driving API (host and tests) -----------------------------------------------------------
-	public exSpriteAnimClip AddClip(string clipName, bool loop, exSpriteAnimClip.StopAction stopAction)
-	{
-		exSpriteAnimClip c = GetClip(clipName);
-		if (c == null)
-		{
-			c = ScriptableObject.CreateInstance<exSpriteAnimClip>();
-			c.name = clipName;
-			animations.Add(c);
-		}
-		c.loop = loop;
-		c.stopAction = stopAction;
-		return c;
-	}
-
-	public void AddFrame(string clipName, exAtlas atlas, int index, float length)
-	{
-		exSpriteAnimClip c = GetClip(clipName);
-		if (c == null) throw new ArgumentException("exSpriteAnimation has no clip " + clipName);
-		c.frameInfos.Add(new exSpriteAnimClip.FrameInfo { atlas = atlas, index = index, length = length });
-	}
-
-	/// <summary>Adds an event: when the clip's time passes it, methodName is sent to the GameObject with param.</summary>
-	public void AddEvent(string clipName, float time, string methodName, object param)
-	{
-		exSpriteAnimClip c = GetClip(clipName);
-		if (c == null) throw new ArgumentException("exSpriteAnimation has no clip " + clipName);
-		int i = 0;
-		while (i < c.eventInfos.Count && c.eventInfos[i].time <= time) i++;
-		c.eventInfos.Insert(i, new exSpriteAnimClip.EventInfo { time = time, methodName = methodName, param = param });
-	}
-
 	// ---- playing ----------------------------------------------------------------------------------
 	public exSpriteAnimClip GetClip(string clipName)
 	{
@@ -112,12 +80,6 @@ public class exSpriteAnimation : MonoBehaviour
 			if (c != null && c.name == clipName) return c;
 		return null;
 	}
-
-	/// <summary>The clip playing or last played, or null.</summary>
-	public exSpriteAnimClip currentClip { get { return current; } }
-	public float time { get { return clipTime; } }
-	public bool isPlaying { get { return playing; } }
-	public bool IsPlaying(string clipName) { return playing && current.name == clipName; }
 
 	public void Play(string clipName) { Play(clipName, 0); }
 
