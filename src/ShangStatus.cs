@@ -2,7 +2,9 @@ using UnityEngine;
 
 /// <summary>
 /// The Shang twin of HunStatus: handles the human character being hit: damage, knockback, hit
-/// effects and death handling for single, co-op and versus modes.
+/// effects and death handling for single, co-op and versus modes. It repeats HunStatus's rules for
+/// Shang rather than deriving from it, because the game finds the two by type (BattleInfo,
+/// Buff.SetTarget, QTEAction) and a ShangStatus must never answer for a HunStatus.
 /// </summary>
 public class ShangStatus : MonoBehaviour 
 {
