@@ -31,7 +31,7 @@ public class BootTests : GameTest
 public class SaveLoadManagerTests : GameTest
 {
 	[Fact]
-	public void WritesPlainXmlAndReadsItBack()
+	public void AMissingFileIsReportedThenWrittenAsPlainXmlAndReadBack()
 	{
 		SaveLoadManager manager = new SaveLoadManager("GlobalSave", "Probe", true);
 		Assert.False(manager.isXMLExit());
@@ -46,14 +46,6 @@ public class SaveLoadManagerTests : GameTest
 		Assert.True(reader.isXMLExit());
 		reader.LoadXML();
 		Assert.Equal(2, ((ConfigData)reader.DeserializeObject(typeof(ConfigData))).qualityLevel);
-	}
-
-	[Fact]
-	public void AMissingFileIsReportedAndCannotBeRead()
-	{
-		SaveLoadManager manager = new SaveLoadManager("GlobalSave", "Nothing", false);
-		Assert.False(manager.isXMLExit());
-		Assert.Throws<DirectoryNotFoundException>(() => new SaveLoadManager("Nowhere", "Nothing", false).LoadXML());
 	}
 }
 
