@@ -47,7 +47,6 @@ namespace UnityEngine
 	{
 		internal readonly Stack<IEnumerator> stack = new Stack<IEnumerator>();
 		internal MonoBehaviour owner;
-		internal string methodName;
 		internal object waitFor;
 		internal bool done;
 	}
@@ -58,7 +57,7 @@ namespace UnityEngine
 		internal readonly List<Engine.Invocation> invocations = new List<Engine.Invocation>();
 
 
-		public void Invoke(string methodName, float time) { Engine.AddInvoke(this, methodName, time, -1f); }
+		public void Invoke(string methodName, float time) { Engine.AddInvoke(this, methodName, time); }
 		public void StopAllCoroutines() { foreach (Coroutine c in coroutines) c.done = true; }
 	}
 

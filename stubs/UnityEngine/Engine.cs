@@ -26,7 +26,7 @@ namespace UnityEngine
 		/// <summary>Called after a scene load with the level's name: the host and tests build what that scene would hold.</summary>
 		public static event Action<string> LevelLoaded;
 
-		public class Invocation { public string method; public float due; public float repeat; }
+		public class Invocation { public string method; public float due; }
 
 		// ---- scene registry -------------------------------------------------------------------
 		internal static void Register(GameObject go) { scene.Add(go); }
@@ -136,9 +136,9 @@ namespace UnityEngine
 		}
 
 		// ---- Invoke -----------------------------------------------------------------------------
-		internal static void AddInvoke(MonoBehaviour mb, string method, float time, float repeat)
+		internal static void AddInvoke(MonoBehaviour mb, string method, float time)
 		{
-			mb.invocations.Add(new Invocation { method = method, due = Time.time + time, repeat = repeat });
+			mb.invocations.Add(new Invocation { method = method, due = Time.time + time });
 		}
 		static void RunInvokes()
 		{
@@ -149,7 +149,7 @@ namespace UnityEngine
 				foreach (Invocation inv in mb.invocations.ToArray())
 				{
 					if (inv.due > Time.time || !mb.invocations.Contains(inv)) continue;
-					if (inv.repeat > 0) inv.due += inv.repeat; else mb.invocations.Remove(inv);
+					mb.invocations.Remove(inv);
 					Messages.Call(mb, inv.method);
 					if (mb.destroyed) break;
 				}
@@ -160,20 +160,13 @@ namespace UnityEngine
 		// A coroutine that yielded null (or any plain value) resumes at the next frame.
 		class NextFrame { public int frame; }
 
-		internal static Coroutine StartCoroutine(MonoBehaviour owner, IEnumerator routine, string name)
+		internal static void StartCoroutine(MonoBehaviour owner, IEnumerator routine)
 		{
-			if (routine == null) return null;
-			if (owner.gameObject_ == null || !owner.gameObject_.activeInHierarchy)
-			{
-				Debug.LogError("Coroutine couldn't be started because the game object '" + owner.name + "' is inactive!");
-				return null;
-			}
-			Coroutine co = new Coroutine { owner = owner, methodName = name };
+			Coroutine co = new Coroutine { owner = owner };
 			co.stack.Push(routine);
 			owner.coroutines.Add(co);
 			coroutines.Add(co);
 			Step(co);
-			return co;
 		}
 
 		static void Step(Coroutine co)
@@ -192,7 +185,7 @@ namespace UnityEngine
 				}
 				object y = top.Current;
 				if (y is IEnumerator) { co.stack.Push((IEnumerator)y); continue; }
-				co.waitFor = y is Coroutine || y is AsyncOperation ? y : new NextFrame { frame = Time.frameCount + 1 };
+				co.waitFor = y is AsyncOperation ? y : new NextFrame { frame = Time.frameCount + 1 };
 				break;
 			}
 			if (co.done)
@@ -209,9 +202,7 @@ namespace UnityEngine
 				if (co.done) { coroutines.Remove(co); co.owner.coroutines.Remove(co); continue; }
 				if (co.owner.destroyed || co.owner.gameObject_ == null || !co.owner.gameObject_.activeInHierarchy) { co.done = true; continue; }
 				object w = co.waitFor;
-				bool ready = w is NextFrame ? Time.frameCount >= ((NextFrame)w).frame
-					: w is Coroutine ? ((Coroutine)w).done
-					: ((AsyncOperation)w).isDone;
+				bool ready = w is NextFrame ? Time.frameCount >= ((NextFrame)w).frame : ((AsyncOperation)w).isDone;
 				if (ready) Step(co);
 			}
 		}
@@ -293,7 +284,7 @@ namespace UnityEngine
 			Time.LevelLoaded();
 			if (LevelLoaded != null) LevelLoaded(level);
 			int index = Application.loadedLevel;
-			foreach (GameObject go in SceneObjects()) Messages.Send(go, "OnLevelWasLoaded", index, true);
+			foreach (GameObject go in SceneObjects()) Messages.Send(go, "OnLevelWasLoaded", index);
 			op.isDone = true;
 		}
 
@@ -341,30 +332,29 @@ namespace UnityEngine
 
 		/// <summary>Calls the message if the component has it; a coroutine it answers is started; exceptions are
 		/// logged, as Unity does.</summary>
-		internal static object Call(Component c, string name) { return Run(c, name, null, false); }
+		internal static void Call(Component c, string name) { Run(c, name, null); }
 
-		static object Run(Component c, string name, object value, bool hasValue)
+		static void Run(Component c, string name, object value)
 		{
-			object r = Invoke(c, name, value, hasValue);
+			object r = Invoke(c, name, value);
 			MonoBehaviour mb = c as MonoBehaviour;
 			if (r is IEnumerator && mb != null && mb.gameObject_ != null && mb.gameObject_.activeInHierarchy)
-				Engine.StartCoroutine(mb, (IEnumerator)r, name);
-			return r;
+				Engine.StartCoroutine(mb, (IEnumerator)r);
 		}
 
-		/// <summary>Calls the method and answers its result (a coroutine is not started).</summary>
-		internal static object Invoke(Component c, string name, object value, bool hasValue)
+		/// <summary>Calls the method and answers its result.</summary>
+		static object Invoke(Component c, string name, object value)
 		{
 			MethodInfo[] ms = Find(c.GetType(), name);
 			if (ms.Length == 0) return null;
-			MethodInfo m = Pick(ms, value, hasValue);
+			MethodInfo m = Pick(ms, value);
 			ParameterInfo[] ps = m.GetParameters();
 			object[] args = ps.Length == 0 ? null : new object[] { Convert(value, ps[0].ParameterType) };
 			try { return m.Invoke(c, args); }
 			catch (TargetInvocationException e) { Debug.LogException(e.InnerException ?? e); return null; }
 		}
 
-		static MethodInfo Pick(MethodInfo[] ms, object value, bool hasValue)
+		static MethodInfo Pick(MethodInfo[] ms, object value)
 		{
 			if (value != null)
 				foreach (MethodInfo m in ms)
@@ -387,7 +377,7 @@ namespace UnityEngine
 		}
 
 		/// <summary>Sends to every component of the object that has the method; answers whether one had it.</summary>
-		internal static bool Send(GameObject go, string name, object value, bool withValue)
+		internal static bool Send(GameObject go, string name, object value)
 		{
 			bool any = false;
 			foreach (Component c in go.components.ToArray())
@@ -395,7 +385,7 @@ namespace UnityEngine
 				if (c.destroyed || !(c is MonoBehaviour)) continue;
 				if (!Has(c, name)) continue;
 				any = true;
-				Run(c, name, value, withValue);
+				Run(c, name, value);
 			}
 			return any;
 		}

@@ -120,7 +120,7 @@ namespace UnityEngine
 		public void SendMessage(string methodName, SendMessageOptions options) { SendMessage(methodName, null, options); }
 		public void SendMessage(string methodName, object value, SendMessageOptions options)
 		{
-			if (!Messages.Send(this, methodName, value, true) && options == SendMessageOptions.RequireReceiver)
+			if (!Messages.Send(this, methodName, value) && options == SendMessageOptions.RequireReceiver)
 				Debug.LogError("SendMessage " + methodName + " has no receiver! (" + name + ")");
 		}
 		public void BroadcastMessage(string methodName, SendMessageOptions options) { BroadcastMessage(methodName, null, options); }
@@ -128,7 +128,7 @@ namespace UnityEngine
 		{
 			bool any = false;
 			foreach (Transform t in transform.AllInTree())
-				if (t.gameObject_.activeInHierarchy) any |= Messages.Send(t.gameObject_, methodName, value, true);
+				if (t.gameObject_.activeInHierarchy) any |= Messages.Send(t.gameObject_, methodName, value);
 			if (!any && options == SendMessageOptions.RequireReceiver) Debug.LogError("BroadcastMessage " + methodName + " has no receiver! (" + name + ")");
 		}
 

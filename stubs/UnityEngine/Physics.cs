@@ -200,8 +200,8 @@ namespace UnityEngine
 
 		static void Deliver(Collider a, Collider b, string msg)
 		{
-			if (a.Live && b.Live) Messages.Send(a.gameObject, msg, b, true);
-			if (a.Live && b.Live) Messages.Send(b.gameObject, msg, a, true);
+			if (a.Live && b.Live) Messages.Send(a.gameObject, msg, b);
+			if (a.Live && b.Live) Messages.Send(b.gameObject, msg, a);
 		}
 		public static bool Raycast(Vector3 origin, Vector3 direction, out RaycastHit hit, float distance, int mask)
 		{
