@@ -159,6 +159,24 @@ public class Enemy : MonoBehaviour
         }
     }
     
+    /// <summary>
+    /// For the enemies driven by a "LogicFSM" and an EnemyAI: finds both and makes the enemy
+    /// hittable.
+    /// </summary>
+    protected void InitLogic()
+    {
+        isInvincible = false;
+        foreach (PlayMakerFSM fsm in GetComponents<PlayMakerFSM>())
+        {
+            if (fsm.FsmName.Equals("LogicFSM"))
+            {
+                logicFSM = fsm;
+                break;
+            }
+        }
+        enemyAI = GetComponent<EnemyAI>();
+    }
+
     protected virtual void OnEnable()
     {
         // Pooled enemies are reset on every enable, including HP and attack power back to their

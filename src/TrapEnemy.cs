@@ -10,17 +10,7 @@ public class TrapEnemy : Enemy {
 	{
 		base.Awake();
 
-		isInvincible = false;
-		foreach(PlayMakerFSM fsm in GetComponents<PlayMakerFSM>())
-		{
-			if(fsm.FsmName.Equals("LogicFSM"))
-			{
-				logicFSM = fsm;
-				break;
-			}
-		}
-
-		enemyAI = GetComponent<EnemyAI>();
+		InitLogic();
 	}
 
 	protected override void OnTriggerEnter(Collider other)

@@ -16,15 +16,7 @@ public class UnitEnemy : Enemy {
 	{
 		base.Awake();
 
-		isInvincible = false;
-		foreach(PlayMakerFSM fsm in GetComponents<PlayMakerFSM>())
-		{
-			if(fsm.FsmName.Equals("LogicFSM"))
-			{
-				logicFSM = fsm;
-				break;
-			}
-		}
+		InitLogic();
 		// Ground and flying types are put at the front of the shared enemy draw layer.
 		if(type == EnemyType.Enemy || type == EnemyType.Flying)
 		{
@@ -37,7 +29,6 @@ public class UnitEnemy : Enemy {
 
 		enemyController = GetComponent<EnemyController>();
 		controller = GetComponent<CharacterController>();
-		enemyAI = GetComponent<EnemyAI>();
 
 		// Other colliders do not collide with this CharacterController.
 		GetComponent<CharacterController>().detectCollisions = false;
