@@ -950,6 +950,7 @@ public class SaveDataManager : MonoBehaviour
         gameDataSaves[id].savedata.Save();
         gameDataSaves[id].saveLoadManager.SerializeObject(gameDataSaves[id].savedata, typeof(SaveData));
         gameDataSaves[id].saveLoadManager.CreateXML();
+        GameDataManager.Instance.Save();
     }
 
     public void AutoSave()

@@ -53,7 +53,7 @@ public class SaveLoadManager
 	public void CreateXML()
 	{
 		Directory.CreateDirectory(FolderPath);
-		File.WriteAllText(FilePath, data, Encoding.UTF8);
+		File.WriteAllText(FilePath, data, Encoding.Unicode);
 	}
 
 	public bool isXMLExit()
@@ -63,6 +63,6 @@ public class SaveLoadManager
 
 	public void LoadXML()
 	{
-		data = File.ReadAllText(FilePath, Encoding.UTF8);
+		data = File.ReadAllText(FilePath, Encoding.Unicode);
 	}
 }

@@ -28,7 +28,7 @@ public class AchievementTests : GameTest
 	}
 
 	[Fact]
-	public void CoinsPastTheFirstTierEarnTheAchievementWithItsRewardAndItIsSaved()
+	public void CoinsPastTheFirstTierEarnTheAchievementWithItsRewardAndTheyAreSaved()
 	{
 		int money = DataManager.Instance.player.GetMoney();
 		PickUpCoins(1000);
@@ -39,10 +39,16 @@ public class AchievementTests : GameTest
 		Assert.Equal(1100, GameDataManager.Instance.gameData.totalCoins);
 		Assert.Equal(1, Notes(NotificationWindow.NotifcationType.ObtainAchievement, 1));
 		Assert.True(File.Exists(Path.Combine(SaveDir, "GlobalSave", "AchievementData.xml")));
+		SaveDataManager.Instance.AutoSave();
 
 		Reboot();
 		Assert.True(Info(1).enable);
 		Assert.Equal(1, AchievementManager.Instance.achievementData.AquiredAchievement());
+		new System.Xml.XmlDocument().Load(Path.Combine(SaveDir, "GlobalSave", "GameData.xml"));
+		AchievementWindow window = Wire.Window<AchievementWindow>("AchievementWindow");
+		window.fsm.Fsm.AddState("ItemShowOver");
+		Engine.Frame();
+		Assert.Equal("1100", window.labelTotalMoney.text);
 		Assert.Empty(Debug.Errors);
 	}
 
