@@ -218,7 +218,17 @@ public class ShangStatus : MonoBehaviour
                 }
                 else
                 {
-                    Attacked(other);
+                    // While the sword group stands in defense with swords left, the hit spends a
+                    // sword instead of HP.
+                    GameObject swordGroup = LogicFSM.FsmVariables.GetFsmGameObject("SwordGroup").Value;
+                    if (swordGroup != null && swordGroup.GetComponent<ShangSwordGroup>().mode == ShangSwordGroup.ShangSwordMode.Defense && swordGroup.GetComponent<ShangSwordGroup>().defenseList.Count > 0)
+                    {
+                        swordGroup.GetComponent<ShangSwordGroup>().DefenseSwordAttacked(attackProperty);
+                    }
+                    else
+                    {
+                        Attacked(other);
+                    }
                 }
             }
         }

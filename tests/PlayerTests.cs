@@ -612,6 +612,36 @@ public class PlayerTests : GameTest
 	}
 
 	[Fact]
+	public void InSwordDefenceAHitSpendsASwordAndOpensTheCounterInsteadOfTakingHp()
+	{
+		DataManager.Instance.player.curPlayer = CurPlayer.Shang;
+		PlayerLevel.Load(GameMode.Single);
+		ShangSwordGroup group = PlayerLevel.Player.GetComponentInChildren<Shang_attack>().swordGroup;
+		GameObject button = GameObject.Find("QTEWindow2").GetComponent<QTEButtonWindow>().singleButton;
+		Input.Tap(KeyCode.U);
+		Engine.Frames(3);
+		Input.Press(KeyCode.U);
+		Input.Press(KeyCode.W);
+		Assert.True(Engine.RunUntil(() => group.mode == ShangSwordGroup.ShangSwordMode.Defense, 20));
+		Assert.Single(group.defenseList);
+
+		EnemyAttack(PlayerLevel.Controller.transform.position, 100).canBeQTE = true;
+		Engine.Frames(2);
+		Assert.Equal(400, DataManager.Instance.player.GetCurHP(CurPlayer.Shang));
+		Assert.Empty(group.defenseList);
+		Assert.True(button.activeSelf);
+		Assert.Equal(ShangSwordGroup.ShangSwordMode.Normal, group.mode);
+
+		Input.Release(KeyCode.U);
+		Input.Release(KeyCode.W);
+		Engine.Frames(20);
+		EnemyAttack(PlayerLevel.Controller.transform.position, 100).canBeQTE = true;
+		Engine.Frames(2);
+		Assert.True(DataManager.Instance.player.GetCurHP(CurPlayer.Shang) < 400);
+		NoErrors();
+	}
+
+	[Fact]
 	public void BuffsOnAnEnemyHealItAndDoubleItsAttackForTheirTime()
 	{
 		UnitEnemy enemy = null;
