@@ -161,10 +161,7 @@ public class DamageOverTime : Buff
 				{
 					damageMod = 1;
 				}
-				// The reduced value is written back into damagePerSecond, so every later tick is
-				// reduced again from the previous tick's value.
-				damagePerSecond = (int)damageMod;
-				DataManager.Instance.player.ChangeHp(-damagePerSecond, CurPlayer.Hun);
+				DataManager.Instance.player.ChangeHp(-(int)damageMod, CurPlayer.Hun);
 			}
 			else if (this.shang != null)
 			{
@@ -180,8 +177,7 @@ public class DamageOverTime : Buff
 				{
 					damageMod = 1;
 				}
-				damagePerSecond = (int)damageMod;
-				DataManager.Instance.player.ChangeHp(-damagePerSecond, CurPlayer.Shang);
+				DataManager.Instance.player.ChangeHp(-(int)damageMod, CurPlayer.Shang);
 			}
 		}
 		else

@@ -1,8 +1,8 @@
 using UnityEngine;
 
 /// <summary>
-/// Adds to reduceFireDamage, which DamageOverTime treats as a percentage. Item 20 adds 0.2 here,
-/// which that formula reads as 0.2%.
+/// Adds the item's number to reduceFireDamage, which DamageOverTime treats as a percentage: 20
+/// takes 20% off each burn tick.
 /// </summary>
 public class IncreaseFireResistance : TrinketEffact
 {
@@ -12,7 +12,7 @@ public class IncreaseFireResistance : TrinketEffact
 	{
 		if (isCreated)
 		{
-			additionalRatio = ItemManager.Instance.itemData.EffectiveNumberOne(itemID) / 100;
+			additionalRatio = ItemManager.Instance.itemData.EffectiveNumberOne(itemID);
 			if (player == CurPlayer.Hun)
 			{
 				DataManager.Instance.player.GetHun().GetComponent<PlatformerController>().hunStatus.reduceFireDamage += additionalRatio;

@@ -1,14 +1,15 @@
 using UnityEngine;
 
 /// <summary>
-/// Adds poison damage reduction to the owning hero's status while enabled; a value of 20 gives 0.2.
+/// Adds poison damage reduction to the owning hero's status while enabled, in percent: a value of
+/// 20 takes 20% off.
 /// </summary>
 public class IncreasePoisonResistance : TrinketEffact {
 	public float additionalRatio;
 
 	public override void OnEnable(){
 		if(isCreated){
-			additionalRatio = ItemManager.Instance.itemData.EffectiveNumberOne(itemID) / 100f;
+			additionalRatio = ItemManager.Instance.itemData.EffectiveNumberOne(itemID);
 			if(player == CurPlayer.Hun){
 				DataManager.Instance.player.GetHun().GetComponent<PlatformerController>().hunStatus.reducePoisonDamage += additionalRatio;
 			}

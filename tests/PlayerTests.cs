@@ -277,15 +277,16 @@ public class PlayerTests : GameTest
 	}
 
 	[Fact]
-	public void EquippedTrinketsTakeEffectAndABurnTicksThroughTheResistance()
+	public void EquippedTrinketsTakeEffectAndBurnAndPoisonTickThroughTheResistance()
 	{
-		foreach (int id in new[] { 1, 2 })
+		foreach (int id in new[] { 1, 2, 3 })
 		{
 			ItemManager.Instance.GetItemInfo(id).isLocked = false;
 			ItemManager.Instance.GetItemInfo(id).itemLevel = 1;
 		}
 		DataManager.Instance.player.hunData.playerdata.playerEquipment[0] = 1;
 		DataManager.Instance.player.hunData.playerdata.playerEquipment[1] = 2;
+		DataManager.Instance.player.shangData.playerdata.playerEquipment[0] = 3;
 		PlayerLevel.Load(GameMode.Single, scene: () =>
 		{
 			GameObject go = new GameObject("Trinkets");
@@ -293,24 +294,35 @@ public class PlayerTests : GameTest
 			Trinkets trinkets = go.AddComponent<Trinkets>();
 			trinkets.HunTrinkets = PlayerLevel.Child(go, "Hun");
 			trinkets.ShangTrinkets = PlayerLevel.Child(go, "Shang");
-			trinkets.itemIDs = new System.Collections.Generic.List<int> { 1, 2 };
-			trinkets.trinketEffacts = new System.Collections.Generic.List<GameObject> { Trinket<HunDoubleJump>(), Trinket<IncreaseFireResistance>() };
+			trinkets.itemIDs = new System.Collections.Generic.List<int> { 1, 2, 3 };
+			trinkets.trinketEffacts = new System.Collections.Generic.List<GameObject> { Trinket<HunDoubleJump>(), Trinket<IncreaseFireResistance>(), Trinket<IncreasePoisonResistance>() };
 			go.SetActive(true);
 		});
 		PlatformerController c = PlayerLevel.Controller;
 		Assert.True(c.jump.doubleJumpHunEnabled);
 		Assert.Equal(6f, c.jump.hunExtraHeight);
-		Assert.Equal(0.05f, c.hunStatus.reduceFireDamage);
+		Assert.Equal(5f, c.hunStatus.reduceFireDamage);
+		Assert.Equal(5f, c.shangStatus.reducePoisonDamage);
 		Assert.Equal(2, GameObject.Find("Trinkets").transform.Find("Hun").childCount);
 
-		BuffBox<DamageOverTime>(c.transform.position, BuffType.Fire, b => b.damagePerSecond = 10);
+		// A tick of 20 (40 halved on the easiest difficulty) less 5% is 19, every tick.
+		BuffBox<DamageOverTime>(c.transform.position, BuffType.Fire, b => b.damagePerSecond = 40);
 		Engine.Frames(3);
 		DamageOverTime burn = c.hunStatus.GetComponentInChildren<DamageOverTime>();
-		Assert.Equal(396, DataManager.Instance.player.GetCurHP(CurPlayer.Hun));
+		Assert.Equal(381, DataManager.Instance.player.GetCurHP(CurPlayer.Hun));
 		Assert.Equal(burn.blendingColor, c.hunStatus.transform.parent.GetComponent<SpriteRenderer>().color);
 		Assert.True(Engine.RunUntil(() => burn == null, 200));
-		Assert.Equal(391, DataManager.Instance.player.GetCurHP(CurPlayer.Hun));
+		Assert.Equal(400 - 3 * 19, DataManager.Instance.player.GetCurHP(CurPlayer.Hun));
 		Assert.Equal(Color.white, c.hunStatus.transform.parent.GetComponent<SpriteRenderer>().color);
+
+		Object.Destroy(GameObject.Find("Buff"));
+		Input.Tap(KeyCode.Q);
+		Engine.Frames(3);
+		BuffBox<DamageOverTime>(c.transform.position, BuffType.Poision, b => b.damagePerSecond = 40);
+		Engine.Frames(3);
+		DamageOverTime poison = c.shangStatus.GetComponentInChildren<DamageOverTime>();
+		Assert.True(Engine.RunUntil(() => poison == null, 200));
+		Assert.Equal(400 - 3 * 19, DataManager.Instance.player.GetCurHP(CurPlayer.Shang));
 		NoErrors();
 	}
 
