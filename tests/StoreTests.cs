@@ -4,13 +4,14 @@ using Xunit;
 public class StoreTests : StoreTest
 {
 	[Fact]
-	public void BuyingAndEquippingChargesAndTheAutosaveKeepsIt()
+	public void BuyingAndEquippingChargesAndTheAutosaveKeepsItAndBoughtPillsArrive()
 	{
 		It(28).count = 1;
 		StoreWindow s = NewStore();
 		Assert.Equal("ItemShowOver", s.fsm.ActiveStateName);
 
 		Choose(s, 1, s.optionMenu.buttonPurchase);
+		Assert.Equal("+5", s.itemInfo.itemDesc_nextLevel.text);
 		Assert.Equal("Confirm", s.fsm.ActiveStateName);
 		s.ConfirmPurchase();
 		Assert.Equal(14000, P.money);
@@ -24,6 +25,7 @@ public class StoreTests : StoreTest
 		Assert.Equal(Item.EquipmentState.Hun, It(1).equipState);
 		Assert.Equal(1, P.hunData.playerdata.playerEquipment[0]);
 		Assert.Equal("ITEM_001", s.itemButton[0].item.spriteName);
+		Assert.Equal("+5", s.itemButton[0].info.text);
 		Assert.Empty(Debug.Errors);
 
 		LoadAutosave();
@@ -31,6 +33,21 @@ public class StoreTests : StoreTest
 		Assert.Equal(1, It(1).itemLevel);
 		Assert.Equal(Item.EquipmentState.Hun, It(1).equipState);
 		Assert.Equal(1, P.hunData.playerdata.playerEquipment[0]);
+
+		s = NewStore();
+		for (int i = 0; i < 2; i++)
+		{
+			Choose(s, 27, s.optionMenu.buttonPurchase);
+			s.ConfirmPurchase();
+		}
+		Assert.Equal(14000 - 2 * 2000, P.money);
+		Assert.Equal(2, It(27).count);
+		DieWindow die = Wire.Window<DieWindow>("DieWindow");
+		die.gameObject.AddComponent<PlayMakerFSM>();
+		die.ShowWindow();
+		die.Nirvana();
+		Assert.Equal(1, It(27).count);
+		Assert.Empty(Debug.Errors);
 	}
 
 	[Fact]
