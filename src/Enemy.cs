@@ -393,8 +393,8 @@ public class Enemy : MonoBehaviour
 				}
 
 				// When Defence returns true the hit is blocked: only attackEffect runs and no
-				// damage is applied.
-				if(!enemyAI.Defence(parentProperty))
+				// damage is applied. A trap has no EnemyAI and takes the hit without the roll.
+				if(enemyAI == null || !enemyAI.Defence(parentProperty))
 				{
 					Attacked(other);
 					isCrit = false;
@@ -493,9 +493,9 @@ public class Enemy : MonoBehaviour
             CalculateAttScores(damage, attpropety);
 
             GetDamage(damage, isCrit);
-            // A kill requires curHp below 0, so exactly 0 does not count. firstKill makes the
-            // death event fire at most once until OnDisable clears it.
-            if(curHp < 0 && !firstKill)
+            // A kill is curHp at 0 or below, as the AI's death check. firstKill makes the death
+            // event fire at most once until OnDisable clears it.
+            if(curHp <= 0 && !firstKill)
             {
                 firstKill = true;
                 // An enemy is never recorded as the killer, so loot goes only to a non-enemy
@@ -516,7 +516,7 @@ public class Enemy : MonoBehaviour
             {
                 CalculateAttScores(MaxHp, attpropety);
                 InstantDeath(true);
-                if(curHp < 0 && !firstKill)
+                if(curHp <= 0 && !firstKill)
                 {
                     firstKill = true;
                     if(itmloot)
@@ -534,7 +534,7 @@ public class Enemy : MonoBehaviour
                 CalculateAttScores(damage, attpropety);
 
                 GetDamage(damage, isCrit);
-                if(curHp < 0 && !firstKill)
+                if(curHp <= 0 && !firstKill)
                 {
                     firstKill = true;
                     if(itmloot)
@@ -551,7 +551,7 @@ public class Enemy : MonoBehaviour
 
                 CalculateAttScores(damage, attpropety);
                 GetDamage(damage, isCrit);
-                if(curHp < 0 && !firstKill)
+                if(curHp <= 0 && !firstKill)
                 {
                     firstKill = true;
                     if(itmloot)
@@ -569,7 +569,7 @@ public class Enemy : MonoBehaviour
                 CalculateAttScores(damage, attpropety);
 
                 GetDamage(damage, isCrit);
-                if(curHp < 0 && !firstKill)
+                if(curHp <= 0 && !firstKill)
                 {
                     firstKill = true;
                     if(itmloot)
@@ -608,6 +608,8 @@ public class Enemy : MonoBehaviour
         }
 
         //攻击反馈
+        // A trap has no EnemyAI to play the reaction.
+        if(enemyAI == null) return;
         switch(attpropety.attackedType)
         {
             case AttackType.None:
@@ -692,7 +694,7 @@ public class Enemy : MonoBehaviour
 
     public void InstantDeath(bool showdamage)
     {
-        // Leaves curHp at exactly -1 whatever its value was, which is enough to pass the curHp < 0
+        // Leaves curHp at exactly -1 whatever its value was, which is enough to pass the curHp <= 0
         // kill check.
         curHp -=(curHp + 1);
         if(showdamage)

@@ -103,6 +103,8 @@ public class EvilKingAI : EnemyAI {
 			phase2Timer += Time.deltaTime;
 			// Phase 2 ends after phase2MaxTime seconds even if health has not fallen far enough.
 			if (phase2Timer > phase2MaxTime) {
+				currentPhase = 3;
+				phase3Timer = 0;
 				LogicFSMEvent("P2-P3");
 				MindFSMEvent("Action");
 				return;
@@ -175,7 +177,7 @@ public class EvilKingAI : EnemyAI {
 		}
 		else if (mindState.Equals("thorn 2"))
 		{
-			Action_EvilKing(EvilKingAI.EvilKingAction.SummonSA, false, false, "Attacked", true, "Wait", "Attacked", GetSkill("summon sa"));
+			Action_EvilKing(EvilKingAI.EvilKingAction.ThornAttack2, false, false, "Attacked", true, "Wait", "Attacked", GetSkill("thorn 2"));
 		}
 		
 		else if (mindState.Equals("summon"))

@@ -47,6 +47,7 @@ public class StabAI : InteractObject,Shooter{
 
         go.GetComponentInChildren<Arrow>().direction = new Vector3(direction, 0, 0);
         go.GetComponentInChildren<Arrow>().angle = 0f;
+        go.GetComponentInChildren<AttackProperty>().father = gameObject;
         if (direction < 0)
             go.GetComponentInChildren<Arrow>().ArrowInit(1);
         else

@@ -148,6 +148,22 @@ public class EnemyTests : EnemyTest
 	}
 
 	[Fact]
+	public void AHitThatLeavesExactlyNoLifeIsAKill()
+	{
+		Dagger dagger = NewDagger(new Vector3(3, 0, 0));
+		dagger.GetComponent<ItemLoot>().money = 40;
+		DataManager.Instance.player.critRate = 0;
+		int money = DataManager.Instance.player.money;
+		PlayerAttack(35, dagger.transform.position).gameObject.SetActive(true);
+		Engine.Frames(30);
+
+		Assert.Equal(0, dagger.curHp);
+		Assert.Equal(1, EyeDataManager.Instance.enemyData.GetEnemyTotalKillTimes(10101));
+		Assert.Equal(money + 40, DataManager.Instance.player.money);
+		Assert.Empty(Debug.Errors);
+	}
+
+	[Fact]
 	public void DifficultyScalesLifeAndMakesTheAIFaster()
 	{
 		Game.gameDifficult = GameDifficult.Level3;
@@ -225,6 +241,56 @@ public class EnemyBossTests : EnemyTest
 		Assert.Equal(new Vector3(3, 1, 0), gap.transform.position);
 		Engine.Frames(10);
 		Assert.True(gap.transform.position.y < 1f);
+		Assert.Empty(Debug.Errors);
+	}
+
+	[Fact]
+	public void EvilKingRaisesItsThornsAndEntersPhaseThreeWhenPhaseTwoRunsOut()
+	{
+		GameObject prefab = EnemyPrefab<EvilKing, EvilKingAI>("Enemy/EvilKing", 200);
+		prefab.GetComponent<EvilKing>().rank = Enemy.EnemyRank.Boss;
+		EvilKingAI ai = prefab.GetComponent<EvilKingAI>();
+		ai.skillcd = new[] { new SkillCD { skillName = "thorn 2", cooldown = 5f } };
+		ai.phaseLife = 0.3f;
+		ai.phase2MaxTime = 1f;
+		ai.phase3liferecoverPer = 10f;
+		ai.phase3liferecoverInterval = 0.5f;
+		ai.evilBugGroup = Wire.Child(prefab, "Bugs");
+		EvilBugGroup bugs = ai.evilBugGroup.AddComponent<EvilBugGroup>();
+		bugs.evilKing = prefab;
+		bugs.bugPoints = new GameObject[0];
+		ai.evilThornGroup = Wire.Child(prefab, "Thorns");
+		EvilThornGroup thorns = ai.evilThornGroup.AddComponent<EvilThornGroup>();
+		thorns.evilKing = prefab;
+		thorns.thornPoints = new[] { Wire.Child(prefab, "T0"), Wire.Child(prefab, "T1"), Wire.Child(prefab, "T2") };
+		thorns.thornPrefeb = Engine.NewPrefab("Enemy/EvilThorn");
+		thorns.thornPrefeb.AddComponent<exLayer>();
+		EvilKingThorn thorn = thorns.thornPrefeb.AddComponent<EvilKingThorn>();
+		thorn.attack = Wire.Child(thorns.thornPrefeb, "Attack");
+		thorn.attack.AddComponent<AttackProperty>();
+		PlayMakerFSM mind = prefab.GetComponents<PlayMakerFSM>()[1];
+		mind.Fsm.AddState("thorn 2");
+		mind.Fsm.AddTransition("wait", "Thorn", "thorn 2");
+		mind.Fsm.AddTransition("thorn 2", "Attacked", "wait");
+		EvilKing boss = Spawn<EvilKing>(prefab, new Vector3(5, 0, 0));
+		boss.enableAI = true;
+		ai = boss.GetComponent<EvilKingAI>();
+		Engine.Frames(2);
+
+		ai.mindFSM.SendEvent("Thorn");
+		Engine.Frames(2);
+		EvilKingThorn[] raised = Object.FindObjectsOfType<EvilKingThorn>();
+		Assert.Equal(3, raised.Length);
+		Assert.All(raised, t => Assert.Same(boss.gameObject, t.attack.GetComponent<AttackProperty>().father));
+
+		// 140 hit points at Level1: a hit of 80 leaves 60, under 70% but not under 40%.
+		PlayerAttack(40, boss.transform.position).gameObject.SetActive(true);
+		Engine.Frames(2);
+		Assert.Equal(2, ai.currentPhase);
+		Engine.Frames(55);
+		Assert.Equal(3, ai.currentPhase);
+		Assert.Equal(3, ai.mindFSM.FsmVariables.GetFsmInt("Phase").Value);
+		Assert.True(Engine.RunUntil(() => boss.curHp > 60, 40));
 		Assert.Empty(Debug.Errors);
 	}
 }
@@ -320,6 +386,45 @@ public class EnemyTrapTests : EnemyTest
 		Assert.True(at.x > 8f && at.y < -0.4f);
 		Engine.Frame();
 		Assert.Equal(at, shot.transform.position);
+
+		// On a wall (StabAI) it shoots sideways, credited to the trap as well.
+		GameObject wall = new GameObject("Stab");
+		wall.SetActive(false);
+		PlayMakerFSM wallFsm = wall.AddComponent<PlayMakerFSM>();
+		wallFsm.Fsm.AddState("stop");
+		wallFsm.Fsm.AddState("launch", new ShotArrow());
+		wallFsm.Fsm.AddTransition("stop", "Launch", "launch");
+		StabAI side = wall.AddComponent<StabAI>();
+		side.Arrow = arrow;
+		side.direction = 1;
+		wall.SetActive(true);
+		Engine.Frames(2);
+		Arrow sideShot = System.Array.Find(Object.FindObjectsOfType<Arrow>(), a => a.direction.x == 1);
+		Assert.Same(wall, sideShot.GetComponentInChildren<AttackProperty>().father);
+		Assert.Empty(Debug.Errors);
+	}
+
+	[Fact]
+	public void ATrapWithItsAIOnTakesAHitWithoutADefenceRoll()
+	{
+		GameObject trap = new GameObject("CrossBow");
+		trap.SetActive(false);
+		trap.tag = "enemy";
+		trap.transform.position = new Vector3(3, 0, 0);
+		trap.AddComponent<BoxCollider>();
+		PlayMakerFSM logic = trap.AddComponent<PlayMakerFSM>();
+		logic.FsmName = "LogicFSM";
+		logic.FsmVariables.GetFsmBool("Atkedable").Value = true;
+		CrossBow bow = trap.AddComponent<CrossBow>();
+		bow.MaxHp = 100;
+		bow.enableAI = true;
+		trap.SetActive(true);
+		Engine.Frame();
+		int hp = bow.curHp;
+
+		PlayerAttack(10, trap.transform.position).gameObject.SetActive(true);
+		Engine.Frame();
+		Assert.True(bow.curHp < hp);
 		Assert.Empty(Debug.Errors);
 	}
 }
