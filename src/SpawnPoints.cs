@@ -64,7 +64,7 @@ public class SpawnPoints : MonoBehaviour
                 playerCopy2.GetComponent<PlatformerController>().behaviorLogicShang.SendEvent("StartIn");
                 // In Fight mode player 2's attacks are tagged playerattack2, and player 2 starts
                 // facing left.
-                foreach (AttackProperty ap in playerCopy2.GetComponentsInChildren<AttackProperty>())
+                foreach (AttackProperty ap in playerCopy2.GetComponentsInChildren<AttackProperty>(true))
                     ap.tag = "playerattack2";
                 playerCopy2.GetComponent<PlatformerController>().movement.direction = new Vector3(-1, 0, 0);
                 DataManager.Instance.player.player2Object = playerCopy2;

@@ -26,13 +26,15 @@ public static class PlayerLevel
 
 	static GameObject prefab1, prefab2;
 	static System.Action extra;
+	static string loading;
 
 	/// <summary>Builds the player prefabs (the first with the hero in control of DataManager's player, the
 	/// second with Shang) and lets the test set them as the editor would; loads the level in the given mode
-	/// and runs until the player has started. scene adds what else the level holds.</summary>
-	public static void Load(GameMode mode, System.Action<GameObject> prefab = null, GameObject player = null, System.Action scene = null)
+	/// and runs until the player has started. scene adds what else the level holds; level is the scene loaded.</summary>
+	public static void Load(GameMode mode, System.Action<GameObject> prefab = null, GameObject player = null, System.Action scene = null, string level = Scene)
 	{
 		extra = scene;
+		loading = level;
 		prefab1 = player ?? BuildPlayer("Test/Player", DataManager.Instance.player.curPlayer);
 		prefab2 = BuildPlayer("Test/Player2", CurPlayer.Shang);
 		if (prefab != null)
@@ -42,13 +44,13 @@ public static class PlayerLevel
 		}
 		GameMain.Instance.gameMode = mode;
 		Engine.LevelLoaded += Build;
-		Application.LoadLevel(Scene);
+		Application.LoadLevel(level);
 		Engine.Frames(3);
 	}
 
 	static void Build(string level)
 	{
-		if (level != Scene) return;
+		if (level != loading) return;
 		Engine.LevelLoaded -= Build;
 
 		new GameObject("LevelAttributes").AddComponent<LevelAttributes>().bounds = new Rect(-50, -10, 100, 40);

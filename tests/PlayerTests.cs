@@ -252,6 +252,24 @@ public class PlayerTests : GameTest
 		NoErrors();
 	}
 
+	[Fact]
+	public void InFightModePlayerTwosHitTakesPlayerOnesHpAndItsKillWins()
+	{
+		PlayerLevel.Load(GameMode.Fight, p => p.transform.Find("Shang/attack0").GetComponent<AttackProperty>().minPower = 60,
+			scene: () => new GameObject("FightDieWindow").AddComponent<PlayMakerFSM>());
+		GameObject two = DataManager.Instance.player.player2Object;
+		two.transform.position = PlayerLevel.Player.transform.position;
+		DataManager.Instance.player.hunData.playerdata.cur_hp = 10;
+		Engine.Frame();
+
+		two.transform.Find("Shang").GetComponent<SpriteAnimation>().FireEvent("AttackStart", 0);
+		Engine.Frames(2);
+		Assert.Equal(0, DataManager.Instance.player.GetCurHP(CurPlayer.Hun));
+		Assert.Equal(400, DataManager.Instance.player.GetCurHP(CurPlayer.Shang));
+		Assert.Equal(1, DataManager.Instance.player.shangWin);
+		NoErrors();
+	}
+
 	/// <summary>A buff box carrying the buff prefab, switched on at the position.</summary>
 	static void BuffBox<T>(Vector3 at, BuffType type, System.Action<T> set = null, BuffProperty.BuffTarget target = BuffProperty.BuffTarget.Player) where T : Buff
 	{
@@ -682,7 +700,6 @@ public class ScrollingPlayerTests : GameTest
 	[Fact]
 	public void JumpsThroughTheLogicFsmAndLandsBackOnTheGround()
 	{
-		LevelManager.Instance.levelData.GetLevel(90100).levelType = LevelType.Scrolling;
 		GameObject runner = Engine.NewPrefab("Test/Runner");
 		runner.tag = "Player";
 		runner.AddComponent<CharacterController>();
@@ -693,7 +710,8 @@ public class ScrollingPlayerTests : GameTest
 		fsm.Fsm.AddTransition("Run", "Jump", "Jump");
 		fsm.Fsm.AddTransition("Jump", "Land", "Run");
 		runner.AddComponent<ScrollingController>();
-		PlayerLevel.Load(GameMode.Single, null, runner);
+		PlayerLevel.Load(GameMode.Single, null, runner, level: "Level_90115");
+		Assert.Equal(LevelType.Scrolling, LevelManager.Instance.levelData.GetCurLevel().levelType);
 
 		ScrollingController c = PlayerLevel.Player.GetComponent<ScrollingController>();
 		float ground = c.transform.position.y;
