@@ -188,13 +188,21 @@ public class EnemyTests : EnemyTest
 
 public class EnemyBossTests : EnemyTest
 {
+	/// <summary>A boss prefab of 200 hit points whose AI has the one skill.</summary>
+	static TAI Boss<TBoss, TAI>(string path, string skill) where TBoss : Enemy where TAI : EnemyAI
+	{
+		GameObject prefab = EnemyPrefab<TBoss, TAI>(path, 200);
+		prefab.GetComponent<TBoss>().rank = Enemy.EnemyRank.Boss;
+		TAI ai = prefab.GetComponent<TAI>();
+		ai.skillcd = new[] { new SkillCD { skillName = skill, cooldown = 5f } };
+		return ai;
+	}
+
 	[Fact]
 	public void KidneyLordTurnsAngryAtHalfLifeAndFiresItsVoidGap()
 	{
-		GameObject prefab = EnemyPrefab<KidneyLord_P3, KidneyLordAI_P3>("Enemy/KidneyLord", 200);
-		prefab.GetComponent<KidneyLord_P3>().rank = Enemy.EnemyRank.Boss;
-		KidneyLordAI_P3 ai = prefab.GetComponent<KidneyLordAI_P3>();
-		ai.skillcd = new[] { new SkillCD { skillName = "attack1", cooldown = 5f } };
+		KidneyLordAI_P3 ai = Boss<KidneyLord_P3, KidneyLordAI_P3>("Enemy/KidneyLord", "attack1");
+		GameObject prefab = ai.gameObject;
 		Wire.Fill(ai, 1);
 		Wire.Fill(ai.groupObject.AddComponent<KidneyShotGroup_P3>(), 1);
 		KidneyShotGroup_P3 group = ai.groupObject.GetComponent<KidneyShotGroup_P3>();
@@ -247,10 +255,8 @@ public class EnemyBossTests : EnemyTest
 	[Fact]
 	public void EvilKingRaisesItsThornsAndEntersPhaseThreeWhenPhaseTwoRunsOut()
 	{
-		GameObject prefab = EnemyPrefab<EvilKing, EvilKingAI>("Enemy/EvilKing", 200);
-		prefab.GetComponent<EvilKing>().rank = Enemy.EnemyRank.Boss;
-		EvilKingAI ai = prefab.GetComponent<EvilKingAI>();
-		ai.skillcd = new[] { new SkillCD { skillName = "thorn 2", cooldown = 5f } };
+		EvilKingAI ai = Boss<EvilKing, EvilKingAI>("Enemy/EvilKing", "thorn 2");
+		GameObject prefab = ai.gameObject;
 		ai.phaseLife = 0.3f;
 		ai.phase2MaxTime = 1f;
 		ai.phase3liferecoverPer = 10f;
