@@ -220,10 +220,11 @@ public class ShangStatus : MonoBehaviour
                 {
                     // While the sword group stands in defense with swords left, the hit spends a
                     // sword instead of HP.
-                    GameObject swordGroup = LogicFSM.FsmVariables.GetFsmGameObject("SwordGroup").Value;
-                    if (swordGroup != null && swordGroup.GetComponent<ShangSwordGroup>().mode == ShangSwordGroup.ShangSwordMode.Defense && swordGroup.GetComponent<ShangSwordGroup>().defenseList.Count > 0)
+                    GameObject group = LogicFSM.FsmVariables.GetFsmGameObject("SwordGroup").Value;
+                    ShangSwordGroup swordGroup = group == null ? null : group.GetComponent<ShangSwordGroup>();
+                    if (swordGroup != null && swordGroup.mode == ShangSwordGroup.ShangSwordMode.Defense && swordGroup.defenseList.Count > 0)
                     {
-                        swordGroup.GetComponent<ShangSwordGroup>().DefenseSwordAttacked(attackProperty);
+                        swordGroup.DefenseSwordAttacked(attackProperty);
                     }
                     else
                     {

@@ -351,6 +351,21 @@ public class EnemySpawnTests : EnemyTest
 
 public class EnemyTrapTests : EnemyTest
 {
+	/// <summary>An inactive trap with its logic FSM: "stop" waits for Launch, "launch" shoots, then it reloads.</summary>
+	static PlayMakerFSM Trap(Vector3 at)
+	{
+		GameObject trap = new GameObject("Stab");
+		trap.SetActive(false);
+		trap.transform.position = at;
+		PlayMakerFSM fsm = trap.AddComponent<PlayMakerFSM>();
+		fsm.Fsm.AddState("stop");
+		fsm.Fsm.AddState("launch", new ShotArrow());
+		fsm.Fsm.AddState("reload");
+		fsm.Fsm.AddTransition("stop", "Launch", "launch");
+		fsm.Fsm.AddTransition("launch", FsmEvent.Finished.Name, "reload");
+		return fsm;
+	}
+
 	[Fact]
 	public void AStabTrapDropsAnArrowThatAPlayerAttackDeflectsIntoTheGround()
 	{
@@ -362,15 +377,8 @@ public class EnemyTrapTests : EnemyTest
 		sting.tag = "enemyattack";
 		sting.AddComponent<AttackProperty>();
 
-		GameObject trap = new GameObject("Stab");
-		trap.SetActive(false);
-		trap.transform.position = new Vector3(8, 5, 0);
-		PlayMakerFSM fsm = trap.AddComponent<PlayMakerFSM>();
-		fsm.Fsm.AddState("stop");
-		fsm.Fsm.AddState("launch", new ShotArrow());
-		fsm.Fsm.AddState("reload");
-		fsm.Fsm.AddTransition("stop", "Launch", "launch");
-		fsm.Fsm.AddTransition("launch", FsmEvent.Finished.Name, "reload");
+		PlayMakerFSM fsm = Trap(new Vector3(8, 5, 0));
+		GameObject trap = fsm.gameObject;
 		Stab2AI stab = trap.AddComponent<Stab2AI>();
 		stab.Arrow = arrow;
 		stab.direction = -1;
@@ -394,12 +402,7 @@ public class EnemyTrapTests : EnemyTest
 		Assert.Equal(at, shot.transform.position);
 
 		// On a wall (StabAI) it shoots sideways, credited to the trap as well.
-		GameObject wall = new GameObject("Stab");
-		wall.SetActive(false);
-		PlayMakerFSM wallFsm = wall.AddComponent<PlayMakerFSM>();
-		wallFsm.Fsm.AddState("stop");
-		wallFsm.Fsm.AddState("launch", new ShotArrow());
-		wallFsm.Fsm.AddTransition("stop", "Launch", "launch");
+		GameObject wall = Trap(Vector3.zero).gameObject;
 		StabAI side = wall.AddComponent<StabAI>();
 		side.Arrow = arrow;
 		side.direction = 1;
