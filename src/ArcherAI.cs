@@ -84,7 +84,7 @@ public class ArcherAI : EnemyAI
 			}
 		} else if (mindFSM.ActiveStateName == "range 4" || mindFSM.ActiveStateName == "range 5") {
 			// The melee option is tried before the ranged one.
-			if (dis <= range3 && angle < meleeAttackAngle) {
+			if (dis <= range3 && Mathf.Abs (angle) < meleeAttackAngle) {
 				MindFSMEvent ("Option 2");
 			} else if (Mathf.Abs (angle) < rangeAttackAngle / 2f) {
 				MindFSMEvent ("Option 1");
