@@ -106,7 +106,7 @@ public class ArcherEliteAI : EnemyAI, Shooter
         {
             // Melee is tried first, so a near player inside the melee angle gets option 2 even
             // when a shot would also be possible.
-            if (dis <= range3 && angle < meleeAttackAngle)
+            if (dis <= range3 && Mathf.Abs(angle) < meleeAttackAngle)
             {
                 MindFSMEvent("Option 2");
             }
