@@ -23,7 +23,7 @@ public class ArrowRain : FsmStateAction {
 	{
 		arrowAttackAngle = AIUtil.CalAngle(point.Value, target.Value);	
 		arrowAttackDirection = Vector3.zero;
-		// Only the x sign of this unit vector is used later, truncated to an int.
+		// Only the x sign of this unit vector is used later.
 		arrowAttackDirection = Vector3.Normalize(target.Value.transform.position - point.Value.transform.position );
 		
 		xDistance = distance.Value;
@@ -43,8 +43,9 @@ public class ArrowRain : FsmStateAction {
 	private void SetArrow(GameObject arrow, float angleOffset)
 	{
 		arrow.GetComponent<YinlingArrow>().SetAttackFather(father.Value);
-		// A casting direction x between -1 and 1 truncates to 0 unless the target is exactly
-		// horizontal.
-		arrow.GetComponent<YinlingArrow>().ArrowInit((int)arrowAttackDirection.x, arrowAttackAngle + angleOffset);
+		// The casting direction is the side of x, ±1, and the angle is mirrored by it, as in
+		// BombArrowRain.
+		int direction = arrowAttackDirection.x > 0 ? 1 : -1;
+		arrow.GetComponent<YinlingArrow>().ArrowInit(direction, direction * arrowAttackAngle + angleOffset);
 	}
 }
