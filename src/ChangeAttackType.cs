@@ -23,9 +23,8 @@ public class ChangeAttackType : TrinketEffact
 		{
 			number = (float)ItemManager.Instance.itemData.EffectiveNumberOne(itemID);
 			go = DataManager.Instance.player.playerObject.GetComponent<PlatformerController>();
-			// The value to restore is always read from hunAppearanceType, even when the Shang
-			// appearance is changed.
-			backToType = go.hunAppearanceType;
+			// The value to restore is read from the appearance type of this trinket's player.
+			backToType = player == CurPlayer.Shang ? go.shangAppearanceType : go.hunAppearanceType;
 			if (player == CurPlayer.Hun)
 			{
 				go.hunAppearanceType = changeTo;
@@ -106,6 +105,13 @@ public class ChangeAttackType : TrinketEffact
 		if (changeTo == AppearanceType.ToAir)
 		{
 			chang_sp = 0;
+			if (player == CurPlayer.Shang)
+			{
+				foreach (AttackProperty ap in go.shangChangeIn)
+				{
+					ap.sp_add -= (int)number;
+				}
+			}
 		}
 		else if (changeTo == AppearanceType.Normal)
 		{
