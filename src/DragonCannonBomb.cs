@@ -82,10 +82,11 @@ public class DragonCannonBomb : MonoBehaviour {
 	public void Init(int direction, float angle, float delay)
 	{
 		this.delay = delay;
-		// Delays under 0.001 count as none, so Init does not set startShot on that path.
+		// Delays under 0.001 count as none, so Init sets startShot directly on that path.
 		if(delay < 0.001f)
 		{
 			delayfinished = true;
+			startShot = true;
 		}
 		else
 		{
