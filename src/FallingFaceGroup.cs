@@ -19,6 +19,7 @@ public class FallingFaceGroup : MonoBehaviour {
 	private bool startInit = false;
 	private bool startShot = false;
 	private float actionDelay;
+	private float shotDelay;
 	private int initAmount;
 	private float shotSpeed;
 	
@@ -34,11 +35,12 @@ public class FallingFaceGroup : MonoBehaviour {
 		if (startInit)
 		{
 			actionDelay -= Time.deltaTime;
-			// Init and shot share actionDelay; a shot waits until any pending init is done.
+			// Init and shot count down in turn; a shot waits until any pending init is done, then its own delay runs.
 			if (actionDelay < 0.001f)
 			{
 				InitFaces(initAmount);
 				startInit = false;
+				actionDelay = shotDelay;
 			}
 		}
 		else if (startShot)
@@ -63,7 +65,9 @@ public class FallingFaceGroup : MonoBehaviour {
 	{
 		startShot = true;
 		shotSpeed = speed;
-		actionDelay = delay;
+		shotDelay = delay;
+		if (!startInit)
+			actionDelay = delay;
 	}
 	
 	private void InitFaces(int amount)
