@@ -51,7 +51,7 @@ public class FlyingArcherScrollingController : EnemyScrollingController {
             Vector3 desiredOffset = (wanderForce+ 30.0f*separationForce+3f * steerForce + 0.3f* fleeForce)* Time.deltaTime;
             
             desiredOffset.z = 0;
-            TruncateLength(desiredOffset, movement.maxSpeed * Time.deltaTime);
+            desiredOffset = TruncateLength(desiredOffset, movement.maxSpeed * Time.deltaTime);
 
 
             // With factor f the result is f*new + f*previous; at 0.5, a new (2,0) and a previous
