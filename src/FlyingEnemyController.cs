@@ -129,7 +129,7 @@ public class FlyingEnemyController : EnemyController
 
         wantDirection *= Time.deltaTime;
         movement.horizontalOffset = wantDirection.x;
-        
+        movement.verticalOffset = wantDirection.y;
 
        
     }
