@@ -7,8 +7,8 @@ namespace HutongGames.PlayMaker.Actions
 	public class PlayerCanBeAttack : FsmStateAction
 	{
 		/// <summary>
-		/// The player is cached in Reset, not on entry, so a player spawned later stays null and
-		/// the check silently does nothing.
+		/// The player is looked up each time the check runs, so a player spawned or respawned
+		/// later is picked up.
 		/// </summary>
 		[RequiredField]
 		public FsmOwnerDefault gameObject;
@@ -51,6 +51,7 @@ namespace HutongGames.PlayMaker.Actions
         /// </summary>
         private void DoAction()
         {
+        	player = DataManager.Instance.player.playerObject;
         	GameObject go = Fsm.GetOwnerDefaultTarget(gameObject);
         	if(go == null || player == null) return;
         	
