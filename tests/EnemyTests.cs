@@ -63,7 +63,8 @@ public class EnemyTests : EnemyTest
 		logic.Fsm.AddState("ground run", new OnGround(), new Move { everyFrame = true });
 		logic.Fsm.AddTransition("ground stand", "Run", "ground run");
 		mind.Fsm.AddState("run close");
-		mind.Fsm.AddState("chase");
+		FsmBool near = new FsmBool();
+		mind.Fsm.AddState("chase", new PlayerInRange { distance = 20f, storeResult = near });
 		mind.Fsm.AddTransition("wait", "Run", "run close");
 		mind.Fsm.AddTransition("run close", "Action", "chase");
 		mind.SendEvent("Run");
@@ -71,6 +72,7 @@ public class EnemyTests : EnemyTest
 
 		Assert.Equal("ground run", logic.ActiveStateName);
 		Assert.Equal("chase", mind.ActiveStateName);
+		Assert.True(near.Value);
 		Assert.Equal(1f, dagger.enemyController.movement.direction.x);
 		float x = dagger.transform.position.x;
 		Engine.Frame();

@@ -9,8 +9,7 @@ namespace HutongGames.PlayMaker.Actions
 		[RequiredField]
 		public FsmOwnerDefault gameObject;
 		/// <summary>
-		/// The player is cached in Reset, so it is never seen if it did not exist yet when Reset
-		/// ran.
+		/// The player is looked up again each time the range is calculated.
 		/// </summary>
 		private GameObject player;
 		public FsmFloat distance;
@@ -52,6 +51,7 @@ namespace HutongGames.PlayMaker.Actions
         /// </summary>
         private void CalDis()
         {
+        	player = DataManager.Instance.player.playerObject;
         	GameObject go = Fsm.GetOwnerDefaultTarget(gameObject);
         	if(go == null || player == null) return;
         	
