@@ -262,11 +262,12 @@ namespace HutongGames.PlayMaker.Actions
           goblinEventFinished = true;        
         }
         //檢查是否可以生成新的敵人，並且要低於最大場景數量
-        else if (remainAmount > 0 && group1.Count + group2.Count < maxAmount)
+        else if (remainAmount > 0 && group1.Count + group2.Count < maxAmount
+                 && (group1.Count < spawnAmount1.Value || group2.Count < spawnAmount2.Value))
         {
           //亂數產生新敵人的種類與生成群
           int group = 1;
-          // Blocks inside GetRandomEnemy until a group has room.
+          // A group has room here, so GetRandomEnemy finds one.
           GameObject enemy = GetRandomEnemy(ref group);
             
           //產生出生點
