@@ -255,9 +255,10 @@ namespace HutongGames.PlayMaker.Actions
 				else
 				if (currentSummoner.Count > 0 && remainAmount > 0 && currentEnemy.Count < maxAmount)
 				{
-					// This can return -1. The index then goes into enemys before the -1 check
-					// below is reached.
+					// This can return -1, in which case nothing spawns this frame.
 					int randomWigthIndex = ActionHelpers.GetRandomWeightedIndex(weights);
+					if (randomWigthIndex == -1)
+						return;
 
 					GameObject enemy = enemys[randomWigthIndex];
 					
