@@ -335,7 +335,7 @@ namespace HutongGames.PlayMaker.Actions
 					}
 					this.goblinEventFinished = true;
 				}
-				else if (currentSummoner.Count > 0 && remainAmount > 0 && group1.Count + group2.Count < maxAmount)
+				else if (currentSummoner.Count > 0 && remainAmount > 0 && group1.Count + group2.Count < maxAmount && (group1.Count < spawnAmount1.Value || group2.Count < spawnAmount2.Value))
 				{
 
 					//随机出怪物
