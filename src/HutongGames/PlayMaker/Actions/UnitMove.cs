@@ -29,6 +29,9 @@ namespace HutongGames.PlayMaker.Actions
 		}
 		public override void OnUpdate()
 		{
+			// Without an owner or a target there is nothing to move toward this frame.
+			if(self==null||target.Value==null)
+				return;
 			DoAction();
 		}
 
