@@ -50,7 +50,7 @@ public class IncreaseAttackBaseOnLostHP : TrinketEffact
 	}
 
 	/// <summary>
-	/// lastRatio is not zeroed here, so the first Update after re-enabling removes the old value
+	/// lastRatio is zeroed here, so the first Update after re-enabling does not remove the old value
 	/// again.
 	/// </summary>
 	private void OnDisable()
@@ -63,5 +63,6 @@ public class IncreaseAttackBaseOnLostHP : TrinketEffact
 		{
 			DataManager.Instance.player.shangData.playerEquipdata.additionalAttackRatio -= lastRatio;
 		}
+		lastRatio = 0f;
 	}
 }
