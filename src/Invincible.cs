@@ -47,8 +47,11 @@ public class Invincible : Buff
 			}
 		}
 
-		// Throws when only an enemy is set, because controller is assigned only for players.
-		controller.playerGod = true;
+		// controller is assigned only for players, so it stays null when only an enemy is set.
+		if (controller != null)
+		{
+			controller.playerGod = true;
+		}
 
 		// Clears every other buff on the parent before the invulnerability starts.
 		foreach (Buff b in transform.parent.gameObject.GetComponentsInChildren<Buff>())
@@ -78,7 +81,10 @@ public class Invincible : Buff
 	private void Update()
 	{
 		// Reasserted every frame so other code clearing playerGod cannot end it early.
-		this.controller.playerGod = true;
+		if (this.controller != null)
+		{
+			this.controller.playerGod = true;
+		}
 		if (Time.realtimeSinceStartup - this.startTime >= this.duration)
 		{
 			this.DestoryBuff();
@@ -102,7 +108,10 @@ public class Invincible : Buff
 
 	public override void DestoryBuff()
 	{
-		this.controller.playerGod = false;
+		if (this.controller != null)
+		{
+			this.controller.playerGod = false;
+		}
 		this.render.color = Color.white;
 		base.DestoryBuff();
 	}
