@@ -344,6 +344,7 @@ public class ItemInfo
 			else if(!selectedItemButton.IsOnlyOne() && selectedItemButton.CanBuy())
 			{
 				this.full.enabled = false;
+				this.mask.text = "";
 				
 				if (selectedItemButton.NextUpgradeItem () == 0) 
 				{
