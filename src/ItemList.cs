@@ -494,8 +494,8 @@ public class ItemList : MonoBehaviour {
 		}
 		// Clamps so the last five cells stay in view; with 8 items and 100-wide cells despos.x
 		// never goes below -300.
-		if(despos.x < -(item.Count-5)*(sizeX + spacing/2)){
-			despos.x = -(item.Count-5)*(sizeX + spacing/2);
+		if(despos.x < Mathf.Min(0f, -(item.Count-5)*(sizeX + spacing/2))){
+			despos.x = Mathf.Min(0f, -(item.Count-5)*(sizeX + spacing/2));
 		} 
 		else if(item.Count > Mathf.Abs(v)+4){
 			item[Mathf.Abs(v)+4].GetComponent<BoxCollider>().enabled = true;
