@@ -78,10 +78,13 @@ public class PackageWindow : MonoBehaviour
 				}
 			}
 			
-			//顯示選取的物品
-			UpdateSelectedItemInfo();
-			//處理上下箭頭
-			UpdateArrows();
+			if(selectedItemButton)
+			{
+				//顯示選取的物品
+				UpdateSelectedItemInfo();
+				//處理上下箭頭
+				UpdateArrows();
+			}
 				
 			//更新發查用物品
 			fsm.FsmVariables.GetFsmGameObject("selectedItem").Value = curSelectObject;
