@@ -98,6 +98,9 @@ public class QTEAction : FsmStateAction
 		storeResult.Value = (int)playerReaction;
 		startTime = FsmTime.RealtimeSinceStartup;
 		timer=0f;
+		buttonDown1=false;
+		buttonDown2=false;
+		count=0;
 
 		if(type==QTEType.SingleButton)
 		{
