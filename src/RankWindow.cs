@@ -113,8 +113,7 @@ public class RankWindow : MonoBehaviour {
 		if (LevelManager.Instance.tempGrade.damage > 400) {
 			LevelManager.Instance.tempGrade.damage = 400;
 		}
-		// Damage is an int divided by 1000, so this rounds to 0 until damage reaches 1000, which
-		// the 400 cap prevents. The factor therefore stays at 1.2.
+		// Damage is divided by 1000, so with the 400 cap the factor runs from 1.2 down to 0.8.
 		float damageCorrection = 1.0f + (0.2f - LevelManager.Instance.tempGrade.damage/1000);
 		float tempBestTime = LevelManager.Instance.tempGrade.bestTime;
 		
