@@ -30,9 +30,9 @@ public class RisingMovement : FsmStateAction
     {		
 		GameObject go = Fsm.GetOwnerDefaultTarget(gameObject);
 		Vector3 offset = go.transform.position;
-		// Gravity is applied at half strength here, as in falling, so the real peak overshoots the
+		// Gravity is applied at full strength here, so the peak matches the
 		// height the launch speed was solved for.
-		verticalSpeed = verticalSpeed + 0.5f * gravity * Time.deltaTime;
+		verticalSpeed = verticalSpeed + gravity * Time.deltaTime;
 		offset.y += verticalSpeed * Time.deltaTime;
 
 		if(go.GetComponent<CharacterController>())
