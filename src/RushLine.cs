@@ -20,6 +20,17 @@ public class RushLine : FsmStateAction
     public float ma1;
     public float ma2;
 
+    float speedStart;
+    float a1Start;
+    float ma1Start;
+
+    public override void OnExit()
+    {
+        speed.Value = speedStart;
+        a1 = a1Start;
+        ma1 = ma1Start;
+    }
+
     /// <summary>
     /// The sign of d, fixed here, sets the direction for the whole run; with d at 0 the owner never
     /// moves.
@@ -33,6 +44,9 @@ public class RushLine : FsmStateAction
         playerPosition = DataManager.Instance.player.playerObject.transform.position;
         //方向
         d = playerPosition.x - monsterPosition.x;
+        speedStart = speed.Value;
+        a1Start = a1;
+        ma1Start = ma1;
 
 	}
 	
@@ -90,7 +104,7 @@ public class RushLine : FsmStateAction
 
         Fsm.GameObject.transform.position = monsterPosition;
 
-        // speed, a1 and ma1 keep their changed values, so a later run starts from them.
+        // speed, a1 and ma1 go back to their entry values when the state exits.
         if (speed.Value < 0.5)
         {
             Fsm.Event(finishEvent);
