@@ -186,7 +186,7 @@ public class SaveData
         
         // A save written by the build whose version is 0.99.8888, when loaded into any other
         // build, adds a purchase of item 27 with amount 50. This runs on every such load.
-        if (gameVer.Equals("0.99.8888") && !GameMain.Instance.gameVer.Equals("0.99.8888"))
+        if ("0.99.8888".Equals(gameVer) && !GameMain.Instance.gameVer.Equals("0.99.8888"))
         {
             ItemManager.Instance.itemData.PurchaseItem(27, 50);
         }
