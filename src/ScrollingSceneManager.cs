@@ -101,9 +101,11 @@ public class ScrollingSceneManager : MonoBehaviour
         }
         else if (type == GenerateType.SequenceGenerate)
         {
-            // Sequence mode uses up sceneList, taking and removing its head on each call.
-            AddNextScene(sceneList[0].name);
+            // Sequence mode takes the head of sceneList on each call and moves it to the end.
+            GameObject next = sceneList[0];
+            AddNextScene(next.name);
             sceneList.RemoveAt(0);
+            sceneList.Add(next);
         }
     }
 
@@ -135,7 +137,7 @@ public class ScrollingSceneManager : MonoBehaviour
             // Edges touch: centre = previous centre + half of each length. Example: previous at x
             // 10 with length 8 and a new length of 4 gives x 16.
             float x = sceneOnScreen[i - 1].transform.position.x + (sceneOnScreen[i - 1].GetComponent<ScrollingScene>().length / 2) + (sceneOnScreen[i].GetComponent<ScrollingScene>().length / 2);
-            sceneOnScreen[i].transform.position = offset + new Vector3(x, cameraCenter.transform.position.y, houseLayer.transform.position.z); 
+            sceneOnScreen[i].transform.position = new Vector3(x, offset.y + cameraCenter.transform.position.y, offset.z + houseLayer.transform.position.z); 
         }
     }
 }
