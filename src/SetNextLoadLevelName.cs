@@ -11,5 +11,6 @@ public class SetNextLoadLevelName : HutongGames.PlayMaker.FsmStateAction
 	public override void OnEnter() {
 		GameMain.Instance.nextSceneID = nextSceneName.Value;
 		GameMain.Instance.UpdateLoadLevelInfo();
+		Finish();
 	}
 }
