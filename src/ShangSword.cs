@@ -653,6 +653,9 @@ public class ShangSword : MonoBehaviour {
 		
 		float rotZ = rot.eulerAngles.z;
 		
+		if(rotZ<0.001 && rotZ >-0.001)
+			rotZ = rot.eulerAngles.magnitude;
+
 		//handle direction
 		if(rotZ>180f)
 			rotZ -= 360f;
