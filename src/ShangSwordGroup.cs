@@ -108,12 +108,14 @@ public class ShangSwordGroup : MonoBehaviour
 		heavySwordPool = ResourceManager.Instance.GetPool("ShangHeavySword");
 		if(GameMain.Instance.UI != null)
 		{
-			// The QTE button is only looked up when the UI exists, but the next lines use it
-			// either way.
+			// The QTE button is only looked up and styled when the UI exists.
 			QTEButton = GameObject.Find("QTEWindow2").GetComponent<QTEButtonWindow>().singleButton;
 		}
 		buttonPic1 = GlobalSystemData.GetButtonPic(buttonName1);
-		QTEButton.GetComponent<QTEButton>().buttonOnePic.GetComponent<UISprite>().spriteName = buttonPic1;
+		if(QTEButton != null)
+		{
+			QTEButton.GetComponent<QTEButton>().buttonOnePic.GetComponent<UISprite>().spriteName = buttonPic1;
+		}
 
 	}
 	
