@@ -360,10 +360,12 @@ public class Shang_attack : MonoBehaviour {
 		
 		
 		if (InputManager.Instance.GetSpecialModeButton(controller.thisPlayer)) {
+				// Set on the first held frame only, so at release this holds the time the press
+				// began.
+				if (!swordMode) {
+					swordModeStartTime = Time.time;
+				}
 				swordMode = true;
-				// Reset on every frame the button is held, so at release this holds the time of
-				// the last held frame.
-				swordModeStartTime = Time.time;
 			if (InputManager.Instance.GetVertical(controller.thisPlayer) > 0.5f) {
 				swordDefenseStartTime = Time.time;
 				if (swordGroup.mode == ShangSwordGroup.ShangSwordMode.Normal)

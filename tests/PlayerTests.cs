@@ -622,6 +622,11 @@ public class PlayerTests : GameTest
 		Assert.Equal(0.2f, stab.GetComponent<PlayMakerFSM>().FsmVariables.GetFsmFloat("waitTime").Value);
 
 		Engine.Frames(50);
+		Input.Press(KeyCode.U); // a long hold is no tap and summons nothing
+		Engine.Frames(15);
+		Input.Release(KeyCode.U);
+		Engine.Frames(3);
+		Assert.Equal(0, group.numberOfLightSword);
 		Input.Tap(KeyCode.U);
 		Engine.Frames(3);
 		Input.Press(KeyCode.U);
