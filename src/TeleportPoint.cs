@@ -68,6 +68,10 @@ public class TeleportPoint : MonoBehaviour
         if (other.tag == "Player" && isPlayerEntered)
         {
             isPlayerEntered = false;
+            if (!autoTrigger)
+            {
+                notificationFSM.SendEvent("Hide");
+            }
             // Leaving always sets Play, whatever the state was before entry.
             GameMain.Instance.gameState = GameState.Play;
         }
