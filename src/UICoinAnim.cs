@@ -44,10 +44,10 @@ public class UICoinAnim : MonoBehaviour {
         // Uses real time so the flight still moves when timeScale is 0, as during a pause.
         transform.localPosition = Vector3.Lerp(transform.localPosition, position, Mathf.Clamp01(UpdateRealTimeDelta() * animationSpeed));
 
-        // Signed differences: any position at or left of and below the target counts as arrived.
+        // Absolute differences: a position within 0.1 of the target on x and y counts as arrived.
         // Zeroing money stops later frames crediting it again while the animation plays.
-        if((transform.localPosition.x-position.x)<0.1f){
-            if ((transform.localPosition.y - position.y) < 0.1f)
+        if(Mathf.Abs(transform.localPosition.x-position.x)<0.1f){
+            if (Mathf.Abs(transform.localPosition.y - position.y) < 0.1f)
             {
                 if (coinType == type.Coin)
                 {

@@ -23,7 +23,9 @@ public abstract class EnemyTest : GameTest
 		{
 			GameObject coin = Engine.NewPrefab("GameItem/" + p);
 			coin.AddComponent<Animation>();
-			coin.AddComponent<UICoinAnim>().coinType = p == "UICoinAnim" ? UICoinAnim.type.Coin : UICoinAnim.type.Gold;
+			UICoinAnim anim = coin.AddComponent<UICoinAnim>();
+			anim.coinType = p == "UICoinAnim" ? UICoinAnim.type.Coin : UICoinAnim.type.Gold;
+			anim.animationSpeed = 24;
 		}
 		Game.UI.comboQuality = Wire.Window<UIComboQuality>("ComboQuality");
 		Game.UI.comboQuality.windowFsm.Fsm.AddState("Hide");
