@@ -37,11 +37,11 @@ public class UILocalizeFont : MonoBehaviour
         {
             UILabel[] targetLabels = this.gameObject.GetComponentsInChildren<UILabel>();
             // GetComponentsInChildren also returns a label on this same object, so the check below
-            // skips it.
+            // always includes it.
             foreach (UILabel label in targetLabels)
             {
                 // Make sure this child doens't have this script
-                if (label.GetComponent<UILocalizeFont>() == null)
+                if (label.gameObject == this.gameObject || label.GetComponent<UILocalizeFont>() == null)
                 {
                     // Now is Chinese
                     if (GameMain.Instance.gameLanguage == GameLanguage.Chinese)
