@@ -240,7 +240,7 @@ public class ShowDialogue : FsmStateAction
 	{
 
 		//点击2d后可以跳过去
-		if(InputManager.Instance.NextStep||Input.GetMouseButton(0)||Input.GetKeyDown(KeyCode.Return)||Input.GetKeyDown(KeyCode.JoystickButton0))
+		if(InputManager.Instance.NextStep||Input.GetMouseButtonDown(0)||Input.GetKeyDown(KeyCode.Return)||Input.GetKeyDown(KeyCode.JoystickButton0))
 		{
 		   if(!chatWindow.typeOver)
 		   {
@@ -258,7 +258,7 @@ public class ShowDialogue : FsmStateAction
 		}
 
 		//判断下一条命令
-		if(InputManager.Instance.NextStep||Input.GetMouseButton(0)||Input.GetKeyDown(KeyCode.Return)||Input.GetKeyDown(KeyCode.JoystickButton0))
+		if(InputManager.Instance.NextStep||Input.GetMouseButtonDown(0)||Input.GetKeyDown(KeyCode.Return)||Input.GetKeyDown(KeyCode.JoystickButton0))
 		{
 		  // After typing is done, a press stops the voice, clears typeOver for the next line and
 		  // leaves the state.

@@ -79,6 +79,11 @@ public class DialogueTests : GameTest
 		Assert.Equal("Line1", scene.ActiveStateName);
 		Assert.Equal("Hidden", chat.leftChatWindow.GetComponent<PlayMakerFSM>().ActiveStateName);
 		Assert.Equal("H10101", chat.rightAvatar.GetComponent<UISprite>().spriteName);
+		Input.Press(KeyCode.Mouse0); // one held click only skips the typing
+		Engine.Frames(5);
+		Input.Release(KeyCode.Mouse0);
+		Assert.True(chat.typeOver);
+		Assert.Equal("Line1", scene.ActiveStateName);
 		Engine.RunUntil(() => chat.typeOver, 100);
 		Assert.Equal("Below the tower.", Text(chat.rightLabel));
 
