@@ -81,6 +81,9 @@ public class WaitForButton : FsmStateAction
 		storeResult.Value = (int)playerReaction;
 		startTime = FsmTime.RealtimeSinceStartup;
 		timer=0f;
+		buttonDown1=false;
+		buttonDown2=false;
+		count=0;
 
 		// Saves the game state so OnExit can put it back after the QTE state.
 		tempState=GameMain.Instance.gameState;
