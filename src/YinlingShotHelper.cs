@@ -1,4 +1,5 @@
 using UnityEngine;
+using System.Globalization;
 
 public class YinlingShotHelper : MonoBehaviour
 {
@@ -28,10 +29,10 @@ public class YinlingShotHelper : MonoBehaviour
 	public void FlurryShot(EasyMotion2D.SpriteAnimationEvent par)
 	{
 		// The event string holds two comma-separated numbers, the x and y offset, parsed with the
-		// current culture.
+		// invariant culture.
 		string[] filed = par.stringParameter.Split(new char[]{','});
-		offsetX = float.Parse(filed[0]);
-		offsetY = float.Parse(filed[1]);
+		offsetX = float.Parse(filed[0], CultureInfo.InvariantCulture);
+		offsetY = float.Parse(filed[1], CultureInfo.InvariantCulture);
 
 		//delay 0
 		//0,-30,
