@@ -74,9 +74,9 @@ public class BomberAI :EnemyAI, Shooter{
 			}
 		}else if(mindFSM.ActiveStateName == "range 4"	//have to in the needed pos.
 		         || mindFSM.ActiveStateName == "range 5"){
-			// Uses the signed angle here while range 3 uses Mathf.Abs(angle), so any negative
-			// angle passes this test when dis <= range3.
-			if(dis <= range3 && angle < meleeAttackAngle){
+			// Uses Mathf.Abs(angle) here as range 3 does, so the melee cone is the same on both
+			// sides.
+			if(dis <= range3 && Mathf.Abs(angle) < meleeAttackAngle){
 				MindFSMEvent("Option 2");
 			}else if(Mathf.Abs(angle) < rangeAttackAngle/2){
 				MindFSMEvent("Option 1");

@@ -100,7 +100,7 @@ public class ButherAI : EnemyAI{
 			if(enemyController.IsFacePlayer()){
 				// && binds tighter than ||, so a nearly level player (|y| < 2) picks Option 1
 				// whatever the distance.
-				if(dis <= range3 && angle < meleeAttackAngle || (Mathf.Abs(y) < 2)){
+				if(dis <= range3 && Mathf.Abs(angle) < meleeAttackAngle || (Mathf.Abs(y) < 2)){
 					MindFSMEvent("Option 1");
 				}else{
 					MindFSMEvent("Option 2");

@@ -69,13 +69,13 @@ public class ButterflyAI : EnemyAI{
 	private void ActionChose(){
 		if(mindFSM.ActiveStateName == "range 4"){
 			// Same precedence as the butcher: |y| < 2 alone gives Option 1.
-			if(dis <= range3 && angle < meleeAttackAngle || (Mathf.Abs(y) < 2)){
+			if(dis <= range3 && Mathf.Abs(angle) < meleeAttackAngle || (Mathf.Abs(y) < 2)){
 				MindFSMEvent("Option 1");
 			}else{
 				MindFSMEvent("Option 2");
 			}
 		}else if(mindFSM.ActiveStateName == "range 5"){
-			if(dis <= range3 && angle < meleeAttackAngle || (Mathf.Abs(y) < 2) ){
+			if(dis <= range3 && Mathf.Abs(angle) < meleeAttackAngle || (Mathf.Abs(y) < 2) ){
 				MindFSMEvent("Option 1");
 			}else{
 				MindFSMEvent("Option 2");

@@ -72,7 +72,7 @@ public class CrazySwordAI : EnemyAI {
     private void ActionChose () {
         if (mindFSM.ActiveStateName == "range 4") {
             // && binds tighter than ||, so near vertical alignment alone is enough for option 1.
-            if (dis <= range3 && angle < meleeAttackAngle || Mathf.Abs (y) < 2f) {
+            if (dis <= range3 && Mathf.Abs(angle) < meleeAttackAngle || Mathf.Abs (y) < 2f) {
                 MindFSMEvent ("Option 1");
             } else {
                 MindFSMEvent ("Option 2");

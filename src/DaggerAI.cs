@@ -19,13 +19,13 @@ public class DaggerAI : EnemyAI {
 
     private void ActionChose () {
         if (mindFSM.ActiveStateName == "range 4") {
-            if (dis <= range3 && angle < meleeAttackAngle || Mathf.Abs (y) < 2f) {
+            if (dis <= range3 && Mathf.Abs(angle) < meleeAttackAngle || Mathf.Abs (y) < 2f) {
                 MindFSMEvent ("Option 1");
             } else {
                 MindFSMEvent ("Option 2");
             }
         } else if (mindFSM.ActiveStateName == "range 5") {
-            if (dis <= range3 && angle < meleeAttackAngle || Mathf.Abs (y) < 2f) {
+            if (dis <= range3 && Mathf.Abs(angle) < meleeAttackAngle || Mathf.Abs (y) < 2f) {
                 MindFSMEvent ("Option 1");
             } else {
                 MindFSMEvent ("Option 2");

@@ -54,8 +54,8 @@ public class DaggerEliteAI : EnemyAI {
 		if(mindFSM.ActiveStateName == "range 4")
 		{
 			// In range 4 and range 5 the same rule applies: close and inside the melee angle, or
-			// nearly level (|y| < 2), takes Option 1. Note that angle is not wrapped in Abs here.
-			if((dis <= range3 && angle < meleeAttackAngle) 
+			// nearly level (|y| < 2), takes Option 1.
+			if((dis <= range3 && Mathf.Abs(angle) < meleeAttackAngle) 
 			   || Mathf.Abs(y) < 2.0f)
 			{
 				MindFSMEvent("Option 1");
@@ -68,7 +68,7 @@ public class DaggerEliteAI : EnemyAI {
 		}
 		else if(mindFSM.ActiveStateName == "range 5")
 		{
-			if((dis <= range3 && angle < meleeAttackAngle) 
+			if((dis <= range3 && Mathf.Abs(angle) < meleeAttackAngle) 
 			   || Mathf.Abs(y) < 2.0f)
 			{
 				MindFSMEvent("Option 1");

@@ -136,7 +136,7 @@ public class DaochaAI : EnemyAI {
 	{
 		if(mindFSM.ActiveStateName == "range 4")
 		{
-			if((dis <= range3 && angle < meleeAttackAngle) 
+			if((dis <= range3 && Mathf.Abs(angle) < meleeAttackAngle) 
 			   || Mathf.Abs(y) < 2.0f)
 			{
 				MindFSMEvent("Option 1");
@@ -149,7 +149,7 @@ public class DaochaAI : EnemyAI {
 		}
 		else if(mindFSM.ActiveStateName == "range 5")
 		{
-			if((dis <= range3 && angle < meleeAttackAngle) 
+			if((dis <= range3 && Mathf.Abs(angle) < meleeAttackAngle) 
 			   || Mathf.Abs(y) < 2.0f)
 			{
 				MindFSMEvent("Option 1");

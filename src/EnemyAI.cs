@@ -411,7 +411,7 @@ public abstract class EnemyAI : MonoBehaviour {
 	/// </summary>
 	protected void StopRunToAttack(float checkRange, float checkAngle)
 	{
-		if(logicFSM.ActiveStateName == "ground run" && dis <= checkRange && angle < checkAngle)
+		if(logicFSM.ActiveStateName == "ground run" && dis <= checkRange && Mathf.Abs(angle) < checkAngle)
 		{
 			Action_Common(EnemyAI.BasicAIAction.Stand, true, false, "Free", false, "Free", null, null);
 		}

@@ -112,7 +112,7 @@ public class GhostSwordAI : EnemyAI {
 		if (mindFSM.ActiveStateName == "range 4") {
 			// Closing in is also chosen whenever the player is within 2 units vertically, whatever
 			// the distance or angle.
-			if ((dis <= range3 && angle < meleeAttackAngle) ||
+			if ((dis <= range3 && Mathf.Abs(angle) < meleeAttackAngle) ||
 				Mathf.Abs(y) < 2.0f)
 				MindFSMEvent("Option 1");
 			else

@@ -171,7 +171,7 @@ public class ShuiguiAI : EnemyAI
     {
         if(mindFSM.ActiveStateName=="range 4")
         {
-            if ((dis <= range3 && angle < meleeAttackAngle) || Mathf.Abs(y)<2f)
+            if ((dis <= range3 && Mathf.Abs(angle) < meleeAttackAngle) || Mathf.Abs(y)<2f)
                 MindFSMEvent("Option 1");
             else
                 MindFSMEvent("Option 2");

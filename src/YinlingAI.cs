@@ -191,9 +191,8 @@ public class YinlingAI : EnemyAI, Shooter
 
 		} else if (mindFSM.ActiveStateName == "range 5") {
 
-			// The melee check compares the signed angle, not its absolute value, unlike the ranged
-			// checks.
-			if (dis <= range3 && angle < meleeAttackAngle) {
+			// The melee check compares the absolute angle, as the ranged checks do.
+			if (dis <= range3 && Mathf.Abs(angle) < meleeAttackAngle) {
 				MindFSMEvent ("Option 2");
 			}  else if (Mathf.Abs (angle) < rangeAttackAngle / 2f) {
 				MindFSMEvent ("Option 1");

@@ -58,7 +58,7 @@ namespace HutongGames.PlayMaker.Actions
         	float distanceToTarget = AIUtil.CalDistance(go, player);
         	float angleToTarget = AIUtil.CalAngle(go, player);
         	
-        	if(angleToTarget <= angle.Value && distanceToTarget < distance.Value)
+        	if(Mathf.Abs(angleToTarget) <= angle.Value && distanceToTarget < distance.Value)
         	{
         		storeResult.Value = true;
         	}else
