@@ -58,8 +58,8 @@ public class KongmingDengScrollingController : EnemyScrollingController {
 			
 			movement.direction = Vector3.Normalize(steering);
 			
-			// The returned value is discarded, so speed is not actually capped here.
-			TruncateLength(steering, movement.maxSpeed * Time.deltaTime );
+			// Speed is capped at maxSpeed a second.
+			steering = TruncateLength(steering, movement.maxSpeed * Time.deltaTime );
 			
 			this.transform.position += steering;
 		}
