@@ -195,6 +195,9 @@ namespace HutongGames.PlayMaker.Actions
         {
           //亂數產生idx (根據weight)
 			    int idx = ActionHelpers.GetRandomWeightedIndex(weights);
+          // -1 when every weight is zero: nothing spawns this frame.
+          if (idx == -1)
+            return;
           // Spawn points are looked up by the chosen type's name; types without special points use
           // every common point.
           GameObject enemy = enemys[idx];
