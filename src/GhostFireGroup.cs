@@ -14,6 +14,7 @@ public class GhostFireGroup : MonoBehaviour {
 	private bool startInit;
 	private bool startShot;
 	private float actionDelay;
+	private float shotDelay;
 	private int initAmount;
 	private float shotInterval;
 	private float shotSpeed;
@@ -54,6 +55,7 @@ public class GhostFireGroup : MonoBehaviour {
 			if (actionDelay < 0.001f) {
 				InitGhostFire(initAmount);
 				startInit = false;
+				actionDelay = shotDelay;
 			}
 		} else if (startShot) {
 			if (!shoting) {
@@ -92,7 +94,10 @@ public class GhostFireGroup : MonoBehaviour {
 		shoting = false;
 		shotInterval = interval;
 		shotSpeed = speed;
-		actionDelay = delay;
+		// A shot asked for while an init is pending waits for the init, then its own delay runs.
+		shotDelay = delay;
+		if (!startInit)
+			actionDelay = delay;
 		// Direction is the sign of the owner's facing, captured at start, so turning mid volley
 		// does not change it.
 		shotDirection = (int)ladyHong.GetComponent<EnemyController>().movement.direction.x;
