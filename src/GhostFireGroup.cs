@@ -111,7 +111,8 @@ public class GhostFireGroup : MonoBehaviour {
 		// 180/(4-1)=60.
 		int interval = useDegree / (amount - 1);
 
-		// With interval 60, startDegree is 60 and the fires sit at 60, 120, 180, 240 degrees.
+		// With interval 60, startDegree is 60, and CreateFire spreads the fires over those 60
+		// degrees, centred straight up: four sit at 60, 80, 100 and 120 degrees.
 		startDegree = 90 - interval / 2;
 		
 		FireSetting(amount, startDegree, interval);
