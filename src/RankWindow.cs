@@ -191,7 +191,7 @@ public class RankWindow : MonoBehaviour {
 	void Update() {
 		// Counts up 30 money and 3 gold per frame. Confirm or a click jumps to the totals.
 		if (startShowReward) {	
-			if (InputManager.Instance.confirmButton || Input.GetMouseButton(0)) {
+			if (InputManager.Instance.confirmButton || Input.GetMouseButtonDown(0)) {
 				rewardMoney.text = targetrewardMoney.ToString();
 				rewardGold.text = targetRewardGold.ToString();
 				showMoney = targetrewardMoney;
@@ -221,7 +221,7 @@ public class RankWindow : MonoBehaviour {
 		// After the count-up, one more confirm starts the payout. The return keeps the same press
 		// from also running the payout branch.
 		if (!startShowReward && isRewardShowOver && !startGiveReward) {
-			if (InputManager.Instance.confirmButton || Input.GetMouseButton(0)) {
+			if (InputManager.Instance.confirmButton || Input.GetMouseButtonDown(0)) {
 				startGiveReward = true;	
 				return;
 			}
@@ -266,14 +266,14 @@ public class RankWindow : MonoBehaviour {
 			}
 			// Once everything is paid, confirm closes the window.
 			if (showMoney == 0 && showGold == 0) {
-				if (InputManager.Instance.confirmButton || Input.GetMouseButton(0)) {
+				if (InputManager.Instance.confirmButton || Input.GetMouseButtonDown(0)) {
 					fsm.SendEvent("HideMenu");
 				}
 			}
 			
 			// Confirm during payout adds whatever is still unsent straight to the player and
 			// zeroes the counters.
-			if (InputManager.Instance.confirmButton || Input.GetMouseButton(0)) {
+			if (InputManager.Instance.confirmButton || Input.GetMouseButtonDown(0)) {
 				rewardMoney.text = "0";
 				rewardGold.text = "0";
 				DataManager.Instance.player.AddMoney(showMoney);

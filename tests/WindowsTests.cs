@@ -390,6 +390,11 @@ public class ResultsTests : WindowsTest
 		Assert.True(rank.totalPointRecord.gameObject.activeSelf);
 
 		rank.StartShowReward();
+		Input.Press(KeyCode.Mouse0); // one held click only jumps to the totals
+		Engine.Frames(5);
+		Input.Release(KeyCode.Mouse0);
+		Assert.Equal("3000", rank.rewardMoney.text);
+		Assert.Equal(money, Hero.GetMoney());
 		Engine.Frames(100);
 		Assert.Equal("3000", rank.rewardMoney.text);
 		Assert.Equal("200", rank.rewardGold.text);
