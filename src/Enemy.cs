@@ -217,50 +217,50 @@ public class Enemy : MonoBehaviour
 
     protected virtual void InitDifficultSetting()
     {
-        float hphardModifier = 1;
         float APhardModifier = 1;
+        float hphardModifier = 1;
         switch(GameMain.Instance.gameDifficult)
         {
             case GameDifficult.Level1:
-                hphardModifier = 0.5f;
-                APhardModifier = 0.7f;
+                APhardModifier = 0.5f;
+                hphardModifier = 0.7f;
                 break;
 
             case GameDifficult.Level2:
-                hphardModifier = 2;
-                APhardModifier = 1.2f;
+                APhardModifier = 2;
+                hphardModifier = 1.2f;
                 break;
 
             case GameDifficult.Level3:
-                hphardModifier = 4;
-                APhardModifier = 1.5f;
+                APhardModifier = 4;
+                hphardModifier = 1.5f;
                 break;
 
             case GameDifficult.Level4:
-                hphardModifier = 8;
-                APhardModifier = 2f;
+                APhardModifier = 8;
+                hphardModifier = 2f;
                 break;
         }
 
         if(GameMain.Instance.gameMode == GameMode.Double)
-            APhardModifier *= 1.5f;
+            hphardModifier *= 1.5f;
 
         int curLevel = LevelManager.Instance.GetCurrentLevel();
         // Level factor is 0.1*level+0.9, so level 1 gives 1.0 and level 3 gives 1.2. Example:
         // Level2 in Double mode at level 3 gives 1.2*1.5*1.2 = 2.16.
-        APhardModifier *= 0.1f*curLevel+0.9f;
-        // attackpower is scaled by hphardModifier, while MaxHp and HPdeadline below are scaled by
-        // APhardModifier. With the example above, attackpower 1 becomes 2, MaxHp 100 becomes 216
+        hphardModifier *= 0.1f*curLevel+0.9f;
+        // attackpower is scaled by APhardModifier, while MaxHp and HPdeadline below are scaled by
+        // hphardModifier. With the example above, attackpower 1 becomes 2, MaxHp 100 becomes 216
         // and HPdeadline 200 becomes 432. A difficulty not listed in the switch leaves both
         // modifiers at 1.
-        attackpower*=hphardModifier;
-        MaxHp = (int)(MaxHp * APhardModifier);
+        attackpower*=APhardModifier;
+        MaxHp = (int)(MaxHp * hphardModifier);
         // The scaled values are cached here so ResetHPAP can restore them on every enable without
         // scaling again. This only runs from Awake, so the scaling is applied once per instance.
         intHp = MaxHp;
         intpAP = attackpower;
 
-        HPdeadline = (int)(HPdeadline * APhardModifier);
+        HPdeadline = (int)(HPdeadline * hphardModifier);
     }
 
     protected virtual void ResetHPAP()
