@@ -164,18 +164,18 @@ namespace HutongGames.PlayMaker.Actions
 						string name = enemyTypes[k].GetComponent<Enemy>().name;
 						// specialIndex[k] is a comma list of commonSpawnpoints indices, e.g. "0,2"
 						// limits that enemy type to points 0 and 2.
-						string[] array = specialIndex[k].Split(new char[]
+						string[] index = specialIndex[k].Split(new char[]
 						{
 							','
 						});
-						GameObject[] array2 = new GameObject[array.Length];
+						GameObject[] points = new GameObject[index.Length];
 
-						for (int l = 0; l < array.Length; l++)
+						for (int l = 0; l < index.Length; l++)
 						{
-							array2[l] = this.commonSpawnpoints[int.Parse(array[l])];
+							points[l] = this.commonSpawnpoints[int.Parse(index[l])];
 
 						}
-						this.specialPoints.Add(name, array2);
+						this.specialPoints.Add(name, points);
 					}
 				}
 			}
@@ -187,7 +187,7 @@ namespace HutongGames.PlayMaker.Actions
 					string name2 = this.limitEnemys[m].GetComponent<Enemy>().name;
 					this.limitedEnemys.Add(name2);
 				}
-				string[] array3 = this.limitedIndex.Split(new char[]
+				string[] index = this.limitedIndex.Split(new char[]
 				{
 					','
 				});
@@ -195,16 +195,16 @@ namespace HutongGames.PlayMaker.Actions
 				// can spawn from this setup.
 				if (limitedIndex.Length > 0)
 				{
-					this.limitedPoints = new GameObject[array3.Length];
+					this.limitedPoints = new GameObject[index.Length];
 
-					for (int n = 0; n < array3.Length; n++)
+					for (int n = 0; n < index.Length; n++)
 					{
-						this.limitedPoints[n] = this.commonSpawnpoints[int.Parse(array3[n])];
+						this.limitedPoints[n] = this.commonSpawnpoints[int.Parse(index[n])];
 
 					}
 					// One slot per limited point holds the enemy spawned there; a slot is free
 					// again once its enemy is gone or inactive.
-					this.limits = new GameObject[array3.Length];
+					this.limits = new GameObject[index.Length];
 
 				}
 			}
@@ -266,19 +266,19 @@ namespace HutongGames.PlayMaker.Actions
 					i--;
 				}
 			}
-			bool flag1 = true;
+			bool summonersDown = true;
 			for (int n = 0; n < currentSummoner.Count; n++)
 			{
 				Enemy curtempEnemy = currentSummoner[n].GetComponent<Enemy>();
 				if( curtempEnemy.curHp > 0)
 				{
-					flag1 = false;
+					summonersDown = false;
 					break;
 				}
 			}
 			// Boss music stops and the BGM volume is restored once no live summoner has hp above
 			// 0, even if summoners are still listed.
-			if(flag1&&musicstart)
+			if(summonersDown&&musicstart)
 			{
 				SetBGMVolume(tempVolume, fadeoutTime.Value);
 				UnityEngine.Object.Destroy(soundTemp);
@@ -326,9 +326,9 @@ namespace HutongGames.PlayMaker.Actions
 				// normal spawn can follow on the next frame.
 				if (!goblinEventFinished && this.remainAmount == this.goblinSpawnIndex)
 				{
-					bool flag2 = false;
-					int num = -1;
-					GameObject spawnPoint = this.BattleRandomPoint(this.goblinPrefab, ref flag2, ref num);
+					bool limitCreate = false;
+					int idx = -1;
+					GameObject spawnPoint = this.BattleRandomPoint(this.goblinPrefab, ref limitCreate, ref idx);
 					if (spawnPoint != null)
 					{
 						this.goblin = this.BattleCreatEnemy(this.goblinPrefab, spawnPoint);
@@ -339,26 +339,26 @@ namespace HutongGames.PlayMaker.Actions
 				{
 
 					//随机出怪物
-					int num2 = 1;
-					GameObject randomEnemy = this.GetRandomEnemy(ref num2);
+					int group = 1;
+					GameObject randomEnemy = this.GetRandomEnemy(ref group);
 					string name = randomEnemy.GetComponent<Enemy>().name;
-					bool flag3 = false;
-					int num3 = -1;
-					GameObject gameObject = this.BattleRandomPoint(randomEnemy, ref flag3, ref num3);
-					if (gameObject != null)
+					bool limitCreate = false;
+					int randomPointIndex = -1;
+					GameObject spawnPoint = this.BattleRandomPoint(randomEnemy, ref limitCreate, ref randomPointIndex);
+					if (spawnPoint != null)
 					{
-                            GameObject gameObject2 = this.BattleCreatEnemy(randomEnemy, gameObject);
-						    if (flag3)
+                            GameObject newEnemy = this.BattleCreatEnemy(randomEnemy, spawnPoint);
+						    if (limitCreate)
 						    {
-							this.limits[num3] = gameObject2;
+							this.limits[randomPointIndex] = newEnemy;
 						    }
-						    if (num2 == 1)
+						    if (group == 1)
 						    {
-							group1.Add(gameObject2);
+							group1.Add(newEnemy);
 						    }
 						    else
 						    {
-							group2.Add(gameObject2);
+							group2.Add(newEnemy);
 						    }
 						    this.remainAmount--;
 						    this.timer = 0f;
@@ -368,76 +368,76 @@ namespace HutongGames.PlayMaker.Actions
 		}
 		private GameObject GetRandomEnemy(ref int group)
 		{
-			GameObject[] array;
-			FsmFloat[] array2;
-			float num;
-			bool flag;
+			GameObject[] enemys;
+			FsmFloat[] weights;
+			float random;
+			bool canCreate;
 			do
 			{
 				// Negative rolls pick group 1 and the rest pick group 2; it loops until the chosen
 				// group is below its spawnAmount, so it never returns if both groups are full.
-				num = UnityEngine.Random.Range(-1f, 1f);
-				flag = ((num < 0f && this.group1.Count < this.spawnAmount1.Value) || (num >= 0f && this.group2.Count < this.spawnAmount2.Value));
+				random = UnityEngine.Random.Range(-1f, 1f);
+				canCreate = ((random < 0f && this.group1.Count < this.spawnAmount1.Value) || (random >= 0f && this.group2.Count < this.spawnAmount2.Value));
 			}
-			while (!flag);
-			if (num < 0f)
+			while (!canCreate);
+			if (random < 0f)
 			{
 				group = 1;
-				array = this.enemys1;
-				array2 = this.weights1;
+				enemys = this.enemys1;
+				weights = this.weights1;
 			}
 			else
 			{
 				group = 2;
-				array = this.enemys2;
-				array2 = this.weights2;
+				enemys = this.enemys2;
+				weights = this.weights2;
 			}
-			int randomWeightedIndex = ActionHelpers.GetRandomWeightedIndex(array2);
-			return array[randomWeightedIndex];
+			int randomWeightedIndex = ActionHelpers.GetRandomWeightedIndex(weights);
+			return enemys[randomWeightedIndex];
 		}
 		private GameObject BattleCreatEnemy(GameObject enemy, GameObject spawnPoint)
 		{
-			GameObject gameObject;
+			GameObject newEnemy;
 			if (this.useResourceSystem)
 			{
 				// Pooled instances are reactivated and flagged dynamicCreated instead of being
 				// instantiated.
-				gameObject = ResourceManager.Instance.RequestResource(enemy.name);
-				GlobalSystemData.SetActiveRecursively(gameObject, true);
-				gameObject.GetComponent<Enemy>().dynamicCreated = true;
+				newEnemy = ResourceManager.Instance.RequestResource(enemy.name);
+				GlobalSystemData.SetActiveRecursively(newEnemy, true);
+				newEnemy.GetComponent<Enemy>().dynamicCreated = true;
 			}
 			else
 			{
-				gameObject = (UnityEngine.Object.Instantiate(enemy) as GameObject);
+				newEnemy = (UnityEngine.Object.Instantiate(enemy) as GameObject);
 			}
 			if(useInirtial.Value)
 			{
-				gameObject.transform.parent = inirtialObject.Value.transform;
-				gameObject.GetComponent<EnemyController>().isActivePlatform = false;
+				newEnemy.transform.parent = inirtialObject.Value.transform;
+				newEnemy.GetComponent<EnemyController>().isActivePlatform = false;
 			}
 			
 			// Keeps the prefab's own z so the spawn point only sets x and y.
-			Vector3 position = new Vector3(spawnPoint.transform.position.x, spawnPoint.transform.position.y, gameObject.transform.position.z);
-			gameObject.transform.position = position;
-			if (gameObject.GetComponent<EnemyController>())
+			Vector3 position = new Vector3(spawnPoint.transform.position.x, spawnPoint.transform.position.y, newEnemy.transform.position.z);
+			newEnemy.transform.position = position;
+			if (newEnemy.GetComponent<EnemyController>())
 			{
-				gameObject.GetComponent<EnemyController>().TurnToPlayer();
+				newEnemy.GetComponent<EnemyController>().TurnToPlayer();
 			}
-			else if (gameObject.GetComponent<EnemyScrollingController>())
+			else if (newEnemy.GetComponent<EnemyScrollingController>())
 			{
-				gameObject.GetComponent<EnemyScrollingController>().TurnToPlayer();
+				newEnemy.GetComponent<EnemyScrollingController>().TurnToPlayer();
 			}
-			gameObject.GetComponent<Enemy>().enableAI = true;
-			gameObject.GetComponent<Enemy>().LevelSetting(level.Value);
-			return gameObject;
+			newEnemy.GetComponent<Enemy>().enableAI = true;
+			newEnemy.GetComponent<Enemy>().LevelSetting(level.Value);
+			return newEnemy;
 		}
 		private GameObject BattleRandomPoint(GameObject enemy, ref bool limitCreate, ref int randomPointIndex)
 		{
 			string name = enemy.GetComponent<Enemy>().name;
-			GameObject[] array;
+			GameObject[] spawnpoints;
 			if (this.limitedEnemys.Contains(name))
 			{
-				array = this.limitedPoints;
+				spawnpoints = this.limitedPoints;
 				List<int> list = new List<int>();
 				for (int i = 0; i < this.limits.Length; i++)
 				{
@@ -460,14 +460,14 @@ namespace HutongGames.PlayMaker.Actions
 			}
 			else
 			{
-				array = this.commonSpawnpoints;
+				spawnpoints = this.commonSpawnpoints;
 				if (this.specialPoints.ContainsKey(name))
 				{
-					array = this.specialPoints[name];
+					spawnpoints = this.specialPoints[name];
 				}
-				randomPointIndex = global::AIUtil.GetRandomInt(0, array.Length - 1);
+				randomPointIndex = global::AIUtil.GetRandomInt(0, spawnpoints.Length - 1);
 			}
-			return array[randomPointIndex];
+			return spawnpoints[randomPointIndex];
 		}
 		
 		private void PlayMusicianSound()
