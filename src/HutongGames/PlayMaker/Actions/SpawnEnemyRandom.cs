@@ -215,17 +215,14 @@ namespace HutongGames.PlayMaker.Actions
 					GameObject spawnPoint = spawnpoints[spawnIndex];
 
           //生成角色
-          if (idx != -1)
-          {
-						GameObject newEnemy = BattleCreatEnemy(enemy, spawnPoint);
-            currentEnemy.Add(newEnemy);
-            
-            //歸0
-            timer = 0.0f;
-            // The timer resets only after a real spawn, so a blocked tick retries on the very next
-            // frame.
-            remainAmount--;
-          }
+					GameObject newEnemy = BattleCreatEnemy(enemy, spawnPoint);
+          currentEnemy.Add(newEnemy);
+          
+          //歸0
+          timer = 0.0f;
+          // The timer resets only after a real spawn, so a blocked tick retries on the very next
+          // frame.
+          remainAmount--;
         }
       }
     }

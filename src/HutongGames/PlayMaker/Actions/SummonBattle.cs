@@ -279,15 +279,12 @@ namespace HutongGames.PlayMaker.Actions
 					GameObject spawnPoint=tmp[index];
 					
 
-					if (randomWigthIndex != -1)
-					{
-						GameObject summonedChar = BattleCreatEnemy(enemy, spawnPoint);
-						currentEnemy.Add(summonedChar);
-						remainAmount--;
-						// The interval restarts only after a successful spawn. A wave with a
-						// budget of 3 therefore takes at least 3 intervals.
-						timer = 0f;
-					}
+					GameObject summonedChar = BattleCreatEnemy(enemy, spawnPoint);
+					currentEnemy.Add(summonedChar);
+					remainAmount--;
+					// The interval restarts only after a successful spawn. A wave with a
+					// budget of 3 therefore takes at least 3 intervals.
+					timer = 0f;
 
 				}
             }
