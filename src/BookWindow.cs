@@ -96,12 +96,11 @@ public class BookWindow : MonoBehaviour
 						if(isSetStart == false)
 							isSetStart = true;
 
-						// The scroll target is re-read from the current position before the book
-						// info is replaced.
-						toPos = bookInfo.bookContent.transform.position;
-					
 						UpdateListPos(curSelectObject.GetComponent<UIEye>());
 						UpdateSelectedInfo(curSelectObject.GetComponent<UIEye>());
+						// The scroll target is re-read once the new book's content is back at the
+						// start.
+						toPos = bookInfo.bookContent.transform.position;
 						
 						fsm.FsmVariables.GetFsmGameObject("book").Value = curSelectObject;
 					}

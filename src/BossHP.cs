@@ -183,10 +183,6 @@ public class BossHP : MonoBehaviour {
 		}
 	}
 
-	/// <summary>
-	/// This overload does not mark its bar as used, so a later ShowTargetHP can claim the same
-	/// slot.
-	/// </summary>
 	public void ShowTargetHPEX(GameObject target, int index, string head)
 	{
 
@@ -196,10 +192,12 @@ public class BossHP : MonoBehaviour {
 		if(index == 1)
 		{
 			showBossHp1(head, target);
+			bar1used = true;
 		}
 		else
 		{
 			showBossHp2(head, target);
+			bar2used = true;
 		}
 	}
 	

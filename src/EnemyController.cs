@@ -762,14 +762,14 @@ public class EnemyController : MonoBehaviour
 
     public virtual void ApplyTurn(int direct)
     {
-        movement.direction.x = direct;
-
-        // Checked after the assignment, so this holds only when direct is 0.
+        // Turning to the opposite side flips speed and acceleration, as TurnAround does.
         if (movement.direction.x == -direct)
         {
             movement.horizontalSpeed *= -1.0f;
             movement.hAcceleration *= -1.0f;
         }
+
+        movement.direction.x = direct;
     }
 
     public virtual void TurnAround()

@@ -1,8 +1,7 @@
 using UnityEngine;
 
 /// <summary>
-/// Raises hunHuanShaModifier by the raw item value, not divided by 100, on the current player
-/// object.
+/// Raises hunHuanShaModifier by the item value as a percentage on the current player object.
 /// </summary>
 public class IncreaseHunShaAttack : TrinketEffact {
 
@@ -11,7 +10,7 @@ public class IncreaseHunShaAttack : TrinketEffact {
 	
 	public override void OnEnable(){
 		if(isCreated){
-			IncreaseAttackRatio = ItemManager.Instance.itemData.EffectiveNumberOne(itemID);
+			IncreaseAttackRatio = ItemManager.Instance.itemData.EffectiveNumberOne(itemID) / 100f;
 			// Caches the controller so OnDisable undoes the change on the same object it was
 			// applied to.
 			go = DataManager.Instance.player.playerObject.GetComponent<PlatformerController>();

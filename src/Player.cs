@@ -969,10 +969,8 @@ public class HunData{
         playerEquipdata.attack = 0;
         playerEquipdata.critRate = 0f;
         playerEquipdata.slotNumber = 0;
-        playerEquipdata.additionalHunPoint = 0f;
-        playerEquipdata.additionalMoney = 0f;
-        playerEquipdata.additionalKillingforce = 0f;
-        playerEquipdata.additionalAttackRatio = 0f;
+        // The additional* ratios are kept by the trinket effects, which add them when enabled and
+        // take them off when disabled.
 
         //循环背包装备 查看当前player 有几个武器
         for(int i=0;i<ItemManager.Instance.itemData.item.Count;++i){
@@ -1097,10 +1095,8 @@ public class ShangData{
         playerEquipdata.attack = 0;
         playerEquipdata.critRate = 0f;
         playerEquipdata.slotNumber = 0;
-        playerEquipdata.additionalHunPoint = 0f;
-        playerEquipdata.additionalMoney = 0f;
-        playerEquipdata.additionalKillingforce = 0f;
-        playerEquipdata.additionalAttackRatio = 0f;
+        // The additional* ratios are kept by the trinket effects, which add them when enabled and
+        // take them off when disabled.
         //循环背包装备 查看当前player 有几个武器
         for(int i=0;i<ItemManager.Instance.itemData.item.Count;++i){
             Item temp = ItemManager.Instance.GetItemInfo(i);

@@ -94,7 +94,11 @@ public class RankWindow : MonoBehaviour {
 			GlobalSystemData.SetActive(totalPointRecord.gameObject, false);
 		}
 		
+		LevelRank bestRank = LevelManager.Instance.levelData.GetLevel(levelNum).levelGrade[(int)GameMain.Instance.gameDifficult].rank;
 		LevelRank levelRank = GetLevelRank(totalScore);
+		// The stored rank stays the best one, like the other records.
+		if (bestRank > levelRank)
+			LevelManager.Instance.levelData.GetLevel(levelNum).levelGrade[(int)GameMain.Instance.gameDifficult].rank = bestRank;
 		ShowRankPic(levelRank);
 		
 		// Money is 1000 per full 10000 points. 25999 gives 2000.

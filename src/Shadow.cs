@@ -17,15 +17,15 @@ public class Shadow : MonoBehaviour {
 	}
 
 	/// <summary>
-	/// -1 turns trails off. sprite is read from the entry chosen before num replaces it.
+	/// -1 turns trails off. sprite is read from the entry that num chooses.
 	/// </summary>
 	public void SetEnableNumber(int num)
 	{
+		enableNumber = num;
 		if(enableNumber != -1)
 		{
 			sprite = shadow[enableNumber].GetComponent<exSprite>();
 		}
-		enableNumber = num;
 	}
 
 	void Update()

@@ -155,6 +155,25 @@ public class AchievementLibraryTests : GameTest
 		Assert.Equal("Book 0.", window.bookInfo.bookContent.text);
 		Assert.Same(window.bookList.item[0], window.fsm.FsmVariables.GetFsmGameObject("book").Value);
 		Assert.Equal(EyeDataManager.Instance.bookData.books.Count, window.bookWindow.itemList.Count);
+
+		// A book scrolled down, then another chosen: its content starts at the top and scrolls from there.
+		foreach (int id in new[] { 0, 1 })
+		{
+			Book book = EyeDataManager.Instance.bookData.books[id];
+			book.isEnable = true;
+			book.content = book.content_en = book.content_jp = "1\n2\n3\n4\n5\n6\n7\n8";
+		}
+		window.fsm.Fsm.AddState("SkillShowOver");
+		window.fsm.Fsm.SetState("SkillShowOver");
+		float top = window.bookInfo.bookContent.transform.position.y;
+		foreach (int i in new[] { 0, 1 })
+		{
+			UICamera.selectedObject = window.bookList.item[i];
+			Engine.Frames(20);
+			window.ScrollDown();
+			Engine.Frames(20);
+			Assert.Equal(top + 3, window.bookInfo.bookContent.transform.position.y, 3);
+		}
 		Assert.Empty(Debug.Errors);
 	}
 

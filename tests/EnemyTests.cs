@@ -78,6 +78,16 @@ public class EnemyTests : EnemyTest
 		Engine.Frame();
 		Assert.Equal(3f * Engine.FrameTime, dagger.transform.position.x - x, 4);
 		Assert.True(dagger.enemyController.moveStateHelper.isGround);
+
+		// A turn in mid-run faces the other way and keeps the motion it had.
+		logic.Fsm.AddState("turn", new OnGround(), new Turn { direct = -1 });
+		logic.Fsm.AddTransition("ground run", "Turn", "turn");
+		logic.SendEvent("Turn");
+		Engine.Frame();
+		x = dagger.transform.position.x;
+		Engine.Frame();
+		Assert.Equal(-1f, dagger.enemyController.movement.direction.x);
+		Assert.Equal(3f * Engine.FrameTime, dagger.transform.position.x - x, 4);
 		Assert.Empty(Debug.Errors);
 	}
 

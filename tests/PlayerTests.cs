@@ -61,6 +61,20 @@ public class PlayerTests : GameTest
 		Assert.Equal("Dash", hun.ActiveStateName);
 		Assert.Equal(1, c.ghoststepcount);
 		Assert.False(c.ghoststepCD.ready());
+
+		// A clip's event turns the trail on: the shadow takes the current frame and is left behind.
+		GameObject ghost = Engine.NewPrefab("Effect/Ghost");
+		ghost.AddComponent<exSprite>();
+		exSpriteAnimation frames = c.transform.Find("Hun").GetComponent<exSpriteAnimation>();
+		frames.gameObject.AddComponent<Shadow>().shadow = new[] { ghost };
+		exSpriteAnimClip clip = new exSpriteAnimClip { name = "trail", loop = true };
+		clip.frameInfos.Add(new exSpriteAnimClip.FrameInfo { index = 7, length = 1f });
+		clip.eventInfos.Add(new exSpriteAnimClip.EventInfo { methodName = "SetEnableNumber", param = 0 });
+		frames.animations.Add(clip);
+		frames.Play("trail");
+		Engine.Frames(3);
+		Assert.Equal(7, ghost.GetComponent<exSprite>().index);
+		Assert.NotNull(GameObject.Find("Ghost(Clone)"));
 		NoErrors();
 	}
 
@@ -297,13 +311,15 @@ public class PlayerTests : GameTest
 	[Fact]
 	public void EquippedTrinketsTakeEffectAndBurnAndPoisonTickThroughTheResistance()
 	{
-		foreach (int id in new[] { 1, 2, 3 })
+		foreach (int id in new[] { 1, 2, 3, 11, 12 })
 		{
 			ItemManager.Instance.GetItemInfo(id).isLocked = false;
 			ItemManager.Instance.GetItemInfo(id).itemLevel = 1;
 		}
 		DataManager.Instance.player.hunData.playerdata.playerEquipment[0] = 1;
 		DataManager.Instance.player.hunData.playerdata.playerEquipment[1] = 2;
+		DataManager.Instance.player.hunData.playerdata.playerEquipment[2] = 11;
+		DataManager.Instance.player.hunData.playerdata.playerEquipment[3] = 12;
 		DataManager.Instance.player.shangData.playerdata.playerEquipment[0] = 3;
 		PlayerLevel.Load(GameMode.Single, scene: () =>
 		{
@@ -312,8 +328,8 @@ public class PlayerTests : GameTest
 			Trinkets trinkets = go.AddComponent<Trinkets>();
 			trinkets.HunTrinkets = PlayerLevel.Child(go, "Hun");
 			trinkets.ShangTrinkets = PlayerLevel.Child(go, "Shang");
-			trinkets.itemIDs = new System.Collections.Generic.List<int> { 1, 2, 3 };
-			trinkets.trinketEffacts = new System.Collections.Generic.List<GameObject> { Trinket<HunDoubleJump>(), Trinket<IncreaseFireResistance>(), Trinket<IncreasePoisonResistance>() };
+			trinkets.itemIDs = new System.Collections.Generic.List<int> { 1, 2, 3, 11, 12 };
+			trinkets.trinketEffacts = new System.Collections.Generic.List<GameObject> { Trinket<HunDoubleJump>(), Trinket<IncreaseFireResistance>(), Trinket<IncreasePoisonResistance>(), Trinket<IncreaseHunShaAttack>(), Trinket<IncreaseCoinAcquireRatio>() };
 			go.SetActive(true);
 		});
 		PlatformerController c = PlayerLevel.Controller;
@@ -321,7 +337,11 @@ public class PlayerTests : GameTest
 		Assert.Equal(6f, c.jump.hunExtraHeight);
 		Assert.Equal(5f, c.hunStatus.reduceFireDamage);
 		Assert.Equal(5f, c.shangStatus.reducePoisonDamage);
-		Assert.Equal(2, GameObject.Find("Trinkets").transform.Find("Hun").childCount);
+		Assert.Equal(1.05f, c.hunHuanShaModifier, 4);
+		Assert.Equal(4, GameObject.Find("Trinkets").transform.Find("Hun").childCount);
+		// Equipment changed in play keeps the bonuses of the trinkets that are on.
+		DataManager.Instance.player.hunData.TakeOffEquip(0);
+		Assert.Equal(0.05f, DataManager.Instance.player.hunData.playerEquipdata.additionalMoney, 4);
 
 		// A tick of 20 (40 halved on the easiest difficulty) less 5% is 19, every tick.
 		BuffBox<DamageOverTime>(c.transform.position, BuffType.Fire, b => b.damagePerSecond = 40);
@@ -501,7 +521,7 @@ public class PlayerTests : GameTest
 	[Fact]
 	public void TheHudShowsHitsOnBothSidesTheComboMeterAndTheBossBar()
 	{
-		UnitEnemy enemy = null;
+		UnitEnemy enemy = null, boss = null;
 		PlayerHpBar bar = null;
 		PlayerLevel.Load(GameMode.Single, p =>
 		{
@@ -511,6 +531,7 @@ public class PlayerTests : GameTest
 		}, scene: () =>
 		{
 			enemy = PlayerLevel.Enemy(new Vector3(0.8f, 1, 0), 1000);
+			boss = PlayerLevel.Enemy(new Vector3(30, 1, 0), 800);
 			bar = PlayerLevel.Window<PlayerHpBar>("HunHpBar", b =>
 			{
 				b.kfAise.AddComponent<ParticleSystem>();
@@ -522,6 +543,8 @@ public class PlayerTests : GameTest
 				b.boss2HP.AddComponent<PlayMakerFSM>();
 				b.HpBar1.foreground = b.HpBar1.transform;
 				b.HpBar1.gameObject.AddComponent<UISlicedSprite>();
+				b.HpBar2.foreground = b.HpBar2.transform;
+				b.HpBar2.gameObject.AddComponent<UISlicedSprite>();
 			});
 		});
 		int full = enemy.curHp;
@@ -540,9 +563,14 @@ public class PlayerTests : GameTest
 		Assert.Equal(ComboRank.RankE, combo.curRank);
 		Assert.Equal(0.1f, bar.killingSprite.fillAmount);
 
-		GameMain.Instance.UI.bossHp.ShowTargetHP(enemy.gameObject);
+		// A boss shown with its own head picture keeps its bar when a second boss is shown.
+		BossHP bossHp = GameMain.Instance.UI.bossHp;
+		bossHp.ShowTargetHPEX(enemy.gameObject, "head");
+		bossHp.ShowTargetHP(boss.gameObject);
 		Engine.Frames(2);
-		Assert.Equal(enemy.curHp % 500 / 500f, GameMain.Instance.UI.bossHp.HpBar1.sliderValue);
+		Assert.Equal(enemy.curHp % 500 / 500f, bossHp.HpBar1.sliderValue);
+		Assert.Equal("head", bossHp.headSprite1.spriteName);
+		Assert.Equal(boss.curHp % 500 / 500f, bossHp.HpBar2.sliderValue);
 
 		EnemyAttack(c.transform.position, 100);
 		Engine.Frames(2);

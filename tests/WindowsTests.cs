@@ -409,6 +409,12 @@ public class ResultsTests : WindowsTest
 		Input.Tap(KeyCode.J);
 		Engine.Frame();
 		Assert.Equal("HideMenu", rank.fsm.ActiveStateName);
+
+		// A worse replay shows its own rank and keeps the best one.
+		LevelManager.Instance.tempGrade.skillCombo = 10;
+		rank.UpdateData();
+		Assert.Equal("rankE", rank.rankPic.spriteName);
+		Assert.Equal(LevelRank.B, grade.rank);
 		Assert.Empty(Debug.Errors);
 	}
 
